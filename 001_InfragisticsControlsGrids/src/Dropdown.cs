@@ -1,0 +1,50 @@
+using System.Diagnostics.CodeAnalysis;
+using System.Windows;
+using System.Windows.Controls;
+using Infragistics.Controls.Grids.Primitives;
+using Infragistics.Olap;
+using Infragistics.Olap.Data;
+using Infragistics.Shared;
+using System.Windows.Controls.Primitives;
+using System.Windows.Media;
+using Infragistics.Collections;
+using Infragistics.Olap.Events;
+using System.Windows.Threading;
+using Infragistics.Olap.Core;
+
+
+namespace Infragistics.Controls.Grids
+{
+    /// <summary>
+    /// Represent ComboBox control used by the pivot grid.
+    /// </summary>
+    public class Dropdown : ComboBox
+    {
+        #region Properties
+
+        /// <summary>
+        /// Gets the string settings supplied by the nearest ancestor that implements <see cref="IPivotStringSetting"/>.
+        /// </summary>
+        public PivotStringSettings StringSource
+        {
+            get
+            {
+                // The search starts at the dropdown's parent, so the dropdown itself is never
+                // checked, and it stops at the first ancestor that provides string settings.
+                DependencyObject parent = this;
+                while (parent != null)
+                {
+                    parent = VisualTreeHelper.GetParent(parent);
+                    if (parent is IPivotStringSetting)
+                    {
+                        return (parent as IPivotStringSetting).StringSetting;
+                    }
+                }
+                // Reached when no visual ancestor implements IPivotStringSetting, including while
+                // the control is not yet in a visual tree.
+                return null;
+            }
+        }
+        #endregion //Properties
+    }
+}

@@ -1,0 +1,31 @@
+namespace CustomDataProvider
+{    
+    using System.ServiceModel;
+    using Infragistics.Olap;    
+    using Infragistics.Olap.Xmla;
+
+    /// <summary>
+    /// Connection type produced for these settings; its static constructor makes XmlaCommand
+    /// resolve to AdomdCommand.
+    /// </summary>
+    public class AdomdConnection : XmlaConnection
+    {
+        static AdomdConnection()
+        {
+            OlapComposition oc = new OlapComposition();
+            // AdomdCommand is built from the owning connection, passed as its XmlaConnection
+            // parameter.
+            oc.AddOlapPart<AdomdCommand>(typeof(XmlaConnection));
+            oc.AddOlapPart<AdomdConnection>();
+            OlapContainer<XmlaCommand>.Instance.Register(typeof(AdomdConnection), oc);
+        }
+
+        /// <summary>
+        /// Constructor. Initializes a new instance of the <see cref="CustomDataProvider.AdomdConnection"/> class.
+        /// </summary>
+        /// <param name="settings"></param>
+        public AdomdConnection(IConnectionSettings settings) : base(settings)
+        {
+        }
+    }
+}
