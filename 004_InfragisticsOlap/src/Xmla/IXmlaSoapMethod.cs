@@ -1,9 +1,4 @@
 using System.Collections.Generic;
-using System.Windows;
-using System.Windows.Controls;
-using System.Windows.Documents;
-using System.Windows.Ink;
-using System.Windows.Media.Animation;
 using System.Xml.Linq;
 
 namespace Infragistics.Olap.Xmla

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Specialized;
 using System.Collections.ObjectModel;
-using System.Windows;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Threading;
