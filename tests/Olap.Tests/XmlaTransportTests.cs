@@ -1,0 +1,70 @@
+using System;
+using System.Linq;
+using System.Reflection;
+using System.ServiceModel;
+using System.Threading.Tasks;
+using System.Xml.Linq;
+using Infragistics.Olap.Xmla;
+using Xunit;
+
+namespace Olap.Tests
+{
+    /// <summary>
+    /// J10: XMLA Discover requests and SOAP faults through <see cref="XmlaSoapWebClient{T}"/>.
+    /// </summary>
+    [Collection(StandInFixture.Name)]
+    public class XmlaTransportTests
+    {
+        private static readonly XNamespace Rowset = "urn:schemas-microsoft-com:xml-analysis:rowset";
+
+        private readonly StandInFixture _standIn;
+
+        public XmlaTransportTests(StandInFixture standIn)
+        {
+            _standIn = standIn;
+        }
+
+        [Fact]
+        public async Task DiscoverCatalogsReturnsTheServersCatalogRows()
+        {
+            RequestCompletedEventArgs<DiscoverResponseResult> e = await RequestAsync(new XmlaSoapMethodDiscover("DBSCHEMA_CATALOGS"));
+
+            string[] catalogs = e.Result.Return.Elements(Rowset + "row")
+                .Select(row => (string)row.Element(Rowset + "CATALOG_NAME")).ToArray();
+            Assert.Equal(new[] { _standIn.Server.Catalog.Name }, catalogs);
+        }
+
+        [Fact]
+        public async Task RequestTheServerCannotAnswerEndsWithItsSoapFault()
+        {
+            XmlaSoapMethodDiscover discover = new XmlaSoapMethodDiscover("MDSCHEMA_CUBES");
+            discover.Properties.Add("Catalog", "Nowhere");
+
+            RequestCompletedEventArgs<DiscoverResponseResult> e = await RequestAsync(discover);
+
+            FaultException<XmlaSoapFault> fault = Assert.IsType<FaultException<XmlaSoapFault>>(e.Error);
+            Assert.Equal("XMLAnalysisError.UnknownCatalog", fault.Code.Name);
+            Assert.Equal("The catalog 'Nowhere' does not exist.", fault.Reason.ToString());
+            Error error = Assert.Single(fault.Detail.FaultDetail.Error);
+            Assert.Equal("UnknownCatalog", error.ErrorCode);
+            Assert.Equal("StandInServer", error.Source);
+            Assert.Same(fault, Assert.Throws<TargetInvocationException>(() => e.Result).InnerException);
+        }
+
+        /// <summary>
+        /// Sends the request and waits, at most 20 seconds, for RequestCompleted.
+        /// </summary>
+        private async Task<RequestCompletedEventArgs<DiscoverResponseResult>> RequestAsync(IXmlaSoapMethod method)
+        {
+            TaskCompletionSource<RequestCompletedEventArgs<DiscoverResponseResult>> completed =
+                new TaskCompletionSource<RequestCompletedEventArgs<DiscoverResponseResult>>();
+            XmlaSoapWebClient<DiscoverResponseResult> client = new XmlaSoapWebClient<DiscoverResponseResult>(_standIn.XmlaUri);
+            client.RequestCompleted += (sender, e) => completed.TrySetResult(e);
+
+            client.RequestAsync(method);
+
+            Assert.Same(completed.Task, await Task.WhenAny(completed.Task, Task.Delay(TimeSpan.FromSeconds(20))));
+            return completed.Task.Result;
+        }
+    }
+}
