@@ -1985,7 +1985,7 @@ namespace Infragistics.Controls.Menus
             if (_tree != null)
             {
                 // Make sure this is the active item
-                _tree.ActiveItem = this;
+                _tree.ActiveItem = this.DataResolved;
 
                 // Restore focus back to the tree so that the user can navigate with the
                 // keyboard.
