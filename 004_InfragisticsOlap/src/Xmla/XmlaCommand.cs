@@ -1272,6 +1272,7 @@ namespace Infragistics.Olap.Xmla
             }
 
             Result resultOfGetExecute = Result.Empty;
+            Exception error = e.Error;
             if (e.Error == null)
             {
                 // A cancel before the reply arrives discards the data, but the completion event
@@ -1308,14 +1309,9 @@ namespace Infragistics.Olap.Xmla
                         }
                         catch (DeserializeException ex)
                         {
-                            // On a deserialize failure the event fires here with the exception and
-                            // then fires again below with e.Error, so handlers can receive two
-                            // notifications for one request.
-                            var handler = executeCommandCompleted;
-                            if (handler != null)
-                            {
-                                handler(this, new ExecuteCommandCompletedEventArgs(resultOfGetExecute, ex, e.Cancelled, e.UserState));
-                            }
+                            // A deserialize failure becomes the request's error; the event below
+                            // reports it, once, with the empty result.
+                            error = ex;
                         }
                     }
                 }
@@ -1326,7 +1322,7 @@ namespace Infragistics.Olap.Xmla
             if (handler2 != null)
             {
                 // Cancelled reports either a transport cancellation or a local cancel request.
-                handler2(this, new ExecuteCommandCompletedEventArgs(resultOfGetExecute, e.Error, e.Cancelled || CancelPending, e.UserState));
+                handler2(this, new ExecuteCommandCompletedEventArgs(resultOfGetExecute, error, e.Cancelled || CancelPending, e.UserState));
             }
         }
 

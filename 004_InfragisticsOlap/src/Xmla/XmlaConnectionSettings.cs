@@ -1,5 +1,4 @@
 using System;
-using Infragistics.Olap.ViewModels;
 using Infragistics.Olap.Data;
 using System.ComponentModel;
 

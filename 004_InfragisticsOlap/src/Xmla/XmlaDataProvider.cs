@@ -861,7 +861,7 @@ namespace Infragistics.Olap.Xmla
 								? CubeType.Cube
 								: (string)c.Element(XName.Get(CubeTypeStringConstant, RowsetNamespaceStringConstant)) == DimensionStringConstant
 									? CubeType.Dimension
-									: CubeType.Linked,
+									: CubeType.Unknown,
 							StringOrNull(c.Element(XName.Get(CatalogNameStringConstant, RowsetNamespaceStringConstant))),
 							DateTimeOrDeafult(c.Element(XName.Get(LastDataUpdateStringConstant, RowsetNamespaceStringConstant)), DateTime.MinValue),
 							DateTimeOrDeafult(c.Element(XName.Get(LastSchemaUpdateStringConstant, RowsetNamespaceStringConstant)), DateTime.MinValue)
@@ -913,6 +913,7 @@ namespace Infragistics.Olap.Xmla
 		{
 			if (e.Error != null)
 			{
+				base.OnLoadDimensionsCompleted(new AsyncCompletedEventArgs(e.Error, e.Cancelled, e.UserState));
 				return;
 			}
 
@@ -945,8 +946,8 @@ namespace Infragistics.Olap.Xmla
 			// Loading dimensions is a chain of three requests: dimensions, then hierarchies, then
 			// levels. Hierarchy rows look up their dimension by unique name, and level rows look
 			// up their hierarchy, so each step must finish adding its objects before the next
-			// request is sent. The dimensions-completed event is raised only from the levels
-			// handler.
+			// request is sent. The dimensions-completed event is raised from the levels handler,
+			// or with the error from the step that failed.
 			XmlaSoapWebClient<DiscoverResponseResult> webClient = this._xmlaConnection.GetXmlaSoapWebClient<DiscoverResponseResult>();
 			webClient.RequestCompleted += XmlaServiceDiscoverHierarchiesCompleted;
 			XmlaSoapMethodDiscover methodDiscover = new XmlaSoapMethodDiscover(XmlaDataProvider.SchemaHierarchiesStringConstant);
@@ -1031,6 +1032,7 @@ namespace Infragistics.Olap.Xmla
 		{
 			if (e.Error != null)
 			{
+				base.OnLoadDimensionsCompleted(new AsyncCompletedEventArgs(e.Error, e.Cancelled, e.UserState));
 				return;
 			}
 
@@ -1111,7 +1113,7 @@ namespace Infragistics.Olap.Xmla
 					}
 				}
 			}
-			// This is the only place the dimensions load reports completion, and it fires after
+			// This is where the last step of the dimensions load reports completion, and it fires after
 			// dimensions, hierarchies and levels have all been added to the cube.
 			base.OnLoadDimensionsCompleted(new AsyncCompletedEventArgs(e.Error, e.Cancelled, e.UserState));
 		}

@@ -360,6 +360,9 @@ namespace Infragistics.Olap.Xmla
                 {
                     _buildDataWorking = false;
                     command.ExecuteCommandCancelAsync();
+                    // The cancelled command still reports its reply; detached, it cannot end the
+                    // next build in its place.
+                    command.ExecuteCommandCompleted -= XmlaCommandExecuteCommandCompleted;
                     return;
                 }
 
@@ -452,15 +455,10 @@ namespace Infragistics.Olap.Xmla
                 {
                     _databasesLoaded = true;
                     Databases = new OlapElementCollection<IDatabase>(databases);
-                    // Database is null before this point, so the first database is always taken
-                    // and the name-based lookup below does not run after it.
-                    Database = Databases[0];
-
-                    // resolve the initial database if exists
-                    if (_initialDatabaseValue != null && Database == null)
-                    {
-                        Database = Databases[_initialDatabaseValue.Name];
-                    }
+                    // resolve the initial database if exists; without one, or when no database
+                    // has its name, the first database is taken
+                    IDatabase initialDatabase = _initialDatabaseValue != null ? Databases[_initialDatabaseValue.Name] : null;
+                    Database = initialDatabase ?? Databases[0];
                 }
             }
         }
@@ -535,7 +533,7 @@ namespace Infragistics.Olap.Xmla
                         // 2) Matches  only the pre-filtered members ...{[filter_mem1][filter_mem2], [filter_mem3][filter_mem3_child]}...  
                         // NOTE: >Currently each member is resolved locally and then loaded one by one<
                         System.Text.RegularExpressions.Match preFilteredMembersMatch = System.Text.RegularExpressions.Regex.Match(memberCombination, PreFilteredMemberGroupPattern);
-                        var filterViewModel = OlapContainer<IFilterViewModel>.Instance.Resolve(DataProvider.ConnectionSettings, Cube, hierarchy, ParentInFront);
+                        var filterViewModel = OlapContainer<IFilterViewModel>.Instance.Resolve(DataProvider.ConnectionSettings, ((XmlaDataProvider)DataProvider).Connection, Cube, hierarchy, ParentInFront);
 
                         HasInitializationData = true;
                         if (!string.IsNullOrEmpty(preFilteredMembersMatch.Value))

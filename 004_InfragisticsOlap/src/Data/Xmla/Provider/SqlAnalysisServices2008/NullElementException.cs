@@ -1,6 +1,5 @@
 using System;
 using System.Globalization;
-using Infragistics.Shared;
 
 namespace Infragistics.Olap.Data.Xmla.Provider.SqlAnalysisServices2008
 {

@@ -1,0 +1,210 @@
+using System;
+using System.ComponentModel;
+using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.ServiceModel;
+using System.Threading;
+using System.Threading.Tasks;
+using Infragistics.Olap;
+using Infragistics.Olap.Data;
+using Infragistics.Olap.Data.Base;
+using Infragistics.Olap.Xmla;
+using Xunit;
+using Cube = Infragistics.Olap.Data.Xmla.SqlAnalysisServices2008.Cube;
+using CubeType = Infragistics.Olap.Data.Xmla.SqlAnalysisServices2008.CubeType;
+using Database = Infragistics.Olap.Data.Xmla.SqlAnalysisServices2008.Database;
+using Measure = Infragistics.Olap.Data.Xmla.SqlAnalysisServices2008.Measure;
+using MeasureAggregator = Infragistics.Olap.Data.Xmla.SqlAnalysisServices2008.MeasureAggregator;
+
+namespace Olap.Tests
+{
+    /// <summary>
+    /// J1-J4: an <see cref="XmlaDataSource"/> pointed at the stand-in loads its databases, cubes, cube
+    /// metadata and members; and the loads end with the error when the server fails.
+    /// </summary>
+    [Collection(StandInFixture.Name)]
+    public class XmlaSchemaTests
+    {
+        private readonly StandInFixture _standIn;
+
+        public XmlaSchemaTests(StandInFixture standIn)
+        {
+            _standIn = standIn;
+        }
+
+        [Fact]
+        public async Task LoadSchemaFillsDatabasesAndChoosesTheFirst()
+        {
+            XmlaDataSource dataSource = await LoadAsync(null);
+
+            Assert.Equal(new[] { "Sales DB" }, dataSource.Databases.Select(d => d.Name));
+            Assert.Same(dataSource.Databases["Sales DB"], dataSource.Database);
+        }
+
+        [Fact]
+        public async Task DatabaseNamedBeforeTheSchemaLoadsIsChosenAndItsCubesLoad()
+        {
+            XmlaDataSource dataSource = await LoadAsync("Sales DB");
+
+            Database database = Assert.IsType<Database>(dataSource.Database);
+            Assert.Equal("Sales DB", database.Name);
+            Cube cube = Assert.IsType<Cube>(Assert.Single(dataSource.Cubes));
+            Assert.Equal("Sales", cube.Name);
+            Assert.Equal("Sales DB", cube.CatalogName);
+            Assert.Equal(CubeType.Cube, cube.CubeType);
+            Assert.Equal(new DateTime(2024, 1, 2, 3, 4, 5), cube.LastDataUpdate);
+        }
+
+        [Fact]
+        public async Task ChosenCubeLoadsItsDimensionsMeasuresAndMeasureGroups()
+        {
+            XmlaDataSource dataSource = await LoadAsync(null);
+
+            ICube cube = dataSource.Cube;
+            Assert.Equal(new[] { "[Product]", "[Store]" }, cube.Dimensions.Select(d => d.UniqueName));
+            IHierarchy product = Assert.Single(cube.Dimensions["[Product]"].Hierarchies);
+            Assert.Same(cube.Dimensions["[Product]"], product.ParentDimension);
+            Assert.Equal("[Product].[Product].[All]", product.DefaultMember);
+            Assert.Equal(new[] { "(All)", "Category", "Subcategory" }, product.Levels.Select(l => l.Name));
+            Assert.Equal(new[] { 0, 1, 2 }, product.Levels.Select(l => l.Depth));
+            Assert.Same(product, product.Levels[2].ParentHierarchy);
+            Assert.Equal(new[] { "[Measures].[Amount]", "[Measures].[Quantity]" }, cube.Measures.Select(m => m.UniqueName));
+            Measure amount = Assert.IsType<Measure>(cube.Measures[0]);
+            Assert.Equal(MeasureAggregator.Sum, amount.Aggregator);
+            Assert.Equal("Sales", amount.MeasureGroupName);
+            Assert.Equal(new[] { MeasureGroup.AllMeasureGroup.Name, "Sales" }, cube.MeasureGroups.Select(g => g.Name));
+            Assert.Equal(new[] { "[Product]", "[Store]" }, cube.MeasureGroups["Sales"].Dimensions);
+        }
+
+        [Fact]
+        public async Task MembersOfALevelChildrenOfAMemberAndAncestorsOfAMemberLoad()
+        {
+            XmlaDataSource dataSource = await LoadAsync(null);
+            IDataProvider provider = dataSource.DataProvider;
+            ILevel top = dataSource.Cube.Dimensions["[Product]"].Hierarchies[0].Levels[0];
+
+            await Within(WhenMembersLoaded(provider, top, () => provider.LoadMembersAsync(dataSource.Cube, top)));
+            IMember all = Assert.Single(top.Members);
+            Assert.Equal("[Product].[Product].[All]", all.UniqueName);
+            Assert.Equal(2, all.ChildCount);
+
+            await Within(WhenMembersLoaded(provider, all, () => provider.LoadMembersAsync(dataSource.Cube, all)));
+            Assert.Equal(new[] { "Bikes", "Clothing" }, all.Members.Select(m => m.Caption));
+            Assert.Equal("Category", all.Members[0].ParentLevel.Name);
+
+            TaskCompletionSource<PrefilteredMemberInfo> ancestors = new TaskCompletionSource<PrefilteredMemberInfo>();
+            provider.LoadMembers(dataSource.Cube, null, "[Product].[Product].&[Mountain]", 32, (filterViewModel, chain) => ancestors.TrySetResult(chain));
+            await Within(ancestors.Task);
+            PrefilteredMemberInfo chainTop = ancestors.Task.Result;
+            Assert.Equal("[Product].[Product].[All]", chainTop.UniqueName);
+            Assert.Equal("[Product].[Product].&[Bikes]", chainTop.Child.UniqueName);
+            Assert.Equal("[Product].[Product].&[Mountain]", chainTop.Child.Child.UniqueName);
+            Assert.True(chainTop.Child.Child.IsSelected);
+        }
+
+        [Fact]
+        public async Task LoadSchemaFromAServerThatIsNotThereEndsWithItsError()
+        {
+            TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            int closedPort = ((IPEndPoint)listener.LocalEndpoint).Port;
+            listener.Stop();
+            XmlaDataSource dataSource = new XmlaDataSource { ServerUri = new Uri("http://127.0.0.1:" + closedPort + "/xmla") };
+            TaskCompletionSource<LoadSchemaCompletedEventArgs> completed = new TaskCompletionSource<LoadSchemaCompletedEventArgs>();
+            dataSource.DataProvider.LoadSchemaCompleted += (sender, e) => completed.TrySetResult(e);
+
+            dataSource.LoadSchemaAsync();
+
+            await Within(completed.Task);
+            Assert.IsType<WebException>(completed.Task.Result.Error);
+            Assert.Null(dataSource.Databases);
+            Assert.True(dataSource.IsSchemaDirty);
+        }
+
+        [Fact]
+        public async Task FaultWhileLoadingDimensionsEndsTheLoadWithIt()
+        {
+            XmlaDataSource dataSource = new XmlaDataSource { ServerUri = _standIn.XmlaUri };
+            Cube cube = new Cube("Sales", "Sales", null, CubeType.Cube, "Nowhere", DateTime.MinValue, DateTime.MinValue);
+            TaskCompletionSource<AsyncCompletedEventArgs> completed = new TaskCompletionSource<AsyncCompletedEventArgs>();
+            dataSource.DataProvider.LoadDimensionsCompleted += (sender, e) => completed.TrySetResult(e);
+
+            dataSource.DataProvider.LoadDimensionsAsync(cube);
+
+            await Within(completed.Task);
+            FaultException<XmlaSoapFault> fault = Assert.IsType<FaultException<XmlaSoapFault>>(completed.Task.Result.Error);
+            Assert.Equal("The catalog 'Nowhere' does not exist.", fault.Reason.ToString());
+            Assert.Same(cube, completed.Task.Result.UserState);
+            Assert.Empty(cube.Dimensions);
+        }
+
+        /// <summary>
+        /// Builds a data source on the stand-in as a user does, optionally names its database as XAML does
+        /// (through the property's type converter), loads the schema and waits until the chain it starts has
+        /// ended: databases, then the database's cubes, then the first cube's metadata.
+        /// </summary>
+        private async Task<XmlaDataSource> LoadAsync(string databaseName)
+        {
+            XmlaDataSource dataSource = new XmlaDataSource { ServerUri = _standIn.XmlaUri };
+            if (databaseName != null)
+            {
+                PropertyDescriptor databaseProperty = TypeDescriptor.GetProperties(dataSource)["Database"];
+                databaseProperty.SetValue(dataSource, databaseProperty.Converter.ConvertFromInvariantString(databaseName));
+            }
+
+            // "Cube" is notified when the first cube is chosen and again once its metadata is loaded.
+            Task metadataLoaded = WhenPropertyChanged(dataSource, "Cube", 2);
+            dataSource.LoadSchemaAsync();
+            await Within(metadataLoaded);
+            return dataSource;
+        }
+
+        /// <summary>
+        /// Completes when the property has been notified the given number of times.
+        /// </summary>
+        private static Task WhenPropertyChanged(INotifyPropertyChanged source, string propertyName, int times)
+        {
+            TaskCompletionSource<bool> notified = new TaskCompletionSource<bool>();
+            int count = 0;
+            source.PropertyChanged += (sender, e) =>
+            {
+                if (e.PropertyName == propertyName && Interlocked.Increment(ref count) == times)
+                {
+                    notified.TrySetResult(true);
+                }
+            };
+            return notified.Task;
+        }
+
+        /// <summary>
+        /// Starts a members load and completes when the provider reports it for the given level or member.
+        /// </summary>
+        private static Task WhenMembersLoaded(IDataProvider provider, object loaded, Action load)
+        {
+            TaskCompletionSource<bool> completed = new TaskCompletionSource<bool>();
+            provider.LoadMembersCompleted += (sender, e) =>
+            {
+                if (e.UserState == loaded && e.Error != null)
+                {
+                    completed.TrySetException(e.Error);
+                }
+                else if (e.UserState == loaded)
+                {
+                    completed.TrySetResult(true);
+                }
+            };
+            load();
+            return completed.Task;
+        }
+
+        /// <summary>
+        /// Waits, at most 20 seconds, for the task: a load that never ends fails the test.
+        /// </summary>
+        private static async Task Within(Task task)
+        {
+            Assert.Same(task, await Task.WhenAny(task, Task.Delay(TimeSpan.FromSeconds(20))));
+            await task;
+        }
+    }
+}
