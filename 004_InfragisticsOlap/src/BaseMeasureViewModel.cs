@@ -16,26 +16,8 @@ namespace Infragistics.Olap
         /// <param name="measure">The measure.</param>
         public BaseMeasureViewModel(IOlapViewModel dataSource, IDataProvider dataProvider, ICube cube, IMeasure measure)
         {
-            DataSource = dataSource;
-            DataProvider = dataProvider;
-            Cube = cube;
             Measure = measure;
         }
-
-        /// <summary>
-        /// Gets the data source whose layout holds the measure.
-        /// </summary>
-        public IOlapViewModel DataSource { get; private set; }
-
-        /// <summary>
-        /// Gets the provider of the data source.
-        /// </summary>
-        public IDataProvider DataProvider { get; private set; }
-
-        /// <summary>
-        /// Gets the cube of the measure.
-        /// </summary>
-        public ICube Cube { get; private set; }
 
         /// <summary>
         /// Gets the measure.

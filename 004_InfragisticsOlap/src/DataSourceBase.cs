@@ -454,18 +454,13 @@ namespace Infragistics.Olap
         {
             var rows = _rows.ToList();
             var columns = _columns.ToList();
-            _layoutUpdateSuspendCount++;
-            try
+            ChangeAreas(() =>
             {
                 _rows.Clear();
                 _columns.Clear();
                 _rows.AddRange(columns);
                 _columns.AddRange(rows);
-            }
-            finally
-            {
-                _layoutUpdateSuspendCount--;
-            }
+            });
 
             bool isBuilding;
             lock (_buildDataLock)
@@ -481,8 +476,7 @@ namespace Infragistics.Olap
             else if (_builtResult != null && _builtResult.RowAxis != null && _builtResult.ColumnAxis != null)
             {
                 _builtResult = Transpose(_builtResult);
-                SetResult(SortResult(_builtResult));
-                OnResultChanged(new AsyncCompletedEventArgs(null, false, null));
+                SetResult(SortResult(_builtResult), null);
             }
         }
 
@@ -573,25 +567,19 @@ namespace Infragistics.Olap
                 }
             }
 
-            _layoutUpdateSuspendCount++;
-            try
+            ChangeAreas(() =>
             {
                 _rows.Clear();
                 _columns.Clear();
                 _filters.Clear();
                 _measures.Clear();
-            }
-            finally
-            {
-                _layoutUpdateSuspendCount--;
-            }
+            });
 
             _isLayoutDirty = false;
             _builtResult = null;
             if (_result != null)
             {
-                SetResult(Data.Base.Result.Empty);
-                OnResultChanged(new AsyncCompletedEventArgs(null, false, null));
+                SetResult(Data.Base.Result.Empty, null);
             }
 
             var cube = _cube;
@@ -649,8 +637,7 @@ namespace Infragistics.Olap
         protected virtual void OnMeasuresChanged(NotifyCollectionChangedEventArgs args)
         {
             bool isListed = _rows.Contains(_measureList) || _columns.Contains(_measureList);
-            _layoutUpdateSuspendCount++;
-            try
+            ChangeAreas(() =>
             {
                 if (_measures.Count > 1 && !isListed)
                 {
@@ -661,11 +648,7 @@ namespace Infragistics.Olap
                     _rows.Remove(_measureList);
                     _columns.Remove(_measureList);
                 }
-            }
-            finally
-            {
-                _layoutUpdateSuspendCount--;
-            }
+            });
 
             OnLayoutChanged();
         }
@@ -710,10 +693,30 @@ namespace Infragistics.Olap
             }
         }
 
-        private void SetResult(IResult result)
+        /// <summary>
+        /// Sets the result and reports the build that ended with it.
+        /// </summary>
+        private void SetResult(IResult result, Exception error)
         {
             _result = result;
             OnPropertyChanged("Result");
+            OnResultChanged(new AsyncCompletedEventArgs(error, false, null));
+        }
+
+        /// <summary>
+        /// Makes a change to the areas that does not query the layout by itself.
+        /// </summary>
+        private void ChangeAreas(Action change)
+        {
+            _layoutUpdateSuspendCount++;
+            try
+            {
+                change();
+            }
+            finally
+            {
+                _layoutUpdateSuspendCount--;
+            }
         }
 
         private void OnLayoutChanged()
@@ -757,9 +760,12 @@ namespace Infragistics.Olap
         private void DataProviderLoadCubeMetadataCompleted(object sender, AsyncCompletedEventArgs e)
         {
             // The dimension and measure loads report the cube, the measure group loads its measure
-            // groups; loads of a cube no longer current are not counted.
+            // groups; loads of a cube no longer current are not counted. A failed measure group
+            // load may report no state at all: it is counted for the current cube, so the cube's
+            // load ends, as after any other failed load, instead of waiting for it.
             var cube = _cube;
-            if (cube == null || (e.UserState != cube && e.UserState != cube.MeasureGroups))
+            bool isFailedWithoutState = e.UserState == null && (e.Error != null || e.Cancelled);
+            if (cube == null || (e.UserState != cube && e.UserState != cube.MeasureGroups && !isFailedWithoutState))
             {
                 return;
             }
@@ -781,18 +787,13 @@ namespace Infragistics.Olap
             // The initial strings describe the first layout only.
             _initialValuesApplied = true;
             HasInitializationData = false;
-            _layoutUpdateSuspendCount++;
-            try
+            ChangeAreas(() =>
             {
                 UpdateHierarchiesCollection(_rows);
                 UpdateHierarchiesCollection(_columns);
                 UpdateHierarchiesCollection(_filters);
                 UpdateMeasuresCollection();
-            }
-            finally
-            {
-                _layoutUpdateSuspendCount--;
-            }
+            });
 
             if (HasInitializationData)
             {
@@ -858,14 +859,12 @@ namespace Infragistics.Olap
             if (e.Error != null)
             {
                 _builtResult = null;
-                SetResult(Data.Base.Result.Empty);
-                OnResultChanged(new AsyncCompletedEventArgs(e.Error, false, null));
+                SetResult(Data.Base.Result.Empty, e.Error);
                 return;
             }
 
             _builtResult = e.Result as IResult;
-            SetResult(SortResult(_builtResult));
-            OnResultChanged(new AsyncCompletedEventArgs(null, false, null));
+            SetResult(SortResult(_builtResult), null);
         }
 
         private static IResult Transpose(IResult result)

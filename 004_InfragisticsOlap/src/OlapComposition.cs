@@ -19,17 +19,6 @@ namespace Infragistics.Olap
 
         #endregion Fields
 
-        #region Ctors
-
-        /// <summary>
-        /// Initializes a new instance of the <see cref="OlapComposition"/> class.
-        /// </summary>
-        public OlapComposition()
-        {
-        }
-
-        #endregion Ctors
-
         #region Methods
 
         /// <summary>

@@ -183,6 +183,9 @@ namespace StandIn
             response.StatusCode = statusCode;
             response.ContentType = "text/xml; charset=utf-8";
             response.ContentLength64 = bytes.Length;
+            // One answer a connection: Mono's listener may otherwise glue the next answer's status
+            // line onto this body when the server stops while requests are in flight.
+            response.KeepAlive = false;
             response.OutputStream.Write(bytes, 0, bytes.Length);
             response.Close();
         }

@@ -139,6 +139,20 @@ namespace Olap.Tests
             Assert.Empty(cube.Dimensions);
         }
 
+        [Fact]
+        public async Task CubeWhoseMetadataLoadsFailStillEndsItsLoad()
+        {
+            XmlaDataSource dataSource = new XmlaDataSource { ServerUri = _standIn.XmlaUri };
+            Cube cube = new Cube("Sales", "Sales", null, CubeType.Cube, "Nowhere", DateTime.MinValue, DateTime.MinValue);
+            // "Cube" is notified when the cube is chosen and again once its four metadata loads have ended.
+            Task loadsEnded = WhenPropertyChanged(dataSource, "Cube", 2);
+
+            dataSource.Cube = cube;
+
+            await Within(loadsEnded);
+            Assert.Empty(cube.MeasureGroups);
+        }
+
         /// <summary>
         /// Builds a data source on the stand-in as a user does, optionally names its database as XAML does
         /// (through the property's type converter), loads the schema and waits until the chain it starts has

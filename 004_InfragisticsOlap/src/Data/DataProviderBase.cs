@@ -138,11 +138,7 @@ namespace Infragistics.Olap.Data
         /// <param name="e">The event data.</param>
         protected virtual void OnLoadSchemaCompleted(LoadSchemaCompletedEventArgs e)
         {
-            EventHandler<LoadSchemaCompletedEventArgs> handler = this.LoadSchemaCompleted;
-            if (handler != null)
-            {
-                handler(this, e);
-            }
+            this.Raise(this.LoadSchemaCompleted, e);
         }
 
         /// <summary>
@@ -151,11 +147,7 @@ namespace Infragistics.Olap.Data
         /// <param name="e">The event data.</param>
         protected virtual void OnLoadCubesCompleted(LoadCubesCompletedEventArgs e)
         {
-            EventHandler<LoadCubesCompletedEventArgs> handler = this.LoadCubesCompleted;
-            if (handler != null)
-            {
-                handler(this, e);
-            }
+            this.Raise(this.LoadCubesCompleted, e);
         }
 
         /// <summary>
@@ -314,7 +306,7 @@ namespace Infragistics.Olap.Data
 
         #region Private Methods
 
-        private void Raise(EventHandler<AsyncCompletedEventArgs> handler, AsyncCompletedEventArgs e)
+        private void Raise<T>(EventHandler<T> handler, T e)
         {
             if (handler != null)
             {

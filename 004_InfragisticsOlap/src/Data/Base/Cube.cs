@@ -6,13 +6,9 @@ namespace Infragistics.Olap.Data.Base
     /// The base of the OLAP cubes: holds the cube's dimensions, measures and measure groups as the
     /// data provider loads them.
     /// </summary>
-    public abstract class Cube : ICube
+    public abstract class Cube : OlapElement, ICube
     {
         #region Fields
-
-        private readonly string _name;
-        private readonly string _caption;
-        private readonly string _description;
 
         private readonly List<IDimension> _dimensions = new List<IDimension>();
         private readonly List<IMeasure> _measures = new List<IMeasure>();
@@ -37,10 +33,8 @@ namespace Infragistics.Olap.Data.Base
         /// <param name="caption">The caption of the cube.</param>
         /// <param name="description">The description of the cube.</param>
         protected Cube(string name, string caption, string description)
+            : base(name, name, caption, description)
         {
-            _name = name;
-            _caption = caption;
-            _description = description;
             _dimensionsCollection = new OlapElementCollection<IDimension>(_dimensions);
             _measuresCollection = new OlapElementCollection<IMeasure>(_measures);
             _measureGroupsCollection = new OlapElementCollection<MeasureGroup>(_measureGroups);
@@ -49,50 +43,6 @@ namespace Infragistics.Olap.Data.Base
         #endregion Ctors
 
         #region Properties
-
-        /// <summary>
-        /// Gets the name of the cube.
-        /// </summary>
-        public string Name
-        {
-            get
-            {
-                return _name;
-            }
-        }
-
-        /// <summary>
-        /// Gets the unique name of the cube, which is its name.
-        /// </summary>
-        public string UniqueName
-        {
-            get
-            {
-                return _name;
-            }
-        }
-
-        /// <summary>
-        /// Gets the caption of the cube.
-        /// </summary>
-        public string Caption
-        {
-            get
-            {
-                return _caption;
-            }
-        }
-
-        /// <summary>
-        /// Gets the description of the cube.
-        /// </summary>
-        public string Description
-        {
-            get
-            {
-                return _description;
-            }
-        }
 
         /// <summary>
         /// Gets the dimensions of the cube.

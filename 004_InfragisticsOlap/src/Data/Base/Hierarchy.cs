@@ -5,14 +5,10 @@ namespace Infragistics.Olap.Data.Base
     /// <summary>
     /// The base of the hierarchies of a dimension: holds the hierarchy's levels.
     /// </summary>
-    public abstract class Hierarchy : IHierarchy
+    public abstract class Hierarchy : OlapElement, IHierarchy
     {
         #region Fields
 
-        private readonly string _name;
-        private readonly string _uniqueName;
-        private readonly string _caption;
-        private readonly string _description;
         private readonly string _defaultMember;
         private readonly IDimension _parentDimension;
         private readonly List<ILevel> _levels = new List<ILevel>();
@@ -32,11 +28,8 @@ namespace Infragistics.Olap.Data.Base
         /// <param name="defaultMember">The unique name of the default member.</param>
         /// <param name="parentDimension">The dimension the hierarchy belongs to.</param>
         protected Hierarchy(string name, string uniqueName, string caption, string description, string defaultMember, IDimension parentDimension)
+            : base(name, uniqueName, caption, description)
         {
-            _name = name;
-            _uniqueName = uniqueName;
-            _caption = caption;
-            _description = description;
             _defaultMember = defaultMember;
             _parentDimension = parentDimension;
             _levelsCollection = new OlapElementCollection<ILevel>(_levels);
@@ -45,50 +38,6 @@ namespace Infragistics.Olap.Data.Base
         #endregion Ctors
 
         #region Properties
-
-        /// <summary>
-        /// Gets the name of the hierarchy.
-        /// </summary>
-        public string Name
-        {
-            get
-            {
-                return _name;
-            }
-        }
-
-        /// <summary>
-        /// Gets the unique name of the hierarchy.
-        /// </summary>
-        public string UniqueName
-        {
-            get
-            {
-                return _uniqueName;
-            }
-        }
-
-        /// <summary>
-        /// Gets the caption of the hierarchy.
-        /// </summary>
-        public string Caption
-        {
-            get
-            {
-                return _caption;
-            }
-        }
-
-        /// <summary>
-        /// Gets the description of the hierarchy.
-        /// </summary>
-        public string Description
-        {
-            get
-            {
-                return _description;
-            }
-        }
 
         /// <summary>
         /// Gets the dimension the hierarchy belongs to.

@@ -5,14 +5,10 @@ namespace Infragistics.Olap.Data.Base
     /// <summary>
     /// The base of the levels of a hierarchy: holds the level's members once they are loaded.
     /// </summary>
-    public abstract class Level : ILevel
+    public abstract class Level : OlapElement, ILevel
     {
         #region Fields
 
-        private readonly string _name;
-        private readonly string _uniqueName;
-        private readonly string _caption;
-        private readonly string _description;
         private readonly int _depth;
         private readonly IHierarchy _parentHierarchy;
         private readonly List<IMember> _members = new List<IMember>();
@@ -32,11 +28,8 @@ namespace Infragistics.Olap.Data.Base
         /// <param name="depth">The depth of the level in its hierarchy; the top level has depth 0.</param>
         /// <param name="parentHierarchy">The hierarchy the level belongs to.</param>
         protected Level(string name, string uniqueName, string caption, string description, int depth, IHierarchy parentHierarchy)
+            : base(name, uniqueName, caption, description)
         {
-            _name = name;
-            _uniqueName = uniqueName;
-            _caption = caption;
-            _description = description;
             _depth = depth;
             _parentHierarchy = parentHierarchy;
             _membersCollection = new OlapElementCollection<IMember>(_members);
@@ -45,50 +38,6 @@ namespace Infragistics.Olap.Data.Base
         #endregion Ctors
 
         #region Properties
-
-        /// <summary>
-        /// Gets the name of the level.
-        /// </summary>
-        public string Name
-        {
-            get
-            {
-                return _name;
-            }
-        }
-
-        /// <summary>
-        /// Gets the unique name of the level.
-        /// </summary>
-        public string UniqueName
-        {
-            get
-            {
-                return _uniqueName;
-            }
-        }
-
-        /// <summary>
-        /// Gets the caption of the level.
-        /// </summary>
-        public string Caption
-        {
-            get
-            {
-                return _caption;
-            }
-        }
-
-        /// <summary>
-        /// Gets the description of the level.
-        /// </summary>
-        public string Description
-        {
-            get
-            {
-                return _description;
-            }
-        }
 
         /// <summary>
         /// Gets the hierarchy the level belongs to.

@@ -6,15 +6,12 @@ namespace Infragistics.Olap.Data.Base
     /// <summary>
     /// Represents a measure group of a cube: measures that share the same dimensions.
     /// </summary>
-    public class MeasureGroup : IOlapElement
+    public class MeasureGroup : OlapElement
     {
         #region Fields
 
         private static readonly MeasureGroup _allMeasureGroup = new MeasureGroup("(All)", "All", "All the measures of the cube.");
 
-        private readonly string _name;
-        private readonly string _caption;
-        private readonly string _description;
         private readonly List<string> _dimensions = new List<string>();
         private readonly ReadOnlyCollection<string> _dimensionsCollection;
 
@@ -29,10 +26,8 @@ namespace Infragistics.Olap.Data.Base
         /// <param name="caption">The caption of the measure group.</param>
         /// <param name="description">The description of the measure group.</param>
         public MeasureGroup(string name, string caption, string description)
+            : base(name, name, caption, description)
         {
-            _name = name;
-            _caption = caption;
-            _description = description;
             _dimensionsCollection = new ReadOnlyCollection<string>(_dimensions);
         }
 
@@ -49,50 +44,6 @@ namespace Infragistics.Olap.Data.Base
             get
             {
                 return _allMeasureGroup;
-            }
-        }
-
-        /// <summary>
-        /// Gets the name of the measure group.
-        /// </summary>
-        public string Name
-        {
-            get
-            {
-                return _name;
-            }
-        }
-
-        /// <summary>
-        /// Gets the unique name of the measure group, which is its name.
-        /// </summary>
-        public string UniqueName
-        {
-            get
-            {
-                return _name;
-            }
-        }
-
-        /// <summary>
-        /// Gets the caption of the measure group.
-        /// </summary>
-        public string Caption
-        {
-            get
-            {
-                return _caption;
-            }
-        }
-
-        /// <summary>
-        /// Gets the description of the measure group.
-        /// </summary>
-        public string Description
-        {
-            get
-            {
-                return _description;
             }
         }
 

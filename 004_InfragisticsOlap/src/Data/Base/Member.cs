@@ -6,13 +6,10 @@ namespace Infragistics.Olap.Data.Base
     /// The base of the members: a member of a level as loaded from the metadata or returned on a
     /// result axis, with the child members loaded or attached under it.
     /// </summary>
-    public abstract class Member : IMember
+    public abstract class Member : OlapElement, IMember
     {
         #region Fields
 
-        private readonly string _name;
-        private readonly string _uniqueName;
-        private readonly string _caption;
         private readonly string _parentUniqueName;
         private readonly string _levelName;
         private readonly int _levelDepth;
@@ -43,10 +40,8 @@ namespace Infragistics.Olap.Data.Base
         /// <param name="parentSameAsPrevious">Whether the member has the same parent as the member before it.</param>
         /// <param name="isTotal">Whether the member stands for a total.</param>
         protected Member(string name, string uniqueName, string caption, string parentUniqueName, string levelName, int levelDepth, ILevel parentLevel, int childCount, bool drilledDown, bool parentSameAsPrevious, bool isTotal)
+            : base(name, uniqueName, caption, null)
         {
-            _name = name;
-            _uniqueName = uniqueName;
-            _caption = caption;
             _parentUniqueName = parentUniqueName;
             _levelName = levelName;
             _levelDepth = levelDepth;
@@ -61,39 +56,6 @@ namespace Infragistics.Olap.Data.Base
         #endregion Ctors
 
         #region Properties
-
-        /// <summary>
-        /// Gets the name of the member.
-        /// </summary>
-        public string Name
-        {
-            get
-            {
-                return _name;
-            }
-        }
-
-        /// <summary>
-        /// Gets the unique name of the member.
-        /// </summary>
-        public string UniqueName
-        {
-            get
-            {
-                return _uniqueName;
-            }
-        }
-
-        /// <summary>
-        /// Gets the caption of the member.
-        /// </summary>
-        public string Caption
-        {
-            get
-            {
-                return _caption;
-            }
-        }
 
         /// <summary>
         /// Gets the unique name of the parent member.

@@ -13,7 +13,6 @@ namespace Infragistics.Olap.Data.Xmla.SqlAnalysisServices2008
         private readonly CubeType _cubeType;
         private readonly string _catalogName;
         private readonly DateTime _lastDataUpdate;
-        private readonly DateTime _lastSchemaUpdate;
         private readonly Collection<KeyPerformanceIndicator> _keyPerformanceIndicators = new Collection<KeyPerformanceIndicator>();
 
         #endregion Fields
@@ -36,7 +35,6 @@ namespace Infragistics.Olap.Data.Xmla.SqlAnalysisServices2008
             _cubeType = type;
             _catalogName = catalogName;
             _lastDataUpdate = lastDataUpdate;
-            _lastSchemaUpdate = lastSchemaUpdate;
         }
 
         #endregion Ctors
@@ -73,17 +71,6 @@ namespace Infragistics.Olap.Data.Xmla.SqlAnalysisServices2008
             get
             {
                 return _lastDataUpdate;
-            }
-        }
-
-        /// <summary>
-        /// Gets when the schema of the cube was last updated.
-        /// </summary>
-        public DateTime LastSchemaUpdate
-        {
-            get
-            {
-                return _lastSchemaUpdate;
             }
         }
 

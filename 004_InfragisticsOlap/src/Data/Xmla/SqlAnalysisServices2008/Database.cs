@@ -3,17 +3,8 @@ namespace Infragistics.Olap.Data.Xmla.SqlAnalysisServices2008
     /// <summary>
     /// Represents a database, a catalog, of the server.
     /// </summary>
-    public class Database : IDatabase
+    public class Database : Data.Base.OlapElement, IDatabase
     {
-        #region Fields
-
-        private readonly string _name;
-        private readonly string _uniqueName;
-        private readonly string _caption;
-        private readonly string _description;
-
-        #endregion Fields
-
         #region Ctors
 
         /// <summary>
@@ -24,61 +15,10 @@ namespace Infragistics.Olap.Data.Xmla.SqlAnalysisServices2008
         /// <param name="caption">The caption of the database.</param>
         /// <param name="description">The description of the database.</param>
         public Database(string name, string uniqueName, string caption, string description)
+            : base(name, uniqueName, caption, description)
         {
-            _name = name;
-            _uniqueName = uniqueName;
-            _caption = caption;
-            _description = description;
         }
 
         #endregion Ctors
-
-        #region Properties
-
-        /// <summary>
-        /// Gets the name of the database.
-        /// </summary>
-        public string Name
-        {
-            get
-            {
-                return _name;
-            }
-        }
-
-        /// <summary>
-        /// Gets the unique name of the database.
-        /// </summary>
-        public string UniqueName
-        {
-            get
-            {
-                return _uniqueName;
-            }
-        }
-
-        /// <summary>
-        /// Gets the caption of the database.
-        /// </summary>
-        public string Caption
-        {
-            get
-            {
-                return _caption;
-            }
-        }
-
-        /// <summary>
-        /// Gets the description of the database.
-        /// </summary>
-        public string Description
-        {
-            get
-            {
-                return _description;
-            }
-        }
-
-        #endregion Properties
     }
 }

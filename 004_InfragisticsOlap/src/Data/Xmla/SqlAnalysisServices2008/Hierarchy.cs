@@ -5,14 +5,6 @@ namespace Infragistics.Olap.Data.Xmla.SqlAnalysisServices2008
     /// </summary>
     public class Hierarchy : Data.Base.Hierarchy
     {
-        #region Fields
-
-        private readonly string _allMember;
-        private readonly string _displayFolder;
-        private readonly HierarchyOrigin _hierarchyOrigin;
-
-        #endregion Fields
-
         #region Ctors
 
         /// <summary>
@@ -30,48 +22,8 @@ namespace Infragistics.Olap.Data.Xmla.SqlAnalysisServices2008
         public Hierarchy(string name, string uniqueName, string caption, string description, string defaultMember, string allMember, IDimension parentDimension, string displayFolder, HierarchyOrigin origin)
             : base(name, uniqueName, caption, description, defaultMember, parentDimension)
         {
-            _allMember = allMember;
-            _displayFolder = displayFolder;
-            _hierarchyOrigin = origin;
         }
 
         #endregion Ctors
-
-        #region Properties
-
-        /// <summary>
-        /// Gets the unique name of the member that stands for all the members of the hierarchy.
-        /// </summary>
-        public string AllMember
-        {
-            get
-            {
-                return _allMember;
-            }
-        }
-
-        /// <summary>
-        /// Gets the folder the hierarchy is shown in.
-        /// </summary>
-        public string DisplayFolder
-        {
-            get
-            {
-                return _displayFolder;
-            }
-        }
-
-        /// <summary>
-        /// Gets the origin of the hierarchy.
-        /// </summary>
-        public HierarchyOrigin HierarchyOrigin
-        {
-            get
-            {
-                return _hierarchyOrigin;
-            }
-        }
-
-        #endregion Properties
     }
 }

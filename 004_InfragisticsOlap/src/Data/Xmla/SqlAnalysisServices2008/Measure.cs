@@ -7,7 +7,6 @@ namespace Infragistics.Olap.Data.Xmla.SqlAnalysisServices2008
     {
         #region Fields
 
-        private readonly string _defaultFormatString;
         private readonly string _measureGroupName;
         private readonly MeasureAggregator _aggregator;
 
@@ -28,7 +27,6 @@ namespace Infragistics.Olap.Data.Xmla.SqlAnalysisServices2008
         public Measure(string name, string uniqueName, string caption, string description, string defaultFormatString, string measureGroupName, MeasureAggregator aggregator)
             : base(name, uniqueName, caption, description)
         {
-            _defaultFormatString = defaultFormatString;
             _measureGroupName = measureGroupName;
             _aggregator = aggregator;
         }
@@ -36,17 +34,6 @@ namespace Infragistics.Olap.Data.Xmla.SqlAnalysisServices2008
         #endregion Ctors
 
         #region Properties
-
-        /// <summary>
-        /// Gets the format string of the measure's values.
-        /// </summary>
-        public string DefaultFormatString
-        {
-            get
-            {
-                return _defaultFormatString;
-            }
-        }
 
         /// <summary>
         /// Gets the name of the measure group the measure belongs to.

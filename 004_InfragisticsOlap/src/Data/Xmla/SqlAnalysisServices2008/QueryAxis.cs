@@ -17,7 +17,6 @@ namespace Infragistics.Olap.Data.Xmla.SqlAnalysisServices2008
         public QueryAxis(ReadOnlyCollection<IQuerySet> sets, string name)
         {
             Sets = sets;
-            Name = name;
         }
 
         #endregion Ctors
@@ -28,11 +27,6 @@ namespace Infragistics.Olap.Data.Xmla.SqlAnalysisServices2008
         /// Gets the sets of the axis.
         /// </summary>
         public ReadOnlyCollection<IQuerySet> Sets { get; private set; }
-
-        /// <summary>
-        /// Gets the name of the axis.
-        /// </summary>
-        public string Name { get; private set; }
 
         #endregion Properties
     }
