@@ -286,7 +286,7 @@ namespace Infragistics.Controls.Grids
             var separator = ItemsSeparatorProvider.GetSeparator(e.DropTarget);
             if (separator != null)
             {
-                separator.PropertyChanged += this.SeparatorPropertyChanged;
+                separator.PropertyChanged += SeparatorPropertyChanged;
             }
         }
 
@@ -327,7 +327,7 @@ namespace Infragistics.Controls.Grids
                 var separator = ItemsSeparatorProvider.GetSeparator(e.DropTarget);
                 if (separator != null)
                 {
-                    separator.PropertyChanged -= this.SeparatorPropertyChanged;
+                    separator.PropertyChanged -= SeparatorPropertyChanged;
                     separator.Hide();
                 }
 
@@ -365,7 +365,7 @@ namespace Infragistics.Controls.Grids
             var separator = ItemsSeparatorProvider.GetSeparator(e.DropTarget);
             if (separator != null)
             {
-                separator.PropertyChanged -= this.SeparatorPropertyChanged;
+                separator.PropertyChanged -= SeparatorPropertyChanged;
                 separator.Hide();
             }
         }

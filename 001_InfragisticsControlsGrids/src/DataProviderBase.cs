@@ -1,9 +1,7 @@
 using System.Collections.Generic;
-using Infragistics.Olap.Core;
 using System.Collections.ObjectModel;
 using Infragistics.Olap.Data;
 using System.Windows;
-using Infragistics.Olap.Utilities;
 
 namespace Infragistics.Controls.Grids
 {

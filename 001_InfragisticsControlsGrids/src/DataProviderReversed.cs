@@ -1,11 +1,9 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Infragistics.Olap.Core;
 using System.Collections.ObjectModel;
 using Infragistics.Olap.Data;
 using System.Windows;
-using Infragistics.Olap.Utilities;
 
 namespace Infragistics.Controls.Grids
 {

@@ -4,13 +4,10 @@ using System.Windows.Controls;
 using Infragistics.Controls.Grids.Primitives;
 using Infragistics.Olap;
 using Infragistics.Olap.Data;
-using Infragistics.Shared;
 using System.Windows.Controls.Primitives;
 using System.Windows.Media;
 using Infragistics.Collections;
-using Infragistics.Olap.Events;
 using System.Windows.Threading;
-using Infragistics.Olap.Core;
 
 
 namespace Infragistics.Controls.Grids

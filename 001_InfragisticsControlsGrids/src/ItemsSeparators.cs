@@ -503,7 +503,7 @@ namespace Infragistics.Controls.Grids
                 // lower half after it. Example with three children 20 high at Y 0, 20 and 40:
                 // mouse Y 25 gives index 1 with the line at 20, Y 35 gives 2 at 40, and Y 70 gives
                 // 3 at 60, each offset times zoom.
-                foreach (var child in panel.Children)
+                foreach (UIElement child in panel.Children)
                 {
                     dragElement = child;
 
@@ -582,7 +582,7 @@ namespace Infragistics.Controls.Grids
             }
             else
             {
-                foreach (var child in panel.Children)
+                foreach (UIElement child in panel.Children)
                 {
                     dragElement = child;
 

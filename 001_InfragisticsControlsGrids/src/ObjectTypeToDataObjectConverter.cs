@@ -3,7 +3,6 @@ using System.ComponentModel;
 using System.Windows;
 using System.Windows.Data;
 using Infragistics.Olap;
-using Infragistics.Olap.Core;
 using Infragistics.Olap.Data;
 using Infragistics.Olap.Data.Base;
 

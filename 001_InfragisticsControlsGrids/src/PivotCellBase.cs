@@ -1,6 +1,5 @@
 using System;
 using Infragistics.Controls.Grids.Primitives;
-using Infragistics.Olap.Events;
 using System.Windows;
 
 namespace Infragistics.Controls.Grids

@@ -309,7 +309,7 @@ namespace Infragistics.Controls.Grids
 		{
 			// Returns early when resizing is switched off, but only if a cell is attached.
 			if (this.Cell != null &&
-				(this.ColumnResizingSettings == null || this.ColumnResizingSettings.AllowColumnResizing == PivotColumnResizingType.None))
+				(this.ColumnResizingSettings == null || this.ColumnResizingSettings.AllowColumnResizing == PivotColumnResizingType.Disabled))
 			{
 				return;
 			}
@@ -404,7 +404,9 @@ namespace Infragistics.Controls.Grids
 		
 		protected internal static Rect GetBoundsOfElement(FrameworkElement element, UIElement relativeElement)
 		{
-			GeneralTransform transform = element.TransformToVisual(relativeElement);
+			// A null relative element means the root visual, the element that GetPosition(null)
+			// measures against.
+			GeneralTransform transform = element.TransformToVisual(relativeElement ?? Infragistics.PlatformProxy.GetRootVisual(element));
 			MatrixTransform matrixTransform = transform as MatrixTransform;
 			if (matrixTransform != null)
 			{
@@ -589,7 +591,7 @@ namespace Infragistics.Controls.Grids
 				if (column != null &&
 					column.IsResizable &&
 					this.ShowResizingArrow &&
-					this.ColumnResizingSettings.AllowColumnResizing != PivotColumnResizingType.None)
+					this.ColumnResizingSettings.AllowColumnResizing != PivotColumnResizingType.Disabled)
 				{
 					Rect bounds = GetBoundsOfElement(this, null);
 					Point mousePosition = e.GetPosition(null);

@@ -33,6 +33,8 @@ namespace Infragistics.Controls.Grids
             // The popup hosts the indicator so it can be drawn above the grid content during a
             // drag.
             _indicatorContainer = new Popup();
+            // The offsets are worked out relative to the data rows panel that hosts the popup.
+            _indicatorContainer.Placement = PlacementMode.Relative;
             _indicator = new PivotResizingIndicator();
             _indicatorContainer.Child = _indicator;
 

@@ -3,11 +3,9 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
 using Infragistics.Controls.Primitives;
-using Infragistics.Shared;
 using Infragistics.Olap;
 using Infragistics.Controls.Menus.Primitives;
 using Infragistics.Olap.Data;
-using Infragistics.Olap.Events;
 using Infragistics.Controls.Grids.Primitives;
 
 namespace Infragistics.Controls.Grids

@@ -6,7 +6,6 @@ using Infragistics.Olap;
 using Infragistics.Olap.Data;
 using System.ComponentModel;
 using System.Windows;
-using Infragistics.Olap.PivotView;
 using Infragistics.Controls.Grids;
 
 

@@ -2,12 +2,9 @@ using System.Windows;
 using System.Windows.Media;
 using Infragistics.Collections;
 using Infragistics.Olap;
-using Infragistics.Olap.Core;
 using Infragistics.Olap.Data;
-using Infragistics.Shared;
 using Infragistics.Controls.Grids.Primitives;
 using System.Windows.Controls;
-using Infragistics.Olap.Events;
 using System.Collections.ObjectModel;
 
 namespace Infragistics.Controls.Grids
@@ -102,7 +99,7 @@ namespace Infragistics.Controls.Grids
                         //  If the event was canceled, we need to bring back the element
                         //  to the way it was, from the visualization standpoint.
                         if (this.Control != null && this.Control is PivotHeaderCellControl)
-                            ((this.Control as PivotHeaderCellControl).IsExpanded = !value);
+                            (this.Control as PivotHeaderCellControl).IsExpanded = !value;
                     }
                 }
             }

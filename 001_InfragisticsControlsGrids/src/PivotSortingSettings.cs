@@ -118,7 +118,7 @@ namespace Infragistics.Controls.Grids
         /// Identifies the MultiSortingKeyProperty dependency property.
         /// </summary>
         public static readonly DependencyProperty MultiSortingKeyProperty =
-            DependencyProperty.Register("PivotMultiSortingKey",
+            DependencyProperty.Register("MultiSortingKey",
             typeof(PivotMultiSortingKey),
             typeof(PivotSortingSettings), new PropertyMetadata(PivotMultiSortingKey.Control, MultiSortingKeyChanged));
 
@@ -139,13 +139,13 @@ namespace Infragistics.Controls.Grids
         }
 
         /// <summary>
-        /// The notification name matches the registered name "PivotMultiSortingKey" rather than the
-        /// CLR property name, so listeners must use that string.
+        /// The notification name matches the registered name and the CLR property name,
+        /// "MultiSortingKey".
         /// </summary>
         private static void MultiSortingKeyChanged(DependencyObject obj, DependencyPropertyChangedEventArgs e)
         {
             PivotSortingSettings pivotSortingSettings = (PivotSortingSettings)obj;
-            pivotSortingSettings.OnPropertyChanged("PivotMultiSortingKey");
+            pivotSortingSettings.OnPropertyChanged("MultiSortingKey");
         }
         #endregion //MultiSortingKey
 

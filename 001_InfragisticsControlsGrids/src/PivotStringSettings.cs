@@ -70,7 +70,7 @@ namespace Infragistics.Controls.Grids
 		/// </summary>
 		/// <seealso cref="ColumnsAreaBackgroundText"/>
 		/// <seealso cref="OnColumnsAreaBackgroundTextChanged"/>
-		public static readonly DependencyProperty ColumnsAreaBackgroundTextProperty = DependencyProperty.Register("NavigationPaneOptionsDialogTitle",
+		public static readonly DependencyProperty ColumnsAreaBackgroundTextProperty = DependencyProperty.Register("ColumnsAreaBackgroundText",
 			typeof(string),
 			typeof(PivotStringSettings),
 			new PropertyMetadata(ColumnsAreaBackgroundTextDefault, OnColumnsAreaBackgroundTextChanged));
@@ -83,13 +83,11 @@ namespace Infragistics.Controls.Grids
 			// Get the instance of this object (will be the target of the Binding).
 			PivotStringSettings instance = target as PivotStringSettings;
 
-			// The property is registered under the name "NavigationPaneOptionsDialogTitle", yet
-			// this notice is raised as "ColumnsAreaBackgroundText", the name bindings to the CLR
-			// property expect.
+			// The notice is raised as "ColumnsAreaBackgroundText", the name the property is
+			// registered under and the name bindings to the CLR property expect.
 			if (null != instance)
 			{
-				// This name must stay equal to the CLR property name for bindings to refresh,
-				// whatever name the dependency property is registered under.
+				// This name must stay equal to the CLR property name for bindings to refresh.
 				instance.OnPropertyChanged("ColumnsAreaBackgroundText");
 			}
 		}
@@ -858,7 +856,7 @@ namespace Infragistics.Controls.Grids
 		{
 			get
 			{
-				// Key matches the property name, not the registered dependency property name.
+				// Key matches the property name.
 				return Resources.GetString("ColumnsAreaBackgroundText");
 			}
 		}

@@ -89,9 +89,8 @@ namespace Infragistics.Controls.Grids
                 return null;
             }
 
-            // The loop bound of -1 lets control reach index -1, which the member lookups below
-            // index directly.
-            for (int i = rowTuple.Members.Count - 1; i >= -1; i--)
+            // Returns null when every member is skipped, as the column provider does.
+            for (int i = rowTuple.Members.Count - 1; i >= 0; i--)
             {
                 var tupleBefore = tupleIndex - 1 < 0 ? null : this.AxisTuples[tupleIndex - 1];
                 var tupleAfter = tupleIndex + 1 >= this.AxisTuples.Count ? null : this.AxisTuples[tupleIndex + 1];

@@ -30,10 +30,9 @@ namespace Infragistics.Controls.Grids
 
             Collection<ITuple> tuples = new Collection<ITuple>();
             int i = startIndex;
-            // count is capped at the axis size only, not at the axis size minus startIndex, so the
-            // caller must keep startIndex + count within AxisTuples.
-            int c = AxisTuples.Count < count? AxisTuples.Count : count;
-            c += startIndex;
+            // The end is capped at the axis size, so a page running past the last tuple just gets
+            // fewer tuples.
+            int c = AxisTuples.Count < startIndex + count ? AxisTuples.Count : startIndex + count;
             for (; i < c; i++)
             {
                 tuples.Add(AxisTuples[i]);

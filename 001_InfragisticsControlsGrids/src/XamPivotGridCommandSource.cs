@@ -3,7 +3,6 @@ using Infragistics.Olap.Data;
 using System.Windows;
 using System.Windows.Input;
 using Infragistics.Controls.Menus;
-using Infragistics.Olap.Helpers;
 using System.Collections.Generic;
 using System.Linq;
 

@@ -113,6 +113,7 @@ namespace Infragistics.Controls.Grids
             );
 
         private DependencyObject _associatedObject;
+        private string _registeredEventName;
 
         /// <summary>
         /// The internal constructor keeps derivation inside this assembly; each trigger gets its
@@ -182,6 +183,7 @@ namespace Infragistics.Controls.Grids
 
             if (this.AssociatedObject != null)
             {
+                this._registeredEventName = eventName;
                 EventInfo evt = this.AssociatedObject.GetType().GetEvent(eventName);
 
                 if (evt != null && evt.EventHandlerType != null)
@@ -196,12 +198,13 @@ namespace Infragistics.Controls.Grids
         }
 
         /// <summary>
-        /// Builds a new delegate instead of keeping the registered one; removal still matches
-        /// because delegates with the same target and method compare equal.
+        /// Removes the handler from the event it was registered on, which is still the old one
+        /// while EventName changes. Builds a new delegate instead of keeping the registered one;
+        /// removal still matches because delegates with the same target and method compare equal.
         /// </summary>
         private void UnregisterEvent()
         {
-            string eventName = this.ResolveEventName();
+            string eventName = this._registeredEventName;
 
             if (this.AssociatedObject != null)
             {

@@ -1,7 +1,6 @@
 using System.Windows.Input;
 using Infragistics.Controls.Grids.Primitives;
 using Infragistics.Olap.Data;
-using Infragistics.Olap.Core;
 using System.Windows.Controls;
 using System.Windows;
 using Infragistics.Olap;

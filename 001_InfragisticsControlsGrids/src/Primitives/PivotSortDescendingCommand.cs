@@ -1,7 +1,6 @@
 using Infragistics.Controls.Grids.Primitives;
 using Infragistics.Olap.Data;
 using Infragistics.Olap;
-using Infragistics.Olap.Core;
 
 namespace Infragistics.Controls.Grids.Primitives
 {

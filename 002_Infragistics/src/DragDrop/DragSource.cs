@@ -68,7 +68,7 @@ namespace Infragistics.DragDrop
 		/// <summary>
 		/// Gets the channels of the drag; it reaches only the drop targets that take one of them.
 		/// </summary>
-		public ObservableCollection<string> DragChannels { get; private set; }
+		public ObservableCollection<string> DragChannels { get; }
 
 		/// <summary>
 		/// Gets the element the drag source is attached to.

@@ -66,7 +66,7 @@ namespace Infragistics.DragDrop
 		/// <summary>
 		/// Gets the channels the target takes drops from.
 		/// </summary>
-		public ObservableCollection<string> DropChannels { get; private set; }
+		public ObservableCollection<string> DropChannels { get; }
 
 		/// <summary>
 		/// Gets the element the target is attached to.
