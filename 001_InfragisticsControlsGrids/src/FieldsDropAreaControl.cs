@@ -171,16 +171,25 @@ namespace Infragistics.Controls.Grids
 
         #region Base Class Overrides
 
+        /// <summary>
+        /// Each field is shown by a <see cref="FieldItemControl"/>.
+        /// </summary>
         protected override DependencyObject GetContainerForItemOverride()
         {
             return new FieldItemControl();
         }
 
+        /// <summary>
+        /// A <see cref="FieldItemControl"/> placed in the area is its own container.
+        /// </summary>
         protected override bool IsItemItsOwnContainerOverride(object item)
         {
             return item is FieldItemControl;
         }
 
+        /// <summary>
+        /// Tells the field's control which area shows it.
+        /// </summary>
         protected override void PrepareContainerForItemOverride(DependencyObject element, object item)
         {
             base.PrepareContainerForItemOverride(element, item);

@@ -110,7 +110,8 @@ namespace Infragistics.Controls.Grids
         #region Public methods
 
         /// <summary>
-        /// Sorts the rows by this column. A handler of <see cref="XamPivotGrid.ColumnSorting"/> can
+        /// Sorts the rows by this column, or with <see cref="PivotSortDirection.None"/> takes the
+        /// column out of the sort. A handler of <see cref="XamPivotGrid.ColumnSorting"/> can
         /// cancel it; otherwise the data source is asked to sort and
         /// <see cref="XamPivotGrid.ColumnSorted"/> is raised with the previous direction.
         /// </summary>
@@ -126,7 +127,15 @@ namespace Infragistics.Controls.Grids
             PivotSortDirection previousSortDirection = this._isSorted;
             this._isSorted = sortDirection;
 
-            this.GridLayout.InvalidateSort(this, sortDirection, addToExistingSort);
+            if (sortDirection == PivotSortDirection.None)
+            {
+                this.RemoveSort(addToExistingSort);
+            }
+            else
+            {
+                this.GridLayout.InvalidateSort(this, sortDirection, addToExistingSort);
+            }
+
             this.GridLayout.Grid.OnColumnSorted(this, previousSortDirection);
 
             // The headers are measured again, so they show the new sort state.
@@ -151,6 +160,40 @@ namespace Infragistics.Controls.Grids
             this._isSelected = isSelected;
 
             GridLayout.Grid.InvalidateScrollPanel();
+        }
+
+        #endregion
+
+        #region Private methods
+
+        /// <summary>
+        /// The layout passes no None to the data source, so the column's sort descriptor is
+        /// removed here (all of them unless the other columns keep their sort) and the data
+        /// source queries again when that changed its sort.
+        /// </summary>
+        private void RemoveSort(bool keepOtherSorts)
+        {
+            ISortableOlapDatasource dataSource = this.GridLayout.Grid.DataSource as ISortableOlapDatasource;
+            if (dataSource == null)
+            {
+                return;
+            }
+
+            int count = dataSource.SortDescriptors.Count;
+
+            if (keepOtherSorts)
+            {
+                dataSource.SortDescriptors.Remove(this.GridLayout.Result.ColumnAxis.Tuples[this.Index]);
+            }
+            else
+            {
+                dataSource.SortDescriptors.Clear();
+            }
+
+            if (dataSource.SortDescriptors.Count != count)
+            {
+                this.GridLayout.Grid.DataSource.RefreshGrid();
+            }
         }
 
         #endregion

@@ -268,7 +268,9 @@ namespace Infragistics.Controls.Grids
         {
             base.OnCellDragging(type);
 
-            if (PivotDragSelectType.Column != type)
+            // Only a drag that started on a cell selects cells; a row or column drag crossing the
+            // data cells is left to its headers, as a plain row or column press clears the cells.
+            if (PivotDragSelectType.Cell == type)
                 this.Grid.SelectCell(this, PivotInvokeAction.MouseMove);
         }
 

@@ -1331,8 +1331,10 @@ namespace Infragistics.Controls.Grids
                     if (_dragSelectType != PivotDragSelectType.None)
                     {
                         // Capture is taken only for drags, so the pointer can leave the grid and
-                        // still feed OnMouseMove and the auto-scroll timer.
-                        _isMouseCaptured = this.CaptureMouse();
+                        // still feed OnMouseMove and the auto-scroll timer. It covers the grid's
+                        // subtree, so over the grid the events still come from the cell under
+                        // the pointer, which drag selection and the click on release need.
+                        _isMouseCaptured = Mouse.Capture(this, CaptureMode.SubTree);
                     }
                     this._doubleClickCell = this._mouseDownCell = ctrl.Cell;
                 }
