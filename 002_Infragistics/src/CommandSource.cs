@@ -13,8 +13,8 @@ namespace Infragistics
 	/// <remarks>
 	/// <para class="body">When <see cref="EventName"/> is raised, the source resolves its command and offers it to the targets
 	/// that support it: first the element and its ancestors that are <see cref="ICommandTarget"/>s, then the targets registered with
-	/// <see cref="CommandSourceManager"/>. Each target gives the parameter (unless <see cref="Parameter"/> is set), and the command runs
-	/// against the targets in turn until one of them sets <see cref="Handled"/>. With no target the command runs once with <see cref="Parameter"/>.</para>
+	/// <see cref="CommandSourceManager"/>. Each target gives the parameter, and the command runs against the targets in turn until one
+	/// of them sets <see cref="Handled"/>. With no target the command runs once without a parameter.</para>
 	/// </remarks>
 	public abstract class CommandSource : DependencyObject
 	{
@@ -58,25 +58,6 @@ namespace Infragistics
 		}
 
 		#endregion //EventName
-
-		#region Parameter
-
-		/// <summary>
-		/// Identifies the <see cref="Parameter"/> dependency property.
-		/// </summary>
-		public static readonly DependencyProperty ParameterProperty = DependencyProperty.Register(
-			"Parameter", typeof(object), typeof(CommandSource), new PropertyMetadata(null));
-
-		/// <summary>
-		/// Gets or sets an explicit parameter for the command. When it is null, each target gives the parameter.
-		/// </summary>
-		public object Parameter
-		{
-			get { return this.GetValue(ParameterProperty); }
-			set { this.SetValue(ParameterProperty, value); }
-		}
-
-		#endregion //Parameter
 
 		/// <summary>
 		/// Gets the command this source runs, resolved on first use by <see cref="ResolveCommand"/>.
@@ -206,7 +187,7 @@ namespace Infragistics
 			foreach (ICommandTarget target in this.ResolveTargets(command))
 			{
 				targetFound = true;
-				this.ExecuteCommand(command, this.Parameter ?? target.GetParameter(this));
+				this.ExecuteCommand(command, target.GetParameter(this));
 				if (this.Handled)
 				{
 					return;
@@ -215,7 +196,7 @@ namespace Infragistics
 
 			if (!targetFound)
 			{
-				this.ExecuteCommand(command, this.Parameter);
+				this.ExecuteCommand(command, null);
 			}
 		}
 
@@ -237,14 +218,11 @@ namespace Infragistics
 				commandBase.CommandSource = this;
 			}
 
-			object parameter = this.Parameter;
-			if (parameter == null)
+			object parameter = null;
+			foreach (ICommandTarget target in this.ResolveTargets(command))
 			{
-				foreach (ICommandTarget target in this.ResolveTargets(command))
-				{
-					parameter = target.GetParameter(this);
-					break;
-				}
+				parameter = target.GetParameter(this);
+				break;
 			}
 
 			this.ParameterResolved = parameter;

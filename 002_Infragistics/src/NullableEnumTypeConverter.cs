@@ -20,14 +20,6 @@ namespace Infragistics
 		}
 
 		/// <summary>
-		/// Returns whether the converter converts to the given type; it converts to strings.
-		/// </summary>
-		public override bool CanConvertTo(ITypeDescriptorContext context, Type destinationType)
-		{
-			return destinationType == typeof(string) || base.CanConvertTo(context, destinationType);
-		}
-
-		/// <summary>
 		/// Converts a string to a nullable <typeparamref name="T"/>.
 		/// </summary>
 		public override object ConvertFrom(ITypeDescriptorContext context, CultureInfo culture, object value)
@@ -44,20 +36,7 @@ namespace Infragistics
 				return null;
 			}
 
-			return (T?)(T)Enum.Parse(typeof(T), text, true);
-		}
-
-		/// <summary>
-		/// Converts a nullable <typeparamref name="T"/> to a string; null gives an empty string.
-		/// </summary>
-		public override object ConvertTo(ITypeDescriptorContext context, CultureInfo culture, object value, Type destinationType)
-		{
-			if (destinationType == typeof(string))
-			{
-				return value == null ? string.Empty : value.ToString();
-			}
-
-			return base.ConvertTo(context, culture, value, destinationType);
+			return Enum.Parse(typeof(T), text, true);
 		}
 	}
 }

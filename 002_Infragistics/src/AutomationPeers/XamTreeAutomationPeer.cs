@@ -25,7 +25,7 @@ namespace Infragistics.AutomationPeers
 		protected override List<AutomationPeer> GetChildrenCore()
 		{
 			List<AutomationPeer> items = new List<AutomationPeer>(OwningWebTree.Items.Count);
-			foreach (XamTreeItem item in OwningWebTree.Items)
+			foreach (XamTreeItem item in OwningWebTree.XamTreeItems)
 			{
 				AutomationPeer currentItem = FrameworkElementAutomationPeer.FromElement(item);
 				if (currentItem == null)

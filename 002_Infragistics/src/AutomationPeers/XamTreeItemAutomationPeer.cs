@@ -50,9 +50,9 @@ namespace Infragistics.AutomationPeers
 			// Items.Count only presizes the list; the result can be shorter when a child has no
 			// peer.
 			var items = new List<AutomationPeer>(this.OwningTreeItem.Items.Count);
-			// Each entry in Items is cast to UIElement, so this assumes the item's Items hold
-			// elements rather than plain data objects.
-			foreach (UIElement owningItem in this.OwningTreeItem.Items)
+			// XamTreeItems gives the container of each entry in Items, also when Items holds
+			// plain data objects.
+			foreach (UIElement owningItem in this.OwningTreeItem.XamTreeItems)
 			{
 				// Reuses a peer already made for the child so clients see one stable peer per
 				// element; a child that yields no peer is left out of the list.

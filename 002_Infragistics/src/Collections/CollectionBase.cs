@@ -16,7 +16,7 @@ namespace Infragistics.Collections
 	/// through the hooks raise <see cref="CollectionChanged"/>.</para>
 	/// </remarks>
 	/// <typeparam name="T">The item type.</typeparam>
-	public abstract class CollectionBase<T> : IList<T>, ICollectionBase
+	public abstract class CollectionBase<T> : IList<T>, ICollectionBase, IDisposable
 	{
 		#region Members
 
@@ -262,28 +262,11 @@ namespace Infragistics.Collections
 		/// </summary>
 		public void Dispose()
 		{
-			this.Dispose(true);
-			GC.SuppressFinalize(this);
+			_items.Clear();
+			this.CollectionChanged = null;
 		}
 
 		#endregion //Public Methods
-
-		#region Protected Dispose
-
-		/// <summary>
-		/// Lets go of the stored items and of the change listeners.
-		/// </summary>
-		/// <param name="disposing">True when called from <see cref="Dispose()"/>.</param>
-		protected virtual void Dispose(bool disposing)
-		{
-			if (disposing)
-			{
-				_items.Clear();
-				this.CollectionChanged = null;
-			}
-		}
-
-		#endregion //Protected Dispose
 
 		#region Private
 

@@ -58,7 +58,7 @@ namespace Infragistics.DragDrop
 		/// Identifies the DropTarget attached property.
 		/// </summary>
 		public static readonly DependencyProperty DropTargetProperty = DependencyProperty.RegisterAttached(
-			"DropTarget", typeof(DropTarget), typeof(DragDropManager), new PropertyMetadata(null, DropTargetChanged));
+			"DropTarget", typeof(DropTarget), typeof(DragDropManager), new PropertyMetadata(null));
 
 		/// <summary>
 		/// Gets the drop target attached to the element.
@@ -74,21 +74,6 @@ namespace Infragistics.DragDrop
 		public static void SetDropTarget(DependencyObject obj, DropTarget value)
 		{
 			obj.SetValue(DropTargetProperty, value);
-		}
-
-		private static void DropTargetChanged(DependencyObject obj, DependencyPropertyChangedEventArgs e)
-		{
-			DropTarget oldTarget = e.OldValue as DropTarget;
-			if (oldTarget != null)
-			{
-				oldTarget.AssociatedObject = null;
-			}
-
-			DropTarget newTarget = e.NewValue as DropTarget;
-			if (newTarget != null)
-			{
-				newTarget.AssociatedObject = obj as UIElement;
-			}
 		}
 
 		#endregion //DropTarget

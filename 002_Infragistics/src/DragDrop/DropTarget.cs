@@ -67,10 +67,5 @@ namespace Infragistics.DragDrop
 		/// Gets the channels the target takes drops from.
 		/// </summary>
 		public ObservableCollection<string> DropChannels { get; }
-
-		/// <summary>
-		/// Gets the element the target is attached to.
-		/// </summary>
-		public UIElement AssociatedObject { get; internal set; }
 	}
 }

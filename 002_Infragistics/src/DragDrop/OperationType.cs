@@ -6,16 +6,6 @@ namespace Infragistics.DragDrop
 	public enum OperationType
 	{
 		/// <summary>
-		/// The dragged data would be copied to the drop target.
-		/// </summary>
-		Copy,
-
-		/// <summary>
-		/// The dragged data would be moved to the drop target.
-		/// </summary>
-		Move,
-
-		/// <summary>
 		/// A drop is not allowed here.
 		/// </summary>
 		DropNotAllowed,

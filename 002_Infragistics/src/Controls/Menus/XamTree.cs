@@ -38,6 +38,8 @@ namespace Infragistics.Controls.Menus
 		private XamTreeItem _mouseOverItem;
 		private XamTreeItemsCollection _xamTreeItems;
 
+		private XamTreeItem _pressedItem;
+		private Point _pressPosition;
 		private bool _isDragging;
 		private XamTreeItem _dragItem;
 		private object _dragContent;
@@ -128,10 +130,21 @@ namespace Infragistics.Controls.Menus
 		}
 
 		/// <summary>
-		/// Moves a running drag of an item.
+		/// Starts the drag of a pressed item once the pointer has moved past the system drag distance, and moves a running drag.
 		/// </summary>
 		protected override void OnMouseMove(MouseEventArgs e)
 		{
+			if (_pressedItem != null)
+			{
+				Vector moved = e.GetPosition(this) - _pressPosition;
+				if (Math.Abs(moved.X) >= SystemParameters.MinimumHorizontalDragDistance || Math.Abs(moved.Y) >= SystemParameters.MinimumVerticalDragDistance)
+				{
+					XamTreeItem item = _pressedItem;
+					_pressedItem = null;
+					this.BeginDrag(item);
+				}
+			}
+
 			if (_isDragging)
 			{
 				this.MoveDrag(e);
@@ -141,7 +154,7 @@ namespace Infragistics.Controls.Menus
 		}
 
 		/// <summary>
-		/// Drops a dragged item.
+		/// Drops a dragged item; a pressed item that was not dragged far enough gives the mouse back.
 		/// </summary>
 		protected override void OnMouseLeftButtonUp(MouseButtonEventArgs e)
 		{
@@ -149,6 +162,11 @@ namespace Infragistics.Controls.Menus
 			{
 				this.EndDrag(true);
 				e.Handled = true;
+			}
+			else if (_pressedItem != null)
+			{
+				_pressedItem = null;
+				this.ReleaseMouseCapture();
 			}
 
 			base.OnMouseLeftButtonUp(e);
@@ -159,9 +177,13 @@ namespace Infragistics.Controls.Menus
 		/// </summary>
 		protected override void OnLostMouseCapture(MouseEventArgs e)
 		{
-			if (_isDragging && e.OriginalSource == this)
+			if (e.OriginalSource == this)
 			{
-				this.EndDrag(false);
+				_pressedItem = null;
+				if (_isDragging)
+				{
+					this.EndDrag(false);
+				}
 			}
 
 			base.OnLostMouseCapture(e);
@@ -525,7 +547,7 @@ namespace Infragistics.Controls.Menus
 
 		#endregion //Public Properties
 
-		#region Internal Properties
+		#region Private Properties
 
 		/// <summary>
 		/// The containers in the registry, copied so that the caller may change the registry.
@@ -535,7 +557,7 @@ namespace Infragistics.Controls.Menus
 			get { return new List<XamTreeItem>(_containers.Values); }
 		}
 
-		#endregion //Internal Properties
+		#endregion //Private Properties
 
 		#region Events
 
@@ -1040,8 +1062,10 @@ namespace Infragistics.Controls.Menus
 		#region Dragging
 
 		/// <summary>
-		/// Starts dragging the item, unless a <see cref="DragStart"/> handler cancels it. The tree takes the mouse until the item is
-		/// dropped (the button is released) or the drag is cancelled (Escape, or the mouse is taken away).
+		/// Takes the mouse for a drag of the pressed item. The drag starts when the pointer has moved past the system drag distance
+		/// (WPF raises a mouse move whenever the mouse is captured, so a plain click must not start it), unless a <see cref="DragStart"/>
+		/// handler cancels it; it runs until the item is dropped (the button is released) or the drag is cancelled (Escape, or the mouse
+		/// is taken away).
 		/// </summary>
 		internal void StartDrag(XamTreeItem item)
 		{
@@ -1050,27 +1074,11 @@ namespace Infragistics.Controls.Menus
 				return;
 			}
 
-			DragStartEventArgs args = new DragStartEventArgs { SourceItem = item.Data ?? item, DragContent = item.Data ?? item };
-			if (this.DragStart != null)
-			{
-				this.DragStart(this, args);
-			}
-
-			if (args.Cancel)
-			{
-				return;
-			}
-
-			_dragItem = item;
-			_dragContent = args.DragContent;
-			_dropTargetItem = null;
-			_dropPosition = null;
-			_refusedTargetItem = null;
-			_isDragging = true;
-
+			_pressedItem = item;
+			_pressPosition = Mouse.GetPosition(this);
 			if (!this.CaptureMouse())
 			{
-				this.EndDrag(false);
+				_pressedItem = null;
 			}
 		}
 
@@ -1216,6 +1224,31 @@ namespace Infragistics.Controls.Menus
 					AddVisibleItems(item, items);
 				}
 			}
+		}
+
+		/// <summary>
+		/// Starts dragging the item, unless a <see cref="DragStart"/> handler cancels it; a cancelled drag gives the mouse back.
+		/// </summary>
+		private void BeginDrag(XamTreeItem item)
+		{
+			DragStartEventArgs args = new DragStartEventArgs { SourceItem = item.Data ?? item, DragContent = item.Data ?? item };
+			if (this.DragStart != null)
+			{
+				this.DragStart(this, args);
+			}
+
+			if (args.Cancel)
+			{
+				this.ReleaseMouseCapture();
+				return;
+			}
+
+			_dragItem = item;
+			_dragContent = args.DragContent;
+			_dropTargetItem = null;
+			_dropPosition = null;
+			_refusedTargetItem = null;
+			_isDragging = true;
 		}
 
 		/// <summary>
