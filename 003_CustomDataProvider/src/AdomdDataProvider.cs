@@ -92,7 +92,7 @@ namespace CustomDataProvider
 						if (adomdCube.CubeType == "Cube")
 						{
 							AddCube(schema, new Cube(adomdCube.CubeName, adomdCube.Caption, adomdCube.Description, CubeType.Cube, adomdCube.CatalogName,
-								adomdCube.LastDataUpdate, adomdCube.LastSchemaUpdate));
+								adomdCube.LastDataUpdate, adomdCube.LastDataUpdate));
 						}
 					}
 				}

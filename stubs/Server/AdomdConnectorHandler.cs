@@ -9,18 +9,16 @@ using System.Xml.Linq;
 namespace StandIn
 {
     /// <summary>
-    /// Answers the AdomdConnector service's operations (SOAP 1.1, action urn:AdomdConnector/&lt;Operation&gt;, parameters
-    /// as unqualified children of the operation element) the way a WCF basicHttpBinding service writes them: the
-    /// result in &lt;Operation&gt;Response/&lt;Operation&gt;Result, data contracts in the AnalysisAccess namespace with their
-    /// members in alphabetical order. A request the stand-in can't answer gets HTTP 500 and a SOAP fault.
+    /// Answers the AdomdConnector service's operations (SOAP 1.1; the body's operation element, named as in the action
+    /// urn:AdomdConnector/&lt;Operation&gt;, holds the parameters as unqualified children) the way a WCF basicHttpBinding
+    /// service writes them: the result in &lt;Operation&gt;Response/&lt;Operation&gt;Result, data contracts in the
+    /// AnalysisAccess namespace with their members in alphabetical order. A request the stand-in can't answer gets
+    /// HTTP 500 and a SOAP fault.
     /// </summary>
     internal sealed class AdomdConnectorHandler
     {
         #region Fields
 
-        private const string ActionPrefix = "urn:AdomdConnector/";
-
-        private static readonly XNamespace SoapNamespace = "http://schemas.xmlsoap.org/soap/envelope/";
         private static readonly XNamespace ContractNamespace = "http://schemas.datacontract.org/2004/07/AnalysisAccess";
         private static readonly XNamespace ArraysNamespace = "http://schemas.microsoft.com/2003/10/Serialization/Arrays";
 
@@ -46,52 +44,27 @@ namespace StandIn
         /// <summary>
         /// Answers one request.
         /// </summary>
-        /// <param name="soapAction">The SOAPAction header, quoted or not.</param>
         /// <param name="requestXml">The SOAP envelope of the request.</param>
         /// <param name="statusCode">The HTTP status code of the answer: 200, or 500 for a fault.</param>
         /// <returns>The SOAP envelope of the answer or of the fault.</returns>
-        public string Handle(string soapAction, string requestXml, out int statusCode)
+        public string Handle(string requestXml, out int statusCode)
         {
-            XElement answer;
             try
             {
-                answer = Dispatch((soapAction ?? string.Empty).Trim('"'), requestXml);
+                string answer = Soap.Write(Answer(Soap.ReadMethod(requestXml)));
                 statusCode = 200;
+                return answer;
             }
             catch (StandInException ex)
             {
-                answer = new XElement(SoapNamespace + "Fault",
-                    new XElement("faultcode", "s:Client"),
-                    new XElement("faultstring", ex.Message));
                 statusCode = 500;
+                return Soap.Write(Soap.Fault("s:Client", ex.Message, null));
             }
-            return new XElement(SoapNamespace + "Envelope",
-                new XAttribute(XNamespace.Xmlns + "s", SoapNamespace),
-                new XElement(SoapNamespace + "Body", answer)).ToString(SaveOptions.DisableFormatting);
         }
 
-        private XElement Dispatch(string action, string requestXml)
+        private XElement Answer(XElement request)
         {
-            if (!action.StartsWith(ActionPrefix, StringComparison.Ordinal))
-            {
-                throw new StandInException("ActionNotSupported", "The action '" + action + "' is not an AdomdConnector operation.");
-            }
-            string operation = action.Substring(ActionPrefix.Length);
-            XElement envelope;
-            try
-            {
-                envelope = XElement.Parse(requestXml);
-            }
-            catch (XmlException ex)
-            {
-                throw new StandInException("MalformedRequest", "The request is not well-formed XML: " + ex.Message);
-            }
-            XElement request = envelope.Elements(SoapNamespace + "Body").Elements().FirstOrDefault();
-            if (request == null || request.Name.LocalName != operation)
-            {
-                throw new StandInException("MalformedRequest", "The request body holds no " + operation + " element.");
-            }
-
+            string operation = request.Name.LocalName;
             object result;
             switch (operation)
             {
@@ -101,7 +74,7 @@ namespace StandIn
                 case "LoadCubes":
                     result = _catalog.Cubes.Select(c => Contract("AdomdCube",
                         "Caption", c.Caption, "CatalogName", _catalog.Name, "CubeName", c.Name, "CubeType", "Cube",
-                        "Description", c.Description, "LastDataUpdate", c.LastDataUpdate, "LastSchemaUpdate", c.LastSchemaUpdate));
+                        "Description", c.Description, "LastDataUpdate", c.LastUpdate));
                     break;
                 case "LoadDimensions":
                     // The measures are not a dimension here: the provider would add them as one.
@@ -125,11 +98,7 @@ namespace StandIn
                     break;
                 case "LoadMeasureGroupDimensions":
                     Cube cube = FindCube(request);
-                    string catalogName = (string)request.Element("catalogName");
-                    if (!string.IsNullOrEmpty(catalogName) && !string.Equals(catalogName, _catalog.Name, StringComparison.OrdinalIgnoreCase))
-                    {
-                        throw new StandInException("UnknownCatalog", "The catalog '" + catalogName + "' does not exist.");
-                    }
+                    _catalog.CheckName((string)request.Element("catalogName"));
                     result = cube.MeasureGroups.Select(g => new XElement(ArraysNamespace + "KeyValueOfstringArrayOfstringty7Ep6D1",
                         new XElement(ArraysNamespace + "Key", g),
                         new XElement(ArraysNamespace + "Value", cube.GetMeasureGroupDimensions(g).Select(d => new XElement(ArraysNamespace + "string", d.UniqueName)))));
@@ -161,7 +130,7 @@ namespace StandIn
                         .Where(m => m != parent && parent.IsSelfOrAncestorOf(m)).Select(MemberContract);
                     break;
                 case "ExecuteCommand":
-                    Cellset cellset = new MdxEvaluator(_catalog).Evaluate((string)request.Element("query") ?? string.Empty);
+                    Cellset cellset = new MdxEvaluator(_catalog).Evaluate((string)request.Element("query"));
                     result = new object[]
                     {
                         new XElement(ContractNamespace + "Axes", cellset.Axes.Select(a => Contract("AxisData",
@@ -173,7 +142,7 @@ namespace StandIn
                                     "UniqueName", m.UniqueName))))))),
                         new XElement(ContractNamespace + "Cells", cellset.Cells.OrderBy(c => c.Ordinal).Select(c => Contract("CellData",
                             "FormattedValue", c.FormattedValue,
-                            "Value", c.Value.HasValue ? new object[] { new XAttribute(XmlaHandler.XsiNamespace + "type", "b:double"), XmlConvert.ToString(c.Value.Value) } : null)))
+                            "Value", c.Value.HasValue ? new object[] { new XAttribute(Soap.XsiNamespace + "type", "b:double"), XmlConvert.ToString(c.Value.Value) } : null)))
                     };
                     break;
                 default:
@@ -184,8 +153,8 @@ namespace StandIn
                 new XElement(operation + "Result",
                     new XAttribute(XNamespace.Xmlns + "a", ContractNamespace),
                     new XAttribute(XNamespace.Xmlns + "c", ArraysNamespace),
-                    new XAttribute(XNamespace.Xmlns + "i", XmlaHandler.XsiNamespace),
-                    new XAttribute(XNamespace.Xmlns + "b", XmlaHandler.XsdNamespace),
+                    new XAttribute(XNamespace.Xmlns + "i", Soap.XsiNamespace),
+                    new XAttribute(XNamespace.Xmlns + "b", Soap.XsdNamespace),
                     result));
         }
 
@@ -194,13 +163,7 @@ namespace StandIn
         /// </summary>
         private Cube FindCube(XElement request)
         {
-            string cubeName = (string)request.Element("cubeName");
-            Cube cube = _catalog.Cubes.FirstOrDefault(c => string.Equals(c.Name, cubeName, StringComparison.OrdinalIgnoreCase));
-            if (cube == null)
-            {
-                throw new StandInException("UnknownCube", "The cube '" + cubeName + "' does not exist in the catalog '" + _catalog.Name + "'.");
-            }
-            return cube;
+            return _catalog.FindCube((string)request.Element("cubeName"));
         }
 
         private static XElement MemberContract(Member m)
@@ -220,7 +183,7 @@ namespace StandIn
             XElement element = new XElement(ContractNamespace + name);
             for (int i = 0; i < membersAndValues.Length; i += 2)
             {
-                object value = membersAndValues[i + 1] ?? new XAttribute(XmlaHandler.XsiNamespace + "nil", "true");
+                object value = membersAndValues[i + 1] ?? new XAttribute(Soap.XsiNamespace + "nil", "true");
                 element.Add(new XElement(ContractNamespace + (string)membersAndValues[i], value));
             }
             return element;

@@ -1,5 +1,7 @@
 // Stand-in for the XMLA server: a catalog (database) of the stand-in's cube model.
+using System;
 using System.Collections.Generic;
+using System.Linq;
 
 namespace StandIn
 {
@@ -40,6 +42,39 @@ namespace StandIn
         /// Gets the cubes of the catalog.
         /// </summary>
         public List<Cube> Cubes { get; private set; }
+
+        #endregion
+
+        #region Methods
+
+        /// <summary>
+        /// Finds a cube by name, ignoring case.
+        /// </summary>
+        /// <param name="name">The cube name.</param>
+        /// <returns>The cube.</returns>
+        /// <exception cref="StandInException">UnknownCube: the catalog has no cube of that name.</exception>
+        public Cube FindCube(string name)
+        {
+            Cube cube = Cubes.FirstOrDefault(c => string.Equals(c.Name, name, StringComparison.OrdinalIgnoreCase));
+            if (cube == null)
+            {
+                throw new StandInException("UnknownCube", "The cube '" + name + "' does not exist in the catalog '" + Name + "'.");
+            }
+            return cube;
+        }
+
+        /// <summary>
+        /// Checks the catalog name a request gives, ignoring case; a request that gives none means this catalog.
+        /// </summary>
+        /// <param name="name">The catalog name, or null or empty.</param>
+        /// <exception cref="StandInException">UnknownCatalog: the name is another catalog's.</exception>
+        public void CheckName(string name)
+        {
+            if (!string.IsNullOrEmpty(name) && !string.Equals(name, Name, StringComparison.OrdinalIgnoreCase))
+            {
+                throw new StandInException("UnknownCatalog", "The catalog '" + name + "' does not exist.");
+            }
+        }
 
         #endregion
     }

@@ -13,12 +13,10 @@ namespace StandIn
         /// <summary>
         /// Initializes a new instance of the <see cref="Cellset"/> class.
         /// </summary>
-        /// <param name="cube">The cube the statement ran on.</param>
         /// <param name="axes">The axes, COLUMNS first.</param>
         /// <param name="cells">All cells, by ordinal.</param>
-        public Cellset(Cube cube, List<CellsetAxis> axes, List<CellsetCell> cells)
+        public Cellset(List<CellsetAxis> axes, List<CellsetCell> cells)
         {
-            Cube = cube;
             Axes = axes;
             Cells = cells;
         }
@@ -26,11 +24,6 @@ namespace StandIn
         #endregion
 
         #region Properties
-
-        /// <summary>
-        /// Gets the cube the statement ran on.
-        /// </summary>
-        public Cube Cube { get; private set; }
 
         /// <summary>
         /// Gets the axes: none, COLUMNS, or COLUMNS and ROWS.

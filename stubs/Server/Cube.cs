@@ -22,12 +22,10 @@ namespace StandIn
         /// <param name="lastUpdate">The time of the last schema and data update.</param>
         public Cube(Catalog catalog, string name, string caption, string description, DateTime lastUpdate)
         {
-            Catalog = catalog;
             Name = name;
             Caption = caption;
             Description = description;
-            LastDataUpdate = lastUpdate;
-            LastSchemaUpdate = lastUpdate;
+            LastUpdate = lastUpdate;
             Dimensions = new List<Dimension>();
             Measures = new List<Measure>();
             Facts = new List<Fact>();
@@ -37,11 +35,6 @@ namespace StandIn
         #endregion
 
         #region Properties
-
-        /// <summary>
-        /// Gets the catalog.
-        /// </summary>
-        public Catalog Catalog { get; private set; }
 
         /// <summary>
         /// Gets the name.
@@ -59,14 +52,9 @@ namespace StandIn
         public string Description { get; private set; }
 
         /// <summary>
-        /// Gets the time of the last data update.
+        /// Gets the time of the last schema and data update.
         /// </summary>
-        public DateTime LastDataUpdate { get; private set; }
-
-        /// <summary>
-        /// Gets the time of the last schema update.
-        /// </summary>
-        public DateTime LastSchemaUpdate { get; private set; }
+        public DateTime LastUpdate { get; private set; }
 
         /// <summary>
         /// Gets the dimensions, the measures dimension included.
@@ -126,16 +114,6 @@ namespace StandIn
         {
             return Hierarchies.SelectMany(h => h.Levels).SelectMany(l => l.Members)
                 .FirstOrDefault(m => string.Equals(m.UniqueName, uniqueName, StringComparison.OrdinalIgnoreCase));
-        }
-
-        /// <summary>
-        /// Finds a hierarchy by unique name, ignoring case.
-        /// </summary>
-        /// <param name="uniqueName">The unique name.</param>
-        /// <returns>The hierarchy, or null.</returns>
-        public Hierarchy FindHierarchy(string uniqueName)
-        {
-            return Hierarchies.FirstOrDefault(h => string.Equals(h.UniqueName, uniqueName, StringComparison.OrdinalIgnoreCase));
         }
 
         /// <summary>

@@ -47,11 +47,7 @@ namespace StandIn
         public Cellset Evaluate(string mdx)
         {
             MdxQuery query = MdxParser.Parse(mdx);
-            _cube = _catalog.Cubes.FirstOrDefault(c => string.Equals(c.Name, query.CubeName, StringComparison.OrdinalIgnoreCase));
-            if (_cube == null)
-            {
-                throw new StandInException("UnknownCube", "The cube '" + query.CubeName + "' does not exist in the catalog '" + _catalog.Name + "'.");
-            }
+            _cube = _catalog.FindCube(query.CubeName);
 
             _calculatedMembers = new Dictionary<string, Member>(StringComparer.OrdinalIgnoreCase);
             foreach (KeyValuePair<string, MdxExpression> definition in query.CalculatedMembers)
@@ -136,7 +132,7 @@ namespace StandIn
                     cells.Add(new CellsetCell(cells.Count, value, formatted));
                 }
             }
-            return new Cellset(_cube, resultAxes, cells);
+            return new Cellset(resultAxes, cells);
         }
 
         /// <summary>

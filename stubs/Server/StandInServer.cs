@@ -12,7 +12,7 @@ namespace StandIn
     /// Serves the stand-in cube over HTTP on 127.0.0.1: XMLA (Discover, Execute) at /xmla and the AdomdConnector
     /// service at /adomd. Each request runs on a thread-pool thread.
     /// </summary>
-    public sealed partial class StandInServer : IDisposable
+    public sealed class StandInServer : IDisposable
     {
         #region Fields
 
@@ -21,6 +21,7 @@ namespace StandIn
 
         private readonly HttpListener _listener;
         private readonly XmlaHandler _xmlaHandler;
+        private readonly AdomdConnectorHandler _adomdHandler;
 
         #endregion
 
@@ -29,26 +30,15 @@ namespace StandIn
         private StandInServer(HttpListener listener, int port, Catalog catalog)
         {
             _listener = listener;
-            Catalog = catalog;
-            Port = port;
             XmlaUri = new Uri("http://127.0.0.1:" + port + XmlaPath);
             AdomdUri = new Uri("http://127.0.0.1:" + port + AdomdPath);
             _xmlaHandler = new XmlaHandler(catalog);
+            _adomdHandler = new AdomdConnectorHandler(catalog);
         }
 
         #endregion
 
         #region Properties
-
-        /// <summary>
-        /// Gets the catalog the server answers from.
-        /// </summary>
-        public Catalog Catalog { get; private set; }
-
-        /// <summary>
-        /// Gets the port the server listens on.
-        /// </summary>
-        public int Port { get; private set; }
 
         /// <summary>
         /// Gets the XMLA endpoint, http://127.0.0.1:port/xmla.
@@ -137,26 +127,21 @@ namespace StandIn
             try
             {
                 string path = context.Request.Url.AbsolutePath.TrimEnd('/');
-                if (string.Equals(path, XmlaPath, StringComparison.OrdinalIgnoreCase) && context.Request.HttpMethod == "POST")
-                {
-                    string body;
-                    using (StreamReader reader = new StreamReader(context.Request.InputStream, Encoding.UTF8))
-                    {
-                        body = reader.ReadToEnd();
-                    }
-                    WriteResponse(context.Response, 200, _xmlaHandler.Handle(body));
-                    return;
-                }
-                bool handled = false;
-                if (string.Equals(path, AdomdPath, StringComparison.OrdinalIgnoreCase))
-                {
-                    ServeAdomd(context, ref handled);
-                }
-                if (!handled)
+                bool isXmla = string.Equals(path, XmlaPath, StringComparison.OrdinalIgnoreCase);
+                if (context.Request.HttpMethod != "POST" || !(isXmla || string.Equals(path, AdomdPath, StringComparison.OrdinalIgnoreCase)))
                 {
                     context.Response.StatusCode = 404;
                     context.Response.Close();
+                    return;
                 }
+                string body;
+                using (StreamReader reader = new StreamReader(context.Request.InputStream, Encoding.UTF8))
+                {
+                    body = reader.ReadToEnd();
+                }
+                int statusCode = 200;
+                string answer = isXmla ? _xmlaHandler.Handle(body) : _adomdHandler.Handle(body, out statusCode);
+                WriteResponse(context.Response, statusCode, answer);
             }
             catch (Exception ex) when (ex is HttpListenerException || ex is IOException || ex is ObjectDisposedException)
             {
@@ -165,19 +150,12 @@ namespace StandIn
         }
 
         /// <summary>
-        /// Answers a request to the AdomdConnector endpoint; the AdomdConnector part of the stand-in implements it.
-        /// </summary>
-        /// <param name="context">The request and its response.</param>
-        /// <param name="handled">Set to true when the response was written.</param>
-        partial void ServeAdomd(HttpListenerContext context, ref bool handled);
-
-        /// <summary>
         /// Writes an XML answer as UTF-8 (no byte-order mark) with the given status code and closes the response.
         /// </summary>
         /// <param name="response">The response.</param>
         /// <param name="statusCode">The HTTP status code.</param>
         /// <param name="xml">The XML text.</param>
-        internal static void WriteResponse(HttpListenerResponse response, int statusCode, string xml)
+        private static void WriteResponse(HttpListenerResponse response, int statusCode, string xml)
         {
             byte[] bytes = new UTF8Encoding(false).GetBytes(xml);
             response.StatusCode = statusCode;

@@ -34,12 +34,12 @@ namespace StandIn
                         new XElement(ns + "Tuple", tuple.Members.Select(member => WriteMember(axis, member))))))));
             XElement cellData = new XElement(ns + "CellData", cellset.Cells.Where(cell => cell.Value.HasValue).Select(cell =>
                 new XElement(ns + "Cell", new XAttribute("CellOrdinal", cell.Ordinal),
-                    new XElement(ns + "Value", new XAttribute(XmlaHandler.XsiNamespace + "type", "xsd:double"),
+                    new XElement(ns + "Value", new XAttribute(Soap.XsiNamespace + "type", "xsd:double"),
                         cell.Value.Value.ToString("R", CultureInfo.InvariantCulture)),
                     new XElement(ns + "FmtValue", cell.FormattedValue))));
             return new XElement(ns + "root",
-                new XAttribute(XNamespace.Xmlns + "xsi", XmlaHandler.XsiNamespace),
-                new XAttribute(XNamespace.Xmlns + "xsd", XmlaHandler.XsdNamespace),
+                new XAttribute(XNamespace.Xmlns + "xsi", Soap.XsiNamespace),
+                new XAttribute(XNamespace.Xmlns + "xsd", Soap.XsdNamespace),
                 axes,
                 cellData);
         }

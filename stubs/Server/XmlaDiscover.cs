@@ -15,14 +15,12 @@ namespace StandIn
     {
         #region Fields
 
-        internal static readonly XNamespace RowsetNamespace = "urn:schemas-microsoft-com:xml-analysis:rowset";
+        private static readonly XNamespace RowsetNamespace = "urn:schemas-microsoft-com:xml-analysis:rowset";
 
-        // The bits of the TREE_OP restriction of MDSCHEMA_MEMBERS (OLE DB for OLAP MDTREEOP_*).
+        // The bits of the TREE_OP restriction of MDSCHEMA_MEMBERS (OLE DB for OLAP MDTREEOP_*) that the client sends,
+        // and SELF, which stands when TREE_OP is absent.
         private const int TreeOpChildren = 1;
-        private const int TreeOpSiblings = 2;
-        private const int TreeOpParent = 4;
         private const int TreeOpSelf = 8;
-        private const int TreeOpDescendants = 16;
         private const int TreeOpAncestors = 32;
 
         private readonly Catalog _catalog;
@@ -54,37 +52,28 @@ namespace StandIn
         public XElement Discover(string requestType, Dictionary<string, string> restrictions, Dictionary<string, string> properties)
         {
             string catalogProperty;
-            if (properties.TryGetValue("Catalog", out catalogProperty) && !string.IsNullOrEmpty(catalogProperty)
-                && !string.Equals(catalogProperty, _catalog.Name, StringComparison.OrdinalIgnoreCase))
-            {
-                throw new StandInException("UnknownCatalog", "The catalog '" + catalogProperty + "' does not exist.");
-            }
+            properties.TryGetValue("Catalog", out catalogProperty);
+            _catalog.CheckName(catalogProperty);
 
             IEnumerable<XElement> rows;
-            string[] columns;
-            Dictionary<string, string> filters = restrictions;
             switch (requestType)
             {
                 case "DBSCHEMA_CATALOGS":
-                    columns = new[] { "CATALOG_NAME" };
                     rows = new[] { Row("CATALOG_NAME", _catalog.Name, "DESCRIPTION", _catalog.Description) };
                     break;
                 case "MDSCHEMA_CUBES":
-                    columns = new[] { "CATALOG_NAME", "CUBE_NAME", "CUBE_TYPE" };
                     rows = _catalog.Cubes.Select(c => Row(
                         "CATALOG_NAME", _catalog.Name, "CUBE_NAME", c.Name, "CUBE_TYPE", "CUBE",
-                        "LAST_SCHEMA_UPDATE", c.LastSchemaUpdate, "LAST_DATA_UPDATE", c.LastDataUpdate,
+                        "LAST_SCHEMA_UPDATE", c.LastUpdate, "LAST_DATA_UPDATE", c.LastUpdate,
                         "DESCRIPTION", c.Description, "CUBE_CAPTION", c.Caption));
                     break;
                 case "MDSCHEMA_DIMENSIONS":
-                    columns = new[] { "CATALOG_NAME", "CUBE_NAME", "DIMENSION_NAME", "DIMENSION_UNIQUE_NAME" };
                     rows = _catalog.Cubes.SelectMany(c => c.Dimensions.Select(d => Row(
                         "CATALOG_NAME", _catalog.Name, "CUBE_NAME", c.Name,
                         "DIMENSION_NAME", d.Name, "DIMENSION_UNIQUE_NAME", d.UniqueName, "DIMENSION_CAPTION", d.Caption,
                         "DIMENSION_TYPE", d.Type, "DESCRIPTION", string.Empty)));
                     break;
                 case "MDSCHEMA_HIERARCHIES":
-                    columns = new[] { "CATALOG_NAME", "CUBE_NAME", "DIMENSION_UNIQUE_NAME", "HIERARCHY_NAME", "HIERARCHY_UNIQUE_NAME" };
                     rows = _catalog.Cubes.SelectMany(c => c.Hierarchies.Select(h => Row(
                         "CATALOG_NAME", _catalog.Name, "CUBE_NAME", c.Name, "DIMENSION_UNIQUE_NAME", h.Dimension.UniqueName,
                         "HIERARCHY_NAME", h.Name, "HIERARCHY_UNIQUE_NAME", h.UniqueName, "HIERARCHY_CAPTION", h.Caption,
@@ -96,63 +85,45 @@ namespace StandIn
                         "HIERARCHY_DISPLAY_FOLDER", string.Empty)));
                     break;
                 case "MDSCHEMA_LEVELS":
-                    columns = new[] { "CATALOG_NAME", "CUBE_NAME", "DIMENSION_UNIQUE_NAME", "HIERARCHY_UNIQUE_NAME", "LEVEL_NAME", "LEVEL_UNIQUE_NAME" };
                     rows = _catalog.Cubes.SelectMany(c => c.Hierarchies.SelectMany(h => h.Levels).Select(l => Row(
                         "CATALOG_NAME", _catalog.Name, "CUBE_NAME", c.Name, "DIMENSION_UNIQUE_NAME", l.Hierarchy.Dimension.UniqueName,
                         "HIERARCHY_UNIQUE_NAME", l.Hierarchy.UniqueName, "LEVEL_NAME", l.Name, "LEVEL_UNIQUE_NAME", l.UniqueName,
-                        "LEVEL_CAPTION", l.Caption, "LEVEL_NUMBER", l.Number, "LEVEL_CARDINALITY", l.Members.Count,
+                        "LEVEL_CAPTION", l.Caption, "LEVEL_NUMBER", l.Number,
                         "DESCRIPTION", string.Empty)));
                     break;
                 case "MDSCHEMA_MEASURES":
-                    columns = new[] { "CATALOG_NAME", "CUBE_NAME", "MEASURE_NAME", "MEASURE_UNIQUE_NAME", "MEASUREGROUP_NAME" };
                     rows = _catalog.Cubes.SelectMany(c => c.Measures.Select(m => Row(
                         "CATALOG_NAME", _catalog.Name, "CUBE_NAME", c.Name, "MEASURE_NAME", m.Name,
                         "MEASURE_UNIQUE_NAME", m.UniqueName, "MEASURE_CAPTION", m.Caption, "MEASURE_AGGREGATOR", m.Aggregator,
                         "DEFAULT_FORMAT_STRING", m.FormatString, "MEASUREGROUP_NAME", m.MeasureGroupName, "DESCRIPTION", string.Empty)));
                     break;
                 case "MDSCHEMA_MEASUREGROUPS":
-                    columns = new[] { "CATALOG_NAME", "CUBE_NAME", "MEASUREGROUP_NAME" };
                     rows = _catalog.Cubes.SelectMany(c => c.MeasureGroups.Select(g => Row(
                         "CATALOG_NAME", _catalog.Name, "CUBE_NAME", c.Name, "MEASUREGROUP_NAME", g,
                         "MEASUREGROUP_CAPTION", g, "DESCRIPTION", string.Empty)));
                     break;
                 case "MDSCHEMA_MEASUREGROUP_DIMENSIONS":
-                    columns = new[] { "CATALOG_NAME", "CUBE_NAME", "MEASUREGROUP_NAME", "DIMENSION_UNIQUE_NAME" };
                     rows = _catalog.Cubes.SelectMany(c => c.MeasureGroups.SelectMany(g => c.GetMeasureGroupDimensions(g).Select(d => Row(
                         "CATALOG_NAME", _catalog.Name, "CUBE_NAME", c.Name, "MEASUREGROUP_NAME", g, "DIMENSION_UNIQUE_NAME", d.UniqueName))));
                     break;
                 case "MDSCHEMA_MEMBERS":
-                    columns = new[]
-                    {
-                        "CATALOG_NAME", "CUBE_NAME", "DIMENSION_UNIQUE_NAME", "HIERARCHY_UNIQUE_NAME", "LEVEL_UNIQUE_NAME",
-                        "LEVEL_NUMBER", "MEMBER_NAME", "MEMBER_UNIQUE_NAME", "PARENT_UNIQUE_NAME", "TREE_OP"
-                    };
                     rows = _catalog.Cubes.SelectMany(c => SelectMembers(c, restrictions).Select(m => Row(
-                        "CATALOG_NAME", _catalog.Name, "CUBE_NAME", c.Name, "DIMENSION_UNIQUE_NAME", m.Hierarchy.Dimension.UniqueName,
-                        "HIERARCHY_UNIQUE_NAME", m.Hierarchy.UniqueName, "LEVEL_UNIQUE_NAME", m.Level.UniqueName,
+                        "CATALOG_NAME", _catalog.Name, "CUBE_NAME", c.Name, "LEVEL_UNIQUE_NAME", m.Level.UniqueName,
                         "LEVEL_NUMBER", m.Level.Number, "MEMBER_NAME", m.Name, "MEMBER_UNIQUE_NAME", m.UniqueName,
                         "MEMBER_CAPTION", m.Caption, "CHILDREN_CARDINALITY", m.Children.Count,
                         "PARENT_UNIQUE_NAME", m.Parent != null ? m.Parent.UniqueName : null)));
-                    // MEMBER_UNIQUE_NAME and TREE_OP together pick the members around the named one: no row filter.
-                    filters = restrictions.Where(r => r.Key != "MEMBER_UNIQUE_NAME" && r.Key != "TREE_OP")
-                        .ToDictionary(r => r.Key, r => r.Value, StringComparer.OrdinalIgnoreCase);
                     break;
                 default:
                     throw new StandInException("UnknownRequestType", "The request type '" + requestType + "' is not supported.");
             }
 
-            foreach (string restriction in restrictions.Keys)
-            {
-                if (!columns.Contains(restriction, StringComparer.OrdinalIgnoreCase))
-                {
-                    throw new StandInException("UnknownRestriction", "The restriction '" + restriction + "' is not supported by " + requestType + ".");
-                }
-            }
+            // MEMBER_UNIQUE_NAME and TREE_OP together pick the members around the named one: no row filter.
+            IEnumerable<KeyValuePair<string, string>> filters = restrictions.Where(r => r.Key != "MEMBER_UNIQUE_NAME" && r.Key != "TREE_OP");
             rows = rows.Where(row => filters.All(r => string.Equals((string)row.Element(RowsetNamespace + r.Key.ToUpperInvariant()), r.Value, StringComparison.OrdinalIgnoreCase)));
 
             return new XElement(RowsetNamespace + "root",
-                new XAttribute(XNamespace.Xmlns + "xsi", XmlaHandler.XsiNamespace),
-                new XAttribute(XNamespace.Xmlns + "xsd", XmlaHandler.XsdNamespace),
+                new XAttribute(XNamespace.Xmlns + "xsi", Soap.XsiNamespace),
+                new XAttribute(XNamespace.Xmlns + "xsd", Soap.XsdNamespace),
                 rows.ToList());
         }
 
@@ -188,14 +159,6 @@ namespace StandIn
                     members.Add(ancestor);
                 }
             }
-            if ((treeOp & TreeOpParent) != 0 && member.Parent != null)
-            {
-                members.Add(member.Parent);
-            }
-            if ((treeOp & TreeOpSiblings) != 0)
-            {
-                members.AddRange((member.Parent != null ? member.Parent.Children : member.Level.Members).Where(m => m != member));
-            }
             if ((treeOp & TreeOpSelf) != 0)
             {
                 members.Add(member);
@@ -204,20 +167,7 @@ namespace StandIn
             {
                 members.AddRange(member.Children);
             }
-            if ((treeOp & TreeOpDescendants) != 0)
-            {
-                AddDescendants(members, member);
-            }
-            return members.Distinct();
-        }
-
-        private static void AddDescendants(List<Member> members, Member member)
-        {
-            foreach (Member child in member.Children)
-            {
-                members.Add(child);
-                AddDescendants(members, child);
-            }
+            return members;
         }
 
         /// <summary>

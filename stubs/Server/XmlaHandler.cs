@@ -2,7 +2,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.Xml;
 using System.Xml.Linq;
 
 namespace StandIn
@@ -15,10 +14,7 @@ namespace StandIn
     {
         #region Fields
 
-        internal static readonly XNamespace SoapNamespace = "http://schemas.xmlsoap.org/soap/envelope/";
-        internal static readonly XNamespace XmlaNamespace = "urn:schemas-microsoft-com:xml-analysis";
-        internal static readonly XNamespace XsiNamespace = "http://www.w3.org/2001/XMLSchema-instance";
-        internal static readonly XNamespace XsdNamespace = "http://www.w3.org/2001/XMLSchema";
+        private static readonly XNamespace XmlaNamespace = "urn:schemas-microsoft-com:xml-analysis";
 
         private readonly XmlaDiscover _discover;
         private readonly Catalog _catalog;
@@ -48,37 +44,23 @@ namespace StandIn
         /// <returns>The SOAP envelope of the answer or of the fault.</returns>
         public string Handle(string requestXml)
         {
-            XElement answer;
             try
             {
-                answer = Dispatch(requestXml);
+                return Soap.Write(Answer(Soap.ReadMethod(requestXml)));
             }
             catch (StandInException ex)
             {
-                answer = CreateFault(ex.Code, ex.Message);
+                return Soap.Write(Soap.Fault("XMLAnalysisError." + ex.Code, ex.Message,
+                    new XElement("detail",
+                        new XElement("Error",
+                            new XAttribute("ErrorCode", ex.Code),
+                            new XAttribute("Description", ex.Message),
+                            new XAttribute("Source", "StandInServer")))));
             }
-            return new XElement(SoapNamespace + "Envelope",
-                new XAttribute(XNamespace.Xmlns + "soap", SoapNamespace),
-                new XElement(SoapNamespace + "Body", answer)).ToString(SaveOptions.DisableFormatting);
         }
 
-        private XElement Dispatch(string requestXml)
+        private XElement Answer(XElement method)
         {
-            XElement envelope;
-            try
-            {
-                envelope = XElement.Parse(requestXml);
-            }
-            catch (XmlException ex)
-            {
-                throw new StandInException("MalformedRequest", "The request is not well-formed XML: " + ex.Message);
-            }
-            XElement body = envelope.Element(SoapNamespace + "Body");
-            XElement method = body != null ? body.Elements().FirstOrDefault() : null;
-            if (envelope.Name != SoapNamespace + "Envelope" || method == null)
-            {
-                throw new StandInException("MalformedRequest", "The request is not a SOAP 1.1 envelope with a method in its body.");
-            }
             if (method.Name == XmlaNamespace + "Discover")
             {
                 string requestType = (string)method.Element(XmlaNamespace + "RequestType") ?? string.Empty;
@@ -89,12 +71,8 @@ namespace StandIn
             }
             if (method.Name == XmlaNamespace + "Execute")
             {
-                XElement statement = method.Elements(XmlaNamespace + "Command").Elements(XmlaNamespace + "Statement").FirstOrDefault();
-                if (statement == null)
-                {
-                    throw new StandInException("MalformedRequest", "The Execute request has no Command/Statement.");
-                }
-                Cellset cellset = new MdxEvaluator(_catalog).Evaluate(statement.Value);
+                string statement = method.Elements(XmlaNamespace + "Command").Elements(XmlaNamespace + "Statement").Select(e => e.Value).FirstOrDefault();
+                Cellset cellset = new MdxEvaluator(_catalog).Evaluate(statement);
                 return new XElement(XmlaNamespace + "ExecuteResponse", new XElement(XmlaNamespace + "return", XmlaCellsetWriter.Write(cellset)));
             }
             throw new StandInException("UnknownMethod", "The method " + method.Name + " is not an XMLA Discover or Execute.");
@@ -115,22 +93,6 @@ namespace StandIn
                 }
             }
             return values;
-        }
-
-        /// <summary>
-        /// Creates the SOAP fault: faultcode, faultstring and an XMLA error in detail, with no namespace declaration
-        /// inside the Fault element.
-        /// </summary>
-        private static XElement CreateFault(string code, string text)
-        {
-            return new XElement(SoapNamespace + "Fault",
-                new XElement("faultcode", "XMLAnalysisError." + code),
-                new XElement("faultstring", text),
-                new XElement("detail",
-                    new XElement("Error",
-                        new XAttribute("ErrorCode", code),
-                        new XAttribute("Description", text),
-                        new XAttribute("Source", "StandInServer"))));
         }
 
         #endregion

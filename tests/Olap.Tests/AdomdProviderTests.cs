@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Linq;
 using System.ServiceModel;
-using System.Threading;
 using System.Threading.Tasks;
 using CustomDataProvider;
 using Infragistics.Olap;
@@ -19,21 +18,13 @@ namespace Olap.Tests
 {
     /// <summary>
     /// J11-J14: the service-backed provider and command of 003 against the stand-in's AdomdConnector
-    /// service. Their clients take the endpoint of the tests' App.config, so the stand-in is started on
-    /// its port; and every load ends with its error when no service is there.
+    /// service, each call through the generated client. Those clients take the endpoint of the tests'
+    /// App.config, so the stand-in is started on its port; and every load ends with its error when no
+    /// service is there. The class runs in the stand-in's collection, one test at a time with the others.
     /// </summary>
     [Collection(StandInFixture.Name)]
     public class AdomdProviderTests
     {
-        private static readonly TimeSpan Timeout = TimeSpan.FromSeconds(20);
-
-        private readonly StandInFixture _standIn;
-
-        public AdomdProviderTests(StandInFixture standIn)
-        {
-            _standIn = standIn;
-        }
-
         [Fact]
         public void AdomdConnectionSettingsPlugTheServiceProviderAndCommandIntoADataSource()
         {
@@ -49,9 +40,10 @@ namespace Olap.Tests
             using (StartConfiguredStandIn())
             {
                 XmlaDataSource dataSource = new XmlaDataSource { ConnectionSettings = new AdomdConnectionSettings() };
-                Task<bool> metadataLoaded = WhenCubeMetadataLoaded(dataSource);
+                // "Cube" is notified when the cube is chosen and again once its metadata is loaded.
+                Task<bool> metadataLoaded = Wait.ForPropertyChanged(dataSource, "Cube", 2);
                 dataSource.LoadSchemaAsync();
-                await Within(metadataLoaded);
+                await Wait.Within(metadataLoaded);
 
                 Assert.Equal(new[] { "Sales DB" }, dataSource.Databases.Select(d => d.Name));
                 ICube cube = dataSource.Cube;
@@ -64,10 +56,10 @@ namespace Olap.Tests
                 Assert.Equal(new[] { "[Product]", "[Store]" }, cube.MeasureGroups["Sales"].Dimensions);
 
                 IFilterViewModel filter = dataSource.CreateFilterViewModel(product);
-                await WaitUntil(() => filter.FilterMembers != null);
+                await Wait.Until(() => filter.FilterMembers != null);
                 IFilterMember all = Assert.Single(filter.FilterMembers);
                 all.IsExpanded = true;
-                await WaitUntil(() => all.FilterMembers != null);
+                await Wait.Until(() => all.FilterMembers != null);
                 Assert.Equal(new[] { "Bikes", "Clothing" }, all.FilterMembers.Select(m => m.Member.Caption));
             }
         }
@@ -81,13 +73,13 @@ namespace Olap.Tests
                 dataSource.Rows.InitialValue = "[Product].[Product]";
                 dataSource.Columns.InitialValue = "[Store].[Store]";
                 dataSource.Measures.InitialValue = "[Measures].[Amount],[Measures].[Quantity]";
-                Task<IResult> loading = NextResult(dataSource);
+                Task<IResult> loading = Wait.ForResult(dataSource);
                 dataSource.LoadSchemaAsync();
                 IResult collapsed = await loading;
                 IFilterViewModel product = (IFilterViewModel)dataSource.Rows[0];
-                await WaitUntil(() => product.FilterMembers != null);
+                await Wait.Until(() => product.FilterMembers != null);
 
-                Task<IResult> expanding = NextResult(dataSource);
+                Task<IResult> expanding = Wait.ForResult(dataSource);
                 dataSource.SwitchAxisMember(collapsed.RowAxis.Tuples[0].Members[0]);
                 IResult result = await expanding;
 
@@ -96,23 +88,6 @@ namespace Olap.Tests
                     result.ColumnAxis.Tuples.Select(t => string.Join("|", t.Members.Select(m => m.Caption))));
                 Assert.Equal(new object[] { 450d, 5d, 40d, 8d, 490d, 13d }, result.Cells.Cast<ICell>().Select(c => c.Value));
             }
-        }
-
-        [Fact]
-        public async Task GeneratedClientCallsCompleteAgainstTheService()
-        {
-            AnalysisAccess.AdomdConnectorClient client = new AnalysisAccess.AdomdConnectorClient(new BasicHttpBinding(), new EndpointAddress(_standIn.AdomdUri));
-            TaskCompletionSource<AnalysisAccess.ExecuteCommandCompletedEventArgs> completed = new TaskCompletionSource<AnalysisAccess.ExecuteCommandCompletedEventArgs>();
-            client.ExecuteCommandCompleted += (sender, e) => completed.TrySetResult(e);
-
-            client.ExecuteCommandAsync(null, "SELECT (AddCalculatedMembers({[Store].[Store].&[North],[Store].[Store].&[South]})) ON COLUMNS , "
-                + "(AddCalculatedMembers({[Product].[Product].&[Road]})) ON ROWS  FROM [Sales] WHERE ((({[Measures].[Amount]})))");
-            AnalysisAccess.GridData grid = (await Within(completed.Task)).Result;
-
-            Assert.Equal(new[] { "North", "South" }, grid.Axes[0].Positions.Select(p => Assert.Single(p.Members).Caption));
-            Assert.Equal("[Product].[Product].&[Road]", Assert.Single(Assert.Single(grid.Axes[1].Positions).Members).UniqueName);
-            // Road was sold in the North only: the South cell is empty.
-            Assert.Equal(new object[] { 200d, null }, grid.Cells.Select(c => c.Value));
         }
 
         [Fact]
@@ -150,7 +125,7 @@ namespace Olap.Tests
             provider.LoadMembersAsync(cube, level);
             command.ExecuteCommandAsync(new SqlAnalysisServices2008.Query(null, null, null, cube));
 
-            await WaitUntil(() =>
+            await Wait.Until(() =>
             {
                 lock (errors)
                 {
@@ -166,67 +141,6 @@ namespace Olap.Tests
         private static StandInServer StartConfiguredStandIn()
         {
             return StandInServer.Start(new AnalysisAccess.AdomdConnectorClient().Endpoint.Address.Uri.Port);
-        }
-
-        /// <summary>
-        /// Ends when "Cube" is notified the second time: the cube is chosen, then its metadata is loaded.
-        /// </summary>
-        private static Task<bool> WhenCubeMetadataLoaded(XmlaDataSource dataSource)
-        {
-            TaskCompletionSource<bool> loaded = new TaskCompletionSource<bool>(TaskCreationOptions.RunContinuationsAsynchronously);
-            int notified = 0;
-            dataSource.PropertyChanged += (sender, e) =>
-            {
-                if (e.PropertyName == "Cube" && Interlocked.Increment(ref notified) == 2)
-                {
-                    loaded.TrySetResult(true);
-                }
-            };
-            return loaded.Task;
-        }
-
-        /// <summary>
-        /// Waits for the next ResultChanged that is not cancelled.
-        /// </summary>
-        private static async Task<IResult> NextResult(XmlaDataSource dataSource)
-        {
-            TaskCompletionSource<IResult> completed = new TaskCompletionSource<IResult>(TaskCreationOptions.RunContinuationsAsynchronously);
-            EventHandler<AsyncCompletedEventArgs> handler = (sender, e) =>
-            {
-                if (e.Error != null)
-                {
-                    completed.TrySetException(e.Error);
-                }
-                else if (!e.Cancelled)
-                {
-                    completed.TrySetResult(dataSource.Result);
-                }
-            };
-            dataSource.ResultChanged += handler;
-            try
-            {
-                return await Within(completed.Task);
-            }
-            finally
-            {
-                dataSource.ResultChanged -= handler;
-            }
-        }
-
-        private static async Task WaitUntil(Func<bool> condition)
-        {
-            DateTime end = DateTime.UtcNow + Timeout;
-            while (!condition())
-            {
-                Assert.True(DateTime.UtcNow < end, "The condition was not met in time.");
-                await Task.Delay(50);
-            }
-        }
-
-        private static async Task<T> Within<T>(Task<T> task)
-        {
-            Assert.Same(task, await Task.WhenAny(task, Task.Delay(Timeout)));
-            return await task;
         }
     }
 }

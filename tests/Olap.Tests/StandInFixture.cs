@@ -30,22 +30,6 @@ namespace Olap.Tests
         public StandInServer Server { get; private set; }
 
         /// <summary>
-        /// Gets the address of the stand-in's XMLA endpoint.
-        /// </summary>
-        public Uri XmlaUri
-        {
-            get { return Server.XmlaUri; }
-        }
-
-        /// <summary>
-        /// Gets the address of the stand-in's AdomdConnector service.
-        /// </summary>
-        public Uri AdomdUri
-        {
-            get { return Server.AdomdUri; }
-        }
-
-        /// <summary>
         /// Stops the server.
         /// </summary>
         public void Dispose()

@@ -19,8 +19,6 @@ namespace Olap.Tests
     [Collection(StandInFixture.Name)]
     public class XmlaPivotTests
     {
-        private static readonly TimeSpan Timeout = TimeSpan.FromSeconds(20);
-
         private readonly StandInFixture _standIn;
 
         public XmlaPivotTests(StandInFixture standIn)
@@ -51,10 +49,10 @@ namespace Olap.Tests
             await LoadAsync(dataSource, r => true);
             IFilterViewModel product = (IFilterViewModel)dataSource.Rows[0];
             IFilterViewModel store = (IFilterViewModel)dataSource.Columns[0];
-            await WaitUntilAsync(() => product.FilterMembers != null && store.FilterMembers != null);
+            await Wait.Until(() => product.FilterMembers != null && store.FilterMembers != null);
             product.FilterMembers.Single().IsExpanded = true;
             store.FilterMembers.Single().IsExpanded = true;
-            await WaitUntilAsync(() => product.FilterMembers.Single().FilterMembers != null && store.FilterMembers.Single().FilterMembers != null);
+            await Wait.Until(() => product.FilterMembers.Single().FilterMembers != null && store.FilterMembers.Single().FilterMembers != null);
 
             IResult result = await RefreshAsync(dataSource);
 
@@ -74,7 +72,7 @@ namespace Olap.Tests
             XmlaDataSource dataSource = CreateDataSource("[Product].[Product]", null, "[Measures].[Amount]");
             await LoadAsync(dataSource, r => true);
             List<AsyncCompletedEventArgs> ends = new List<AsyncCompletedEventArgs>();
-            TaskCompletionSource<bool> second = NewCompletionSource();
+            TaskCompletionSource<bool> second = new TaskCompletionSource<bool>(TaskCreationOptions.RunContinuationsAsynchronously);
             dataSource.ResultChanged += (sender, e) =>
             {
                 lock (ends)
@@ -89,7 +87,7 @@ namespace Olap.Tests
 
             dataSource.RefreshGrid();
             dataSource.RefreshGrid();
-            await WithTimeout(second.Task);
+            await Wait.Within(second.Task);
 
             Assert.True(ends[0].Cancelled);
             Assert.False(ends[1].Cancelled);
@@ -103,15 +101,15 @@ namespace Olap.Tests
             XmlaDataSource dataSource = CreateDataSource("[Product].[Product]", "[Store].[Store]", "[Measures].[Amount]");
             IResult collapsed = await LoadAsync(dataSource, r => true);
             IFilterViewModel product = (IFilterViewModel)dataSource.Rows[0];
-            await WaitUntilAsync(() => product.FilterMembers != null);
+            await Wait.Until(() => product.FilterMembers != null);
             IMember all = collapsed.RowAxis.Tuples[0].Members[0];
 
-            Task<IResult> expanding = NextResultAsync(dataSource);
+            Task<IResult> expanding = Wait.ForResult(dataSource);
             dataSource.SwitchAxisMember(all);
             IResult expanded = await expanding;
             Assert.Equal(new[] { "Bikes", "Clothing", "All Products" }, Captions(expanded.RowAxis));
 
-            Task<IResult> collapsing = NextResultAsync(dataSource);
+            Task<IResult> collapsing = Wait.ForResult(dataSource);
             dataSource.SwitchAxisMember(all);
             Assert.Equal(new[] { "All Products" }, Captions((await collapsing).RowAxis));
 
@@ -130,10 +128,10 @@ namespace Olap.Tests
             IHierarchy hierarchy = dataSource.Cube.Dimensions["[Product]"].Hierarchies["[Product].[Product]"];
 
             IFilterViewModel product = dataSource.CreateFilterViewModel(hierarchy);
-            await WaitUntilAsync(() => product.FilterMembers != null);
+            await Wait.Until(() => product.FilterMembers != null);
             IFilterMember all = Assert.Single(product.FilterMembers);
             all.IsExpanded = true;
-            await WaitUntilAsync(() => all.FilterMembers != null);
+            await Wait.Until(() => all.FilterMembers != null);
             all.FilterMembers.Single(m => m.Member.Caption == "Clothing").IsSelected = false;
             dataSource.Rows.Add(product);
             IResult result = await RefreshAsync(dataSource);
@@ -148,13 +146,13 @@ namespace Olap.Tests
             XmlaDataSource dataSource = CreateDataSource("[Product].[Product]", "[Store].[Store]", "[Measures].[Amount]");
             await LoadAsync(dataSource, r => true);
             IFilterViewModel product = (IFilterViewModel)dataSource.Rows[0];
-            await WaitUntilAsync(() => product.FilterMembers != null);
+            await Wait.Until(() => product.FilterMembers != null);
             product.FilterMembers.Single().IsExpanded = true;
-            await WaitUntilAsync(() => product.FilterMembers.Single().FilterMembers != null);
+            await Wait.Until(() => product.FilterMembers.Single().FilterMembers != null);
             IResult unsorted = await RefreshAsync(dataSource);
             Assert.Equal(new[] { "Bikes", "Clothing", "All Products" }, Captions(unsorted.RowAxis));
 
-            Task<IResult> sorting = NextResultAsync(dataSource);
+            Task<IResult> sorting = Wait.ForResult(dataSource);
             dataSource.Sort(unsorted.ColumnAxis.Tuples[0], SortDirection.Ascending, true);
             IResult sorted = await sorting;
 
@@ -166,14 +164,14 @@ namespace Olap.Tests
         [Fact]
         public async Task FaultFromExecuteReachesExecuteCommandCompletedAsItsError()
         {
-            XmlaCommand command = new XmlaCommand(new XmlaConnection(new XmlaConnectionSettings { ServerUri = _standIn.XmlaUri }));
+            XmlaCommand command = new XmlaCommand(new XmlaConnection(new XmlaConnectionSettings { ServerUri = _standIn.Server.XmlaUri }));
             SqlAnalysisServices2008.Cube cube = new SqlAnalysisServices2008.Cube(
                 "Nowhere", "Nowhere", null, SqlAnalysisServices2008.CubeType.Cube, "Sales DB", DateTime.MinValue, DateTime.MinValue);
-            TaskCompletionSource<ExecuteCommandCompletedEventArgs> completed = new TaskCompletionSource<ExecuteCommandCompletedEventArgs>();
+            TaskCompletionSource<ExecuteCommandCompletedEventArgs> completed = new TaskCompletionSource<ExecuteCommandCompletedEventArgs>(TaskCreationOptions.RunContinuationsAsynchronously);
             command.ExecuteCommandCompleted += (sender, e) => completed.TrySetResult(e);
 
             command.ExecuteCommandAsync(new SqlAnalysisServices2008.Query(null, null, null, cube));
-            ExecuteCommandCompletedEventArgs args = await WithTimeout(completed.Task);
+            ExecuteCommandCompletedEventArgs args = await Wait.Within(completed.Task);
 
             Assert.IsType<FaultException<XmlaSoapFault>>(args.Error);
             Assert.Null(args.Result.RowAxis);
@@ -181,7 +179,7 @@ namespace Olap.Tests
 
         private XmlaDataSource CreateDataSource(string rows, string columns, string measures)
         {
-            XmlaDataSource dataSource = new XmlaDataSource { ServerUri = _standIn.XmlaUri };
+            XmlaDataSource dataSource = new XmlaDataSource { ServerUri = _standIn.Server.XmlaUri };
             dataSource.Rows.InitialValue = rows;
             dataSource.Columns.InitialValue = columns;
             dataSource.Measures.InitialValue = measures;
@@ -195,65 +193,16 @@ namespace Olap.Tests
         /// </summary>
         private static Task<IResult> LoadAsync(XmlaDataSource dataSource, Func<IResult, bool> match)
         {
-            Task<IResult> result = NextResultAsync(dataSource, match);
+            Task<IResult> result = Wait.ForResult(dataSource, match);
             dataSource.LoadSchemaAsync();
             return result;
         }
 
         private static Task<IResult> RefreshAsync(XmlaDataSource dataSource)
         {
-            Task<IResult> result = NextResultAsync(dataSource);
+            Task<IResult> result = Wait.ForResult(dataSource);
             dataSource.RefreshGrid();
             return result;
-        }
-
-        /// <summary>
-        /// Waits for the next ResultChanged that is not cancelled and, when given, whose result matches.
-        /// </summary>
-        private static async Task<IResult> NextResultAsync(XmlaDataSource dataSource, Func<IResult, bool> match = null)
-        {
-            TaskCompletionSource<IResult> completed = new TaskCompletionSource<IResult>(TaskCreationOptions.RunContinuationsAsynchronously);
-            EventHandler<AsyncCompletedEventArgs> handler = (sender, e) =>
-            {
-                if (e.Error != null)
-                {
-                    completed.TrySetException(e.Error);
-                }
-                else if (!e.Cancelled && (match == null || match(dataSource.Result)))
-                {
-                    completed.TrySetResult(dataSource.Result);
-                }
-            };
-            dataSource.ResultChanged += handler;
-            try
-            {
-                return await WithTimeout(completed.Task);
-            }
-            finally
-            {
-                dataSource.ResultChanged -= handler;
-            }
-        }
-
-        private static async Task WaitUntilAsync(Func<bool> condition)
-        {
-            DateTime end = DateTime.UtcNow + Timeout;
-            while (!condition())
-            {
-                Assert.True(DateTime.UtcNow < end, "The condition was not met in time.");
-                await Task.Delay(50);
-            }
-        }
-
-        private static async Task<T> WithTimeout<T>(Task<T> task)
-        {
-            Assert.Same(task, await Task.WhenAny(task, Task.Delay(Timeout)));
-            return await task;
-        }
-
-        private static TaskCompletionSource<bool> NewCompletionSource()
-        {
-            return new TaskCompletionSource<bool>(TaskCreationOptions.RunContinuationsAsynchronously);
         }
 
         private static string[] Captions(IResultAxis axis)

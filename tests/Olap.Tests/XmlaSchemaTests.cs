@@ -4,7 +4,6 @@ using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using System.ServiceModel;
-using System.Threading;
 using System.Threading.Tasks;
 using Infragistics.Olap;
 using Infragistics.Olap.Data;
@@ -84,19 +83,18 @@ namespace Olap.Tests
             IDataProvider provider = dataSource.DataProvider;
             ILevel top = dataSource.Cube.Dimensions["[Product]"].Hierarchies[0].Levels[0];
 
-            await Within(WhenMembersLoaded(provider, top, () => provider.LoadMembersAsync(dataSource.Cube, top)));
+            await Wait.Within(WhenMembersLoaded(provider, top, () => provider.LoadMembersAsync(dataSource.Cube, top)));
             IMember all = Assert.Single(top.Members);
             Assert.Equal("[Product].[Product].[All]", all.UniqueName);
             Assert.Equal(2, all.ChildCount);
 
-            await Within(WhenMembersLoaded(provider, all, () => provider.LoadMembersAsync(dataSource.Cube, all)));
+            await Wait.Within(WhenMembersLoaded(provider, all, () => provider.LoadMembersAsync(dataSource.Cube, all)));
             Assert.Equal(new[] { "Bikes", "Clothing" }, all.Members.Select(m => m.Caption));
             Assert.Equal("Category", all.Members[0].ParentLevel.Name);
 
-            TaskCompletionSource<PrefilteredMemberInfo> ancestors = new TaskCompletionSource<PrefilteredMemberInfo>();
+            TaskCompletionSource<PrefilteredMemberInfo> ancestors = new TaskCompletionSource<PrefilteredMemberInfo>(TaskCreationOptions.RunContinuationsAsynchronously);
             provider.LoadMembers(dataSource.Cube, null, "[Product].[Product].&[Mountain]", 32, (filterViewModel, chain) => ancestors.TrySetResult(chain));
-            await Within(ancestors.Task);
-            PrefilteredMemberInfo chainTop = ancestors.Task.Result;
+            PrefilteredMemberInfo chainTop = await Wait.Within(ancestors.Task);
             Assert.Equal("[Product].[Product].[All]", chainTop.UniqueName);
             Assert.Equal("[Product].[Product].&[Bikes]", chainTop.Child.UniqueName);
             Assert.Equal("[Product].[Product].&[Mountain]", chainTop.Child.Child.UniqueName);
@@ -111,13 +109,12 @@ namespace Olap.Tests
             int closedPort = ((IPEndPoint)listener.LocalEndpoint).Port;
             listener.Stop();
             XmlaDataSource dataSource = new XmlaDataSource { ServerUri = new Uri("http://127.0.0.1:" + closedPort + "/xmla") };
-            TaskCompletionSource<LoadSchemaCompletedEventArgs> completed = new TaskCompletionSource<LoadSchemaCompletedEventArgs>();
+            TaskCompletionSource<LoadSchemaCompletedEventArgs> completed = new TaskCompletionSource<LoadSchemaCompletedEventArgs>(TaskCreationOptions.RunContinuationsAsynchronously);
             dataSource.DataProvider.LoadSchemaCompleted += (sender, e) => completed.TrySetResult(e);
 
             dataSource.LoadSchemaAsync();
 
-            await Within(completed.Task);
-            Assert.IsType<WebException>(completed.Task.Result.Error);
+            Assert.IsType<WebException>((await Wait.Within(completed.Task)).Error);
             Assert.Null(dataSource.Databases);
             Assert.True(dataSource.IsSchemaDirty);
         }
@@ -125,31 +122,31 @@ namespace Olap.Tests
         [Fact]
         public async Task FaultWhileLoadingDimensionsEndsTheLoadWithIt()
         {
-            XmlaDataSource dataSource = new XmlaDataSource { ServerUri = _standIn.XmlaUri };
+            XmlaDataSource dataSource = new XmlaDataSource { ServerUri = _standIn.Server.XmlaUri };
             Cube cube = new Cube("Sales", "Sales", null, CubeType.Cube, "Nowhere", DateTime.MinValue, DateTime.MinValue);
-            TaskCompletionSource<AsyncCompletedEventArgs> completed = new TaskCompletionSource<AsyncCompletedEventArgs>();
+            TaskCompletionSource<AsyncCompletedEventArgs> completed = new TaskCompletionSource<AsyncCompletedEventArgs>(TaskCreationOptions.RunContinuationsAsynchronously);
             dataSource.DataProvider.LoadDimensionsCompleted += (sender, e) => completed.TrySetResult(e);
 
             dataSource.DataProvider.LoadDimensionsAsync(cube);
 
-            await Within(completed.Task);
-            FaultException<XmlaSoapFault> fault = Assert.IsType<FaultException<XmlaSoapFault>>(completed.Task.Result.Error);
+            AsyncCompletedEventArgs end = await Wait.Within(completed.Task);
+            FaultException<XmlaSoapFault> fault = Assert.IsType<FaultException<XmlaSoapFault>>(end.Error);
             Assert.Equal("The catalog 'Nowhere' does not exist.", fault.Reason.ToString());
-            Assert.Same(cube, completed.Task.Result.UserState);
+            Assert.Same(cube, end.UserState);
             Assert.Empty(cube.Dimensions);
         }
 
         [Fact]
         public async Task CubeWhoseMetadataLoadsFailStillEndsItsLoad()
         {
-            XmlaDataSource dataSource = new XmlaDataSource { ServerUri = _standIn.XmlaUri };
+            XmlaDataSource dataSource = new XmlaDataSource { ServerUri = _standIn.Server.XmlaUri };
             Cube cube = new Cube("Sales", "Sales", null, CubeType.Cube, "Nowhere", DateTime.MinValue, DateTime.MinValue);
             // "Cube" is notified when the cube is chosen and again once its four metadata loads have ended.
-            Task loadsEnded = WhenPropertyChanged(dataSource, "Cube", 2);
+            Task<bool> loadsEnded = Wait.ForPropertyChanged(dataSource, "Cube", 2);
 
             dataSource.Cube = cube;
 
-            await Within(loadsEnded);
+            await Wait.Within(loadsEnded);
             Assert.Empty(cube.MeasureGroups);
         }
 
@@ -160,7 +157,7 @@ namespace Olap.Tests
         /// </summary>
         private async Task<XmlaDataSource> LoadAsync(string databaseName)
         {
-            XmlaDataSource dataSource = new XmlaDataSource { ServerUri = _standIn.XmlaUri };
+            XmlaDataSource dataSource = new XmlaDataSource { ServerUri = _standIn.Server.XmlaUri };
             if (databaseName != null)
             {
                 PropertyDescriptor databaseProperty = TypeDescriptor.GetProperties(dataSource)["Database"];
@@ -168,35 +165,18 @@ namespace Olap.Tests
             }
 
             // "Cube" is notified when the first cube is chosen and again once its metadata is loaded.
-            Task metadataLoaded = WhenPropertyChanged(dataSource, "Cube", 2);
+            Task<bool> metadataLoaded = Wait.ForPropertyChanged(dataSource, "Cube", 2);
             dataSource.LoadSchemaAsync();
-            await Within(metadataLoaded);
+            await Wait.Within(metadataLoaded);
             return dataSource;
-        }
-
-        /// <summary>
-        /// Completes when the property has been notified the given number of times.
-        /// </summary>
-        private static Task WhenPropertyChanged(INotifyPropertyChanged source, string propertyName, int times)
-        {
-            TaskCompletionSource<bool> notified = new TaskCompletionSource<bool>();
-            int count = 0;
-            source.PropertyChanged += (sender, e) =>
-            {
-                if (e.PropertyName == propertyName && Interlocked.Increment(ref count) == times)
-                {
-                    notified.TrySetResult(true);
-                }
-            };
-            return notified.Task;
         }
 
         /// <summary>
         /// Starts a members load and completes when the provider reports it for the given level or member.
         /// </summary>
-        private static Task WhenMembersLoaded(IDataProvider provider, object loaded, Action load)
+        private static Task<bool> WhenMembersLoaded(IDataProvider provider, object loaded, Action load)
         {
-            TaskCompletionSource<bool> completed = new TaskCompletionSource<bool>();
+            TaskCompletionSource<bool> completed = new TaskCompletionSource<bool>(TaskCreationOptions.RunContinuationsAsynchronously);
             provider.LoadMembersCompleted += (sender, e) =>
             {
                 if (e.UserState == loaded && e.Error != null)
@@ -210,15 +190,6 @@ namespace Olap.Tests
             };
             load();
             return completed.Task;
-        }
-
-        /// <summary>
-        /// Waits, at most 20 seconds, for the task: a load that never ends fails the test.
-        /// </summary>
-        private static async Task Within(Task task)
-        {
-            Assert.Same(task, await Task.WhenAny(task, Task.Delay(TimeSpan.FromSeconds(20))));
-            await task;
         }
     }
 }

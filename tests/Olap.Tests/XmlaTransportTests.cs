@@ -1,4 +1,3 @@
-using System;
 using System.Linq;
 using System.Reflection;
 using System.ServiceModel;
@@ -31,7 +30,7 @@ namespace Olap.Tests
 
             string[] catalogs = e.Result.Return.Elements(Rowset + "row")
                 .Select(row => (string)row.Element(Rowset + "CATALOG_NAME")).ToArray();
-            Assert.Equal(new[] { _standIn.Server.Catalog.Name }, catalogs);
+            Assert.Equal(new[] { "Sales DB" }, catalogs);
         }
 
         [Fact]
@@ -52,19 +51,18 @@ namespace Olap.Tests
         }
 
         /// <summary>
-        /// Sends the request and waits, at most 20 seconds, for RequestCompleted.
+        /// Sends the request and waits for RequestCompleted.
         /// </summary>
-        private async Task<RequestCompletedEventArgs<DiscoverResponseResult>> RequestAsync(IXmlaSoapMethod method)
+        private Task<RequestCompletedEventArgs<DiscoverResponseResult>> RequestAsync(IXmlaSoapMethod method)
         {
             TaskCompletionSource<RequestCompletedEventArgs<DiscoverResponseResult>> completed =
-                new TaskCompletionSource<RequestCompletedEventArgs<DiscoverResponseResult>>();
-            XmlaSoapWebClient<DiscoverResponseResult> client = new XmlaSoapWebClient<DiscoverResponseResult>(_standIn.XmlaUri);
+                new TaskCompletionSource<RequestCompletedEventArgs<DiscoverResponseResult>>(TaskCreationOptions.RunContinuationsAsynchronously);
+            XmlaSoapWebClient<DiscoverResponseResult> client = new XmlaSoapWebClient<DiscoverResponseResult>(_standIn.Server.XmlaUri);
             client.RequestCompleted += (sender, e) => completed.TrySetResult(e);
 
             client.RequestAsync(method);
 
-            Assert.Same(completed.Task, await Task.WhenAny(completed.Task, Task.Delay(TimeSpan.FromSeconds(20))));
-            return completed.Task.Result;
+            return Wait.Within(completed.Task);
         }
     }
 }

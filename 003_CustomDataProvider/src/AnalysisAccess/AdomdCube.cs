@@ -18,8 +18,6 @@ namespace CustomDataProvider.AnalysisAccess {
         
         private System.DateTime LastDataUpdateField;
         
-        private System.DateTime LastSchemaUpdateField;
-        
         [System.Runtime.Serialization.DataMemberAttribute()]
         public string Caption {
             get {
@@ -94,19 +92,6 @@ namespace CustomDataProvider.AnalysisAccess {
                 if ((this.LastDataUpdateField.Equals(value) != true)) {
                     this.LastDataUpdateField = value;
                     this.RaisePropertyChanged("LastDataUpdate");
-                }
-            }
-        }
-        
-        [System.Runtime.Serialization.DataMemberAttribute()]
-        public System.DateTime LastSchemaUpdate {
-            get {
-                return this.LastSchemaUpdateField;
-            }
-            set {
-                if ((this.LastSchemaUpdateField.Equals(value) != true)) {
-                    this.LastSchemaUpdateField = value;
-                    this.RaisePropertyChanged("LastSchemaUpdate");
                 }
             }
         }
