@@ -671,8 +671,8 @@ namespace Infragistics.Controls.Menus
 		#region Containers
 
 		/// <summary>
-		/// Returns the container of a data item or key: the item itself when it is a <see cref="XamTreeItem"/>, else the registered
-		/// container, else the root container the generator made for it.
+		/// Returns the container of a data item or key: the item itself when it is a <see cref="XamTreeItem"/> (joined to the tree first
+		/// when it was declared and not prepared yet), else the registered container, else the root container the generator made for it.
 		/// </summary>
 		internal XamTreeItem ResolveItem(object item)
 		{
@@ -684,6 +684,11 @@ namespace Infragistics.Controls.Menus
 			XamTreeItem container = item as XamTreeItem;
 			if (container != null)
 			{
+				if (container.XamTree == null)
+				{
+					this.JoinDeclaredItem(container);
+				}
+
 				return container;
 			}
 
@@ -1100,6 +1105,24 @@ namespace Infragistics.Controls.Menus
 			else
 			{
 				base.PrepareContainerForItemOverride(element, item);
+			}
+		}
+
+		/// <summary>
+		/// Prepares a declared item that the generator has not prepared yet (its parent is collapsed, or not laid out yet) as its parent
+		/// would, its parent first, so that it has its tree, parent item and data. An item that is not declared in this tree stays as it is.
+		/// </summary>
+		private void JoinDeclaredItem(XamTreeItem item)
+		{
+			ItemsControl host = ItemsControlFromItemContainer(item);
+			XamTreeItem parent = this.ResolveItem(host as XamTreeItem);
+			if (host == this)
+			{
+				this.CallPrepareContainerForItemOverride(item, item);
+			}
+			else if (parent != null && parent.XamTree == this)
+			{
+				parent.CallPrepareContainerForItemOverride(item, item);
 			}
 		}
 
