@@ -130,19 +130,24 @@ namespace Infragistics.Controls.Menus
 		}
 
 		/// <summary>
+		/// Keeps where a press on the tree or its items began, for <see cref="IsPastDragDistance"/>.
+		/// </summary>
+		protected override void OnPreviewMouseLeftButtonDown(MouseButtonEventArgs e)
+		{
+			_pressPosition = e.GetPosition(this);
+			base.OnPreviewMouseLeftButtonDown(e);
+		}
+
+		/// <summary>
 		/// Starts the drag of a pressed item once the pointer has moved past the system drag distance, and moves a running drag.
 		/// </summary>
 		protected override void OnMouseMove(MouseEventArgs e)
 		{
-			if (_pressedItem != null)
+			if (_pressedItem != null && this.IsPastDragDistance(e))
 			{
-				Vector moved = e.GetPosition(this) - _pressPosition;
-				if (Math.Abs(moved.X) >= SystemParameters.MinimumHorizontalDragDistance || Math.Abs(moved.Y) >= SystemParameters.MinimumVerticalDragDistance)
-				{
-					XamTreeItem item = _pressedItem;
-					_pressedItem = null;
-					this.BeginDrag(item);
-				}
+				XamTreeItem item = _pressedItem;
+				_pressedItem = null;
+				this.BeginDrag(item);
 			}
 
 			if (_isDragging)
@@ -1067,8 +1072,18 @@ namespace Infragistics.Controls.Menus
 		#region Dragging
 
 		/// <summary>
-		/// Takes the mouse for a drag of the pressed item. The drag starts when the pointer has moved past the system drag distance
-		/// (WPF raises a mouse move whenever the mouse is captured, so a plain click must not start it), unless a <see cref="DragStart"/>
+		/// Returns whether the pointer has moved past the system drag distance from where the last press began. WPF raises a mouse move
+		/// whenever the mouse is captured, so a pressed item keeps its press (a release navigates) until this is true.
+		/// </summary>
+		internal bool IsPastDragDistance(MouseEventArgs e)
+		{
+			Vector moved = e.GetPosition(this) - _pressPosition;
+			return Math.Abs(moved.X) >= SystemParameters.MinimumHorizontalDragDistance || Math.Abs(moved.Y) >= SystemParameters.MinimumVerticalDragDistance;
+		}
+
+		/// <summary>
+		/// Takes the mouse for a drag of the pressed item, which hands itself over once the pointer has moved past the system drag distance.
+		/// The drag starts at the next mouse move past that distance (WPF raises one when the mouse is captured), unless a <see cref="DragStart"/>
 		/// handler cancels it; it runs until the item is dropped (the button is released) or the drag is cancelled (Escape, or the mouse
 		/// is taken away).
 		/// </summary>
@@ -1080,7 +1095,6 @@ namespace Infragistics.Controls.Menus
 			}
 
 			_pressedItem = item;
-			_pressPosition = Mouse.GetPosition(this);
 			if (!this.CaptureMouse())
 			{
 				_pressedItem = null;

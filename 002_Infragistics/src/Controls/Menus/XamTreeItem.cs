@@ -82,7 +82,7 @@ namespace Infragistics.Controls.Menus
         private CheckBox _checkBox;
         /// <summary>
         /// Set when the hit area gets a left press while a tree is present. The next mouse move
-        /// (drag) or left button up (navigation) consumes it and clears it, so only one of the two
+        /// past the drag distance (drag) or left button up (navigation) consumes it and clears it, so only one of the two
         /// can act on a press.
         /// </summary>
         private bool _isMouseDown = false;
@@ -405,11 +405,12 @@ namespace Infragistics.Controls.Menus
         /// <param name="e">Event data for the event.</param>
         protected override void OnMouseMove(MouseEventArgs e)
         {
-            // The first move after a press decides what happens. A draggable node gives up capture
+            // The first move past the drag distance after a press decides what happens (WPF raises
+            // a move on capture too). A draggable node gives up capture
             // and hands itself to the tree's StartDrag, and the hover item is cleared. Either way
             // the flag is cleared, so a later button up will not navigate, even for a node that
             // cannot be dragged.
-            if (_isMouseDown)
+            if (_isMouseDown && this.XamTree.IsPastDragDistance(e))
             {
                 if (this.IsDraggableResolved)
                 {
