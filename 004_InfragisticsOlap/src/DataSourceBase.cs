@@ -38,6 +38,7 @@ namespace Infragistics.Olap
         private IDataProvider _dataProvider;
         private OlapElementCollection<ICube> _cubes;
         private ICube _cube;
+        private IList<HierarchicalItem> _metadataTree;
         private int _pendingCubeLoads;
         private bool _initialValuesApplied;
 
@@ -214,6 +215,27 @@ namespace Infragistics.Olap
                 }
 
                 SetCube(value);
+            }
+        }
+
+        /// <summary>
+        /// Gets the metadata tree of the <see cref="Cube"/>: its one root item stands for the cube, and
+        /// holds the cube's dimensions, with their hierarchies and levels, and the measures. It is null
+        /// until the cube's metadata has loaded.
+        /// </summary>
+        public IList<HierarchicalItem> MetadataTree
+        {
+            get
+            {
+                return _metadataTree;
+            }
+            private set
+            {
+                if (_metadataTree != value)
+                {
+                    _metadataTree = value;
+                    OnPropertyChanged("MetadataTree");
+                }
             }
         }
 
@@ -688,6 +710,7 @@ namespace Infragistics.Olap
             if (_cube != cube)
             {
                 _cube = cube;
+                MetadataTree = null;
                 OnCubeChanged();
                 OnPropertyChanged("Cube");
             }
@@ -778,6 +801,7 @@ namespace Infragistics.Olap
 
         private void OnCubeMetadataLoaded()
         {
+            MetadataTree = new List<HierarchicalItem> { CreateCubeItem(Cube) };
             OnPropertyChanged("Cube");
             if (_initialValuesApplied)
             {
@@ -799,6 +823,50 @@ namespace Infragistics.Olap
             {
                 RefreshGrid();
             }
+        }
+
+        /// <summary>
+        /// Builds the item of a cube: an item for each dimension, holding an item for each of its
+        /// hierarchies with an item for each of their levels; then the measures item, which stands
+        /// for all the measures of the cube and holds an item for each measure.
+        /// </summary>
+        private static HierarchicalItem CreateCubeItem(ICube cube)
+        {
+            var cubeItem = new HierarchicalItem(ItemTypes.Cube, cube);
+            foreach (var dimension in cube.Dimensions)
+            {
+                var dimensionItem = new HierarchicalItem(ItemTypes.Dimension, dimension);
+                foreach (var hierarchy in dimension.Hierarchies)
+                {
+                    // A hierarchy the server built from an attribute is system enabled; any other is
+                    // taken as user defined.
+                    var xmlaHierarchy = hierarchy as SqlAnalysisServices2008.Hierarchy;
+                    var hierarchyItemType = xmlaHierarchy != null && xmlaHierarchy.Origin == SqlAnalysisServices2008.HierarchyOrigin.AttributeHierarchy
+                        ? ItemTypes.SystemEnabledHierarchy
+                        : ItemTypes.UserDefinedHierarchy;
+                    var hierarchyItem = new HierarchicalItem(hierarchyItemType, hierarchy);
+                    for (int i = 0; i < hierarchy.Levels.Count; i++)
+                    {
+                        // The first level is Level1; the fifth level and those below it are Level5.
+                        hierarchyItem.Items.Add(new HierarchicalItem(ItemTypes.Level1 + Math.Min(i, 4), hierarchy.Levels[i]));
+                    }
+
+                    dimensionItem.Items.Add(hierarchyItem);
+                }
+
+                cubeItem.Items.Add(dimensionItem);
+            }
+
+            // The measures item is itself a measure item, which stands for its first measure when it
+            // is dragged.
+            var measuresItem = new HierarchicalItem(ItemTypes.Measure, Data.Base.MeasureGroup.AllMeasureGroup);
+            foreach (var measure in cube.Measures)
+            {
+                measuresItem.Items.Add(new HierarchicalItem(ItemTypes.Measure, measure));
+            }
+
+            cubeItem.Items.Add(measuresItem);
+            return cubeItem;
         }
 
         private void UpdateMeasuresCollection()

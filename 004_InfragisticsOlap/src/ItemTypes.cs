@@ -41,27 +41,27 @@ namespace Infragistics.Olap
         ParentChildHierarchy,
 
         /// <summary>
-        /// A level at depth 1.
+        /// The first level of a hierarchy.
         /// </summary>
         Level1,
 
         /// <summary>
-        /// A level at depth 2.
+        /// The second level of a hierarchy.
         /// </summary>
         Level2,
 
         /// <summary>
-        /// A level at depth 3.
+        /// The third level of a hierarchy.
         /// </summary>
         Level3,
 
         /// <summary>
-        /// A level at depth 4.
+        /// The fourth level of a hierarchy.
         /// </summary>
         Level4,
 
         /// <summary>
-        /// A level at depth 5.
+        /// The fifth level of a hierarchy, or a level below it.
         /// </summary>
         Level5
     }

@@ -77,6 +77,28 @@ namespace Olap.Tests
         }
 
         [Fact]
+        public async Task LoadedCubeGivesItsMetadataTree()
+        {
+            XmlaDataSource dataSource = await LoadAsync(null);
+
+            HierarchicalItem cube = Assert.Single(dataSource.MetadataTree);
+            Assert.Equal(ItemTypes.Cube, cube.ItemType);
+            Assert.Same(dataSource.Cube, cube.DataObject);
+            // Arrays on both sides: under Mono, xunit reads the items of an enum array as Int32.
+            Assert.Equal(new[] { ItemTypes.Dimension, ItemTypes.Dimension, ItemTypes.Measure }, cube.Items.Select(i => i.ItemType).ToArray());
+            HierarchicalItem product = Assert.Single(cube.Items[0].Items);
+            Assert.Equal(ItemTypes.UserDefinedHierarchy, product.ItemType);
+            Assert.Same(dataSource.Cube.Dimensions["[Product]"].Hierarchies[0], product.DataObject);
+            Assert.Equal(new[] { ItemTypes.Level1, ItemTypes.Level2, ItemTypes.Level3 }, product.Items.Select(i => i.ItemType).ToArray());
+            Assert.Equal(new[] { "(All)", "Category", "Subcategory" }, product.Items.Select(i => ((ILevel)i.DataObject).Name));
+            HierarchicalItem store = Assert.Single(cube.Items[1].Items);
+            Assert.Equal(ItemTypes.SystemEnabledHierarchy, store.ItemType);
+            Assert.Equal(new[] { ItemTypes.Level1, ItemTypes.Level2 }, store.Items.Select(i => i.ItemType).ToArray());
+            Assert.Equal(new[] { ItemTypes.Measure, ItemTypes.Measure }, cube.Items[2].Items.Select(i => i.ItemType).ToArray());
+            Assert.Equal(new[] { "[Measures].[Amount]", "[Measures].[Quantity]" }, cube.Items[2].Items.Select(i => ((IMeasure)i.DataObject).UniqueName));
+        }
+
+        [Fact]
         public async Task MembersOfALevelChildrenOfAMemberAndAncestorsOfAMemberLoad()
         {
             XmlaDataSource dataSource = await LoadAsync(null);

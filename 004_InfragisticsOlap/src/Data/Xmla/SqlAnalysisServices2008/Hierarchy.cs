@@ -5,6 +5,12 @@ namespace Infragistics.Olap.Data.Xmla.SqlAnalysisServices2008
     /// </summary>
     public class Hierarchy : Data.Base.Hierarchy
     {
+        #region Fields
+
+        private readonly HierarchyOrigin _origin;
+
+        #endregion Fields
+
         #region Ctors
 
         /// <summary>
@@ -22,8 +28,24 @@ namespace Infragistics.Olap.Data.Xmla.SqlAnalysisServices2008
         public Hierarchy(string name, string uniqueName, string caption, string description, string defaultMember, string allMember, IDimension parentDimension, string displayFolder, HierarchyOrigin origin)
             : base(name, uniqueName, caption, description, defaultMember, parentDimension)
         {
+            _origin = origin;
         }
 
         #endregion Ctors
+
+        #region Properties
+
+        /// <summary>
+        /// Gets the origin of the hierarchy.
+        /// </summary>
+        public HierarchyOrigin Origin
+        {
+            get
+            {
+                return _origin;
+            }
+        }
+
+        #endregion Properties
     }
 }
