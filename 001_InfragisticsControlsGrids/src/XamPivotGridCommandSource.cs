@@ -231,6 +231,9 @@ namespace Infragistics.Controls.Grids
         {
             Primitives.FieldItemControl fieldItemControl = (Infragistics.Controls.Grids.Primitives.FieldItemControl)parameter;
             BaseMeasureViewModel baseMeasure = fieldItemControl.Content as BaseMeasureViewModel;
+            // The field's area is in the template of a grid or of a data selector; the host's data
+            // source is the one the field is removed from.
+            IOlapViewModel dataSource = TemplatedParentHelper.GetTemplatedParentInstance<IPivotViewModel>(fieldItemControl).DataSource;
 
             // Measures are removed from Measures whatever area the control sits in, so this check
             // must run before the area switch.
@@ -240,7 +243,7 @@ namespace Infragistics.Controls.Grids
                 // RemoveRange takes IAreaItemViewModel items, so the single item is wrapped and
                 // cast to that type.
                 var lstMeasures = lstTemp.Cast<IAreaItemViewModel>();
-                fieldItemControl.Owner.Grid.DataSource.Measures.RemoveRange(lstMeasures);
+                dataSource.Measures.RemoveRange(lstMeasures);
 
                 this.CommandSource.Handled = true;
                 base.Execute(parameter);
@@ -258,15 +261,15 @@ namespace Infragistics.Controls.Grids
                 {
                     case PivotPartType.Rows:
                         var lstRows = lstTemp.Cast<IAreaItemViewModel>();
-                        fieldItemControl.Owner.Grid.DataSource.Rows.RemoveRange(lstRows);
+                        dataSource.Rows.RemoveRange(lstRows);
                         break;
                     case PivotPartType.Columns:
                         var lstColumns = lstTemp.Cast<IAreaItemViewModel>();
-                        fieldItemControl.Owner.Grid.DataSource.Columns.RemoveRange(lstColumns);
+                        dataSource.Columns.RemoveRange(lstColumns);
                         break;
                     case PivotPartType.Filters:
                         var lstFilters = lstTemp.Cast<IAreaItemViewModel>();
-                        fieldItemControl.Owner.Grid.DataSource.Filters.RemoveRange(lstFilters);
+                        dataSource.Filters.RemoveRange(lstFilters);
                         break;
                 }
                 this.CommandSource.Handled = true;
