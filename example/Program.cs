@@ -1,7 +1,7 @@
 using System;
 using System.ComponentModel;
 using System.Linq;
-using System.Threading;
+using System.Threading.Tasks;
 using Infragistics.Olap;
 using Infragistics.Olap.Data;
 using Infragistics.Olap.Xmla;
@@ -12,38 +12,40 @@ namespace Example
     /// <summary>
     /// Starts the stand-in server, puts [Product] on the rows, [Store] on the columns and the Amount
     /// measure into an XmlaDataSource pointed at it, expands both hierarchies, refreshes and prints
-    /// the result as a grid.
+    /// the result as a grid. Like a window, it makes and drives the data source on one thread whose
+    /// synchronization context runs there whatever is posted to it, so each load completes there.
     /// </summary>
     public static class Program
     {
         private static readonly TimeSpan Timeout = TimeSpan.FromSeconds(20);
 
-        public static int Main()
+        public static async Task<int> Main()
         {
             using (StandInServer server = StandInServer.Start(0))
             {
+                await new SingleThreadSynchronizationContext();
                 XmlaDataSource dataSource = new XmlaDataSource { ServerUri = server.XmlaUri, ParentInFront = true };
                 dataSource.Rows.InitialValue = "[Product].[Product]";
                 dataSource.Columns.InitialValue = "[Store].[Store]";
                 dataSource.Measures.InitialValue = "[Measures].[Amount]";
 
                 // The initial layout is queried once the cube is loaded.
-                if (!WaitForResult(dataSource, dataSource.LoadSchemaAsync))
+                if (!await WaitForResult(dataSource, dataSource.LoadSchemaAsync))
                 {
                     return 1;
                 }
 
                 IFilterViewModel rows = (IFilterViewModel)dataSource.Rows[0];
                 IFilterViewModel columns = (IFilterViewModel)dataSource.Columns[0];
-                if (!WaitUntil(() => rows.FilterMembers != null && columns.FilterMembers != null))
+                if (!await WaitUntil(() => rows.FilterMembers != null && columns.FilterMembers != null))
                 {
                     return 1;
                 }
 
                 rows.FilterMembers.First().IsExpanded = true;
                 columns.FilterMembers.First().IsExpanded = true;
-                if (!WaitUntil(() => rows.FilterMembers.First().FilterMembers != null && columns.FilterMembers.First().FilterMembers != null)
-                    || !WaitForResult(dataSource, dataSource.RefreshGrid))
+                if (!await WaitUntil(() => rows.FilterMembers.First().FilterMembers != null && columns.FilterMembers.First().FilterMembers != null)
+                    || !await WaitForResult(dataSource, dataSource.RefreshGrid))
                 {
                     return 1;
                 }
@@ -53,34 +55,30 @@ namespace Example
             }
         }
 
-        private static bool WaitForResult(XmlaDataSource dataSource, Action start)
+        private static async Task<bool> WaitForResult(XmlaDataSource dataSource, Action start)
         {
-            using (ManualResetEventSlim ended = new ManualResetEventSlim())
+            TaskCompletionSource<AsyncCompletedEventArgs> ended = new TaskCompletionSource<AsyncCompletedEventArgs>();
+            EventHandler<AsyncCompletedEventArgs> handler = (sender, e) =>
             {
-                AsyncCompletedEventArgs end = null;
-                EventHandler<AsyncCompletedEventArgs> handler = (sender, e) =>
+                if (!e.Cancelled)
                 {
-                    if (!e.Cancelled)
-                    {
-                        end = e;
-                        ended.Set();
-                    }
-                };
-                dataSource.ResultChanged += handler;
-                start();
-                bool isEnded = ended.Wait(Timeout);
-                dataSource.ResultChanged -= handler;
-                if (!isEnded || end.Error != null)
-                {
-                    Console.Error.WriteLine(isEnded ? end.Error.Message : "No result from the server.");
-                    return false;
+                    ended.TrySetResult(e);
                 }
-
-                return true;
+            };
+            dataSource.ResultChanged += handler;
+            start();
+            bool isEnded = await Task.WhenAny(ended.Task, Task.Delay(Timeout)) == ended.Task;
+            dataSource.ResultChanged -= handler;
+            if (!isEnded || ended.Task.Result.Error != null)
+            {
+                Console.Error.WriteLine(isEnded ? ended.Task.Result.Error.Message : "No result from the server.");
+                return false;
             }
+
+            return true;
         }
 
-        private static bool WaitUntil(Func<bool> condition)
+        private static async Task<bool> WaitUntil(Func<bool> condition)
         {
             DateTime end = DateTime.UtcNow + Timeout;
             while (!condition())
@@ -91,7 +89,7 @@ namespace Example
                     return false;
                 }
 
-                Thread.Sleep(50);
+                await Task.Delay(50);
             }
 
             return true;

@@ -20,11 +20,19 @@ namespace Olap.Tests
     /// J11-J14: the service-backed provider and command of 003 against the stand-in's AdomdConnector
     /// service, each call through the generated client. Those clients take the endpoint of the tests'
     /// App.config, so the stand-in is started on its port; and every load ends with its error when no
-    /// service is there. The class runs in the stand-in's collection, one test at a time with the others.
+    /// service is there. The class runs in the stand-in's collection, one test at a time with the others,
+    /// its data sources on the collection's host thread.
     /// </summary>
     [Collection(StandInFixture.Name)]
     public class AdomdProviderTests
     {
+        private readonly StandInFixture _standIn;
+
+        public AdomdProviderTests(StandInFixture standIn)
+        {
+            _standIn = standIn;
+        }
+
         [Fact]
         public void AdomdConnectionSettingsPlugTheServiceProviderAndCommandIntoADataSource()
         {
@@ -37,6 +45,7 @@ namespace Olap.Tests
         [Fact]
         public async Task SchemaCubeMetadataAndMembersLoadThroughTheService()
         {
+            await _standIn.HostThread;
             using (StartConfiguredStandIn())
             {
                 XmlaDataSource dataSource = new XmlaDataSource { ConnectionSettings = new AdomdConnectionSettings() };
@@ -67,6 +76,7 @@ namespace Olap.Tests
         [Fact]
         public async Task PivotQueryRunsThroughAdomdCommandAndGivesTheCubesSums()
         {
+            await _standIn.HostThread;
             using (StartConfiguredStandIn())
             {
                 XmlaDataSource dataSource = new XmlaDataSource { ConnectionSettings = new AdomdConnectionSettings() };

@@ -1,4 +1,5 @@
 using System;
+using Example;
 using StandIn;
 using Xunit;
 
@@ -6,7 +7,7 @@ namespace Olap.Tests
 {
     /// <summary>
     /// Starts the stand-in server once, on a free port, for every test class of the
-    /// <see cref="Name"/> collection, and stops it after them.
+    /// <see cref="Name"/> collection, and stops it after them; and gives them the host thread.
     /// </summary>
     [CollectionDefinition(Name)]
     public sealed class StandInFixture : ICollectionFixture<StandInFixture>, IDisposable
@@ -22,12 +23,19 @@ namespace Olap.Tests
         public StandInFixture()
         {
             Server = StandInServer.Start(0);
+            HostThread = new SingleThreadSynchronizationContext();
         }
 
         /// <summary>
         /// Gets the running stand-in server.
         /// </summary>
         public StandInServer Server { get; private set; }
+
+        /// <summary>
+        /// Gets the thread a test makes and drives its data source on, as a window does: after
+        /// "await HostThread" the test runs there, and so does every completion of what it starts.
+        /// </summary>
+        public SingleThreadSynchronizationContext HostThread { get; private set; }
 
         /// <summary>
         /// Stops the server.

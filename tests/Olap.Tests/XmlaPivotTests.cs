@@ -14,7 +14,7 @@ namespace Olap.Tests
 {
     /// <summary>
     /// J5-J9 and sorting: the pivot view model over the stand-in's "Sales" cube, built through
-    /// XmlaDataSource as a host builds it (ServerUri, the initial area strings, LoadSchemaAsync).
+    /// XmlaDataSource as a host builds it, on its thread (ServerUri, the initial area strings, LoadSchemaAsync).
     /// </summary>
     [Collection(StandInFixture.Name)]
     public class XmlaPivotTests
@@ -29,22 +29,30 @@ namespace Olap.Tests
         [Fact]
         public async Task InitialStringsRestoreTheLayoutWithItsPreSelectedMembers()
         {
-            XmlaDataSource dataSource = CreateDataSource("[Product].[Product]{[Product].[Product].&[Bikes]}", "[Store].[Store]", "[Measures].[Amount]");
+            await _standIn.HostThread;
+            XmlaDataSource dataSource = CreateDataSource(
+                "[Store].[Store]{[Store].[Store].&[South]}",
+                "[Product].[Product]{[Product].[Product].&[Mountain],[Product].[Product].&[Socks]}",
+                "[Measures].[Amount]");
 
-            // The first query runs before the pre-selected member is resolved; the layout ends with it.
+            // The first query runs before the pre-selected members are resolved; the layout ends with them.
             IResult result = await LoadAsync(dataSource, r => r.RowAxis.Tuples.Count == 2);
 
-            IFilterViewModel product = Assert.IsAssignableFrom<IFilterViewModel>(Assert.Single(dataSource.Rows));
-            IFilterMember all = Assert.Single(product.FilterMembers);
-            Assert.Null(all.IsSelected);
-            Assert.Equal(new bool?[] { true, false }, all.FilterMembers.Select(m => m.IsSelected).ToArray());
-            Assert.Equal(new[] { "Bikes", "All Products" }, Captions(result.RowAxis));
-            Assert.Equal(new double?[] { 450d, 450d }, Column(result, 0));
+            IFilterViewModel store = Assert.IsAssignableFrom<IFilterViewModel>(Assert.Single(dataSource.Rows));
+            Assert.Equal(new bool?[] { false, true }, store.FilterMembers.Single().FilterMembers.Select(m => m.IsSelected).ToArray());
+            IFilterViewModel product = Assert.IsAssignableFrom<IFilterViewModel>(Assert.Single(dataSource.Columns));
+            Assert.Equal(new bool?[] { true, false, false, true },
+                product.FilterMembers.Single().FilterMembers.SelectMany(m => m.FilterMembers).Select(m => m.IsSelected).ToArray());
+            Assert.Equal(new[] { "South", "All Stores" }, Captions(result.RowAxis));
+            Assert.Equal(new[] { "Mountain", "Bikes", "Socks", "Clothing", "All Products" }, Captions(result.ColumnAxis));
+            Assert.Equal(new double?[] { 150d, 150, 10, 10, 160 }, Row(result, 0));
+            Assert.Equal(new double?[] { 150d, 150, 10, 10, 160 }, Row(result, 1));
         }
 
         [Fact]
         public async Task RefreshGivesTheFactSumsOfRowsColumnsAndTwoMeasures()
         {
+            await _standIn.HostThread;
             XmlaDataSource dataSource = CreateDataSource("[Product].[Product]", "[Store].[Store]", "[Measures].[Amount],[Measures].[Quantity]");
             await LoadAsync(dataSource, r => true);
             IFilterViewModel product = (IFilterViewModel)dataSource.Rows[0];
@@ -69,6 +77,7 @@ namespace Olap.Tests
         [Fact]
         public async Task RefreshSupersededByAnotherEndsAsCancelled()
         {
+            await _standIn.HostThread;
             XmlaDataSource dataSource = CreateDataSource("[Product].[Product]", null, "[Measures].[Amount]");
             await LoadAsync(dataSource, r => true);
             List<AsyncCompletedEventArgs> ends = new List<AsyncCompletedEventArgs>();
@@ -98,6 +107,7 @@ namespace Olap.Tests
         [Fact]
         public async Task SwitchAxisMemberExpandsAndCollapsesAndPivotGridSwapsTheAxes()
         {
+            await _standIn.HostThread;
             XmlaDataSource dataSource = CreateDataSource("[Product].[Product]", "[Store].[Store]", "[Measures].[Amount]");
             IResult collapsed = await LoadAsync(dataSource, r => true);
             IFilterViewModel product = (IFilterViewModel)dataSource.Rows[0];
@@ -123,6 +133,7 @@ namespace Olap.Tests
         [Fact]
         public async Task UnselectedMemberOfAFilterViewModelIsGoneAfterRefresh()
         {
+            await _standIn.HostThread;
             XmlaDataSource dataSource = CreateDataSource(null, null, "[Measures].[Amount]");
             await LoadAsync(dataSource, r => true);
             IHierarchy hierarchy = dataSource.Cube.Dimensions["[Product]"].Hierarchies["[Product].[Product]"];
@@ -143,6 +154,7 @@ namespace Olap.Tests
         [Fact]
         public async Task SortOnAColumnOrdersTheRowsUnderTheirParent()
         {
+            await _standIn.HostThread;
             XmlaDataSource dataSource = CreateDataSource("[Product].[Product]", "[Store].[Store]", "[Measures].[Amount]");
             await LoadAsync(dataSource, r => true);
             IFilterViewModel product = (IFilterViewModel)dataSource.Rows[0];

@@ -20,7 +20,7 @@ namespace Olap.Tests
 {
     /// <summary>
     /// J1-J4: an <see cref="XmlaDataSource"/> pointed at the stand-in loads its databases, cubes, cube
-    /// metadata and members; and the loads end with the error when the server fails.
+    /// metadata and members, on the host thread; and the loads end with the error when the server fails.
     /// </summary>
     [Collection(StandInFixture.Name)]
     public class XmlaSchemaTests
@@ -35,6 +35,7 @@ namespace Olap.Tests
         [Fact]
         public async Task LoadSchemaFillsDatabasesAndChoosesTheFirst()
         {
+            await _standIn.HostThread;
             XmlaDataSource dataSource = await LoadAsync(null);
 
             Assert.Equal(new[] { "Sales DB" }, dataSource.Databases.Select(d => d.Name));
@@ -44,6 +45,7 @@ namespace Olap.Tests
         [Fact]
         public async Task DatabaseNamedBeforeTheSchemaLoadsIsChosenAndItsCubesLoad()
         {
+            await _standIn.HostThread;
             XmlaDataSource dataSource = await LoadAsync("Sales DB");
 
             Database database = Assert.IsType<Database>(dataSource.Database);
@@ -58,6 +60,7 @@ namespace Olap.Tests
         [Fact]
         public async Task ChosenCubeLoadsItsDimensionsMeasuresAndMeasureGroups()
         {
+            await _standIn.HostThread;
             XmlaDataSource dataSource = await LoadAsync(null);
 
             ICube cube = dataSource.Cube;
@@ -79,6 +82,7 @@ namespace Olap.Tests
         [Fact]
         public async Task MembersOfALevelChildrenOfAMemberAndAncestorsOfAMemberLoad()
         {
+            await _standIn.HostThread;
             XmlaDataSource dataSource = await LoadAsync(null);
             IDataProvider provider = dataSource.DataProvider;
             ILevel top = dataSource.Cube.Dimensions["[Product]"].Hierarchies[0].Levels[0];
@@ -104,6 +108,7 @@ namespace Olap.Tests
         [Fact]
         public async Task LoadSchemaFromAServerThatIsNotThereEndsWithItsError()
         {
+            await _standIn.HostThread;
             TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
             listener.Start();
             int closedPort = ((IPEndPoint)listener.LocalEndpoint).Port;
@@ -122,6 +127,7 @@ namespace Olap.Tests
         [Fact]
         public async Task FaultWhileLoadingDimensionsEndsTheLoadWithIt()
         {
+            await _standIn.HostThread;
             XmlaDataSource dataSource = new XmlaDataSource { ServerUri = _standIn.Server.XmlaUri };
             Cube cube = new Cube("Sales", "Sales", null, CubeType.Cube, "Nowhere", DateTime.MinValue, DateTime.MinValue);
             TaskCompletionSource<AsyncCompletedEventArgs> completed = new TaskCompletionSource<AsyncCompletedEventArgs>(TaskCreationOptions.RunContinuationsAsynchronously);
@@ -139,6 +145,7 @@ namespace Olap.Tests
         [Fact]
         public async Task CubeWhoseMetadataLoadsFailStillEndsItsLoad()
         {
+            await _standIn.HostThread;
             XmlaDataSource dataSource = new XmlaDataSource { ServerUri = _standIn.Server.XmlaUri };
             Cube cube = new Cube("Sales", "Sales", null, CubeType.Cube, "Nowhere", DateTime.MinValue, DateTime.MinValue);
             // "Cube" is notified when the cube is chosen and again once its four metadata loads have ended.
