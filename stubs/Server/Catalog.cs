@@ -64,6 +64,27 @@ namespace StandIn
         }
 
         /// <summary>
+        /// Finds the catalog a request names, ignoring case; a request that names none means the first.
+        /// </summary>
+        /// <param name="catalogs">The catalogs of the server.</param>
+        /// <param name="name">The catalog name, or null or empty.</param>
+        /// <returns>The catalog.</returns>
+        /// <exception cref="StandInException">UnknownCatalog: no catalog has that name.</exception>
+        public static Catalog Find(IList<Catalog> catalogs, string name)
+        {
+            if (string.IsNullOrEmpty(name))
+            {
+                return catalogs[0];
+            }
+            Catalog catalog = catalogs.FirstOrDefault(c => string.Equals(c.Name, name, StringComparison.OrdinalIgnoreCase));
+            if (catalog == null)
+            {
+                throw new StandInException("UnknownCatalog", "The catalog '" + name + "' does not exist.");
+            }
+            return catalog;
+        }
+
+        /// <summary>
         /// Checks the catalog name a request gives, ignoring case; a request that gives none means this catalog.
         /// </summary>
         /// <param name="name">The catalog name, or null or empty.</param>

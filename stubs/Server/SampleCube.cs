@@ -1,4 +1,4 @@
-// Stand-in for the XMLA server: the tiny cube it serves (also served by the AdomdConnector stand-in).
+// Stand-in for the XMLA server: the two tiny catalogs it serves (the first also served by the AdomdConnector stand-in).
 //
 // Catalog "Sales DB" with one cube "Sales" (caption "Sales"), one measure group "Sales":
 //
@@ -18,12 +18,18 @@
 //   Mountain North 100 1 | Mountain South 150 2 | Road North 200 2 | Jerseys North 30 3 | Socks South 10 5
 // Road x South and Jerseys x South have no fact, so those cells are empty.
 // Totals: All 490 / 13, Bikes 450 / 5, Clothing 40 / 8, North 330 / 6, South 160 / 7.
+//
+// Catalog "Stock DB" with one cube "Stock" (caption "Stock"), one measure group "Stock":
+//   [Warehouse] (dimension type 3), hierarchy [Warehouse].[Warehouse]
+//       levels  [Warehouse].[Warehouse].[(All)] 0, [Warehouse].[Warehouse].[Site] 1
+//       members [Warehouse].[Warehouse].[All] "All Warehouses" -> [Warehouse].[Warehouse].&[East]
+//   [Measures].[Units] sum, format #,##0; one fact: East 12.
 using System;
 
 namespace StandIn
 {
     /// <summary>
-    /// Builds the stand-in's catalog and cube.
+    /// Builds the stand-in's catalogs and cubes.
     /// </summary>
     public static class SampleCube
     {
@@ -50,10 +56,7 @@ namespace StandIn
             Member north = AddMember(store, 1, null, "North");
             Member south = AddMember(store, 1, null, "South");
 
-            Dimension measuresDimension = new Dimension("Measures", "Measures", 2);
-            cube.Dimensions.Add(measuresDimension);
-            Hierarchy measures = new Hierarchy(measuresDimension, "Measures", "Measures");
-            Level measuresLevel = new Level(measures, "MeasuresLevel", "MeasuresLevel", false);
+            Level measuresLevel = CreateMeasuresLevel(cube);
             cube.Measures.Add(new Measure(new Member(measuresLevel, null, "Amount", "[Measures].[Amount]", "Amount"), "Sales", "#,##0.00", 0));
             cube.Measures.Add(new Measure(new Member(measuresLevel, null, "Quantity", "[Measures].[Quantity]", "Quantity"), "Sales", "#,##0", 1));
 
@@ -63,6 +66,31 @@ namespace StandIn
             cube.Facts.Add(new Fact(new[] { jerseys, north }, 30, 3));
             cube.Facts.Add(new Fact(new[] { socks, south }, 10, 5));
             return catalog;
+        }
+
+        /// <summary>
+        /// Creates the "Stock DB" catalog with its "Stock" cube.
+        /// </summary>
+        /// <returns>The catalog.</returns>
+        public static Catalog CreateStockCatalog()
+        {
+            Catalog catalog = new Catalog("Stock DB", "Stock of the stand-in server");
+            Cube cube = new Cube(catalog, "Stock", "Stock", "Stock by warehouse", new DateTime(2024, 2, 3, 4, 5, 6));
+            Member east = AddMember(CreateHierarchy(cube, "Warehouse", 3, "All Warehouses", "Site"), 1, null, "East");
+            cube.Measures.Add(new Measure(new Member(CreateMeasuresLevel(cube), null, "Units", "[Measures].[Units]", "Units"), "Stock", "#,##0", 0));
+            cube.Facts.Add(new Fact(new[] { east }, 12));
+            return catalog;
+        }
+
+        /// <summary>
+        /// Creates the measures dimension of a cube and returns the level that holds the measures' members.
+        /// </summary>
+        private static Level CreateMeasuresLevel(Cube cube)
+        {
+            Dimension measuresDimension = new Dimension("Measures", "Measures", 2);
+            cube.Dimensions.Add(measuresDimension);
+            Hierarchy measures = new Hierarchy(measuresDimension, "Measures", "Measures");
+            return new Level(measures, "MeasuresLevel", "MeasuresLevel", false);
         }
 
         /// <summary>

@@ -9,8 +9,8 @@ using System.Threading;
 namespace StandIn
 {
     /// <summary>
-    /// Serves the stand-in cube over HTTP on 127.0.0.1: XMLA (Discover, Execute) at /xmla and the AdomdConnector
-    /// service at /adomd. Each request runs on a thread-pool thread.
+    /// Serves the stand-in catalogs over HTTP on 127.0.0.1: XMLA (Discover, Execute) at /xmla and the AdomdConnector
+    /// service (on the first catalog) at /adomd. Each request runs on a thread-pool thread.
     /// </summary>
     public sealed class StandInServer : IDisposable
     {
@@ -27,13 +27,13 @@ namespace StandIn
 
         #region Constructor
 
-        private StandInServer(HttpListener listener, int port, Catalog catalog)
+        private StandInServer(HttpListener listener, int port, Catalog[] catalogs)
         {
             _listener = listener;
             XmlaUri = new Uri("http://127.0.0.1:" + port + XmlaPath);
             AdomdUri = new Uri("http://127.0.0.1:" + port + AdomdPath);
-            _xmlaHandler = new XmlaHandler(catalog);
-            _adomdHandler = new AdomdConnectorHandler(catalog);
+            _xmlaHandler = new XmlaHandler(catalogs);
+            _adomdHandler = new AdomdConnectorHandler(catalogs[0]);
         }
 
         #endregion
@@ -80,7 +80,7 @@ namespace StandIn
                     }
                     continue;
                 }
-                StandInServer server = new StandInServer(listener, chosen, SampleCube.CreateCatalog());
+                StandInServer server = new StandInServer(listener, chosen, new[] { SampleCube.CreateCatalog(), SampleCube.CreateStockCatalog() });
                 listener.BeginGetContext(server.OnContext, null);
                 return server;
             }

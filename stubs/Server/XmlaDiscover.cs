@@ -1,4 +1,4 @@
-// Stand-in for the XMLA server: computes the Discover schema rowsets from the stand-in's cube.
+// Stand-in for the XMLA server: computes the Discover schema rowsets from the stand-in's catalogs.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -8,8 +8,8 @@ using System.Xml.Linq;
 namespace StandIn
 {
     /// <summary>
-    /// Computes the schema rowsets (DBSCHEMA_CATALOGS and the MDSCHEMA_* rowsets the client reads) from the catalog,
-    /// filtered by the request's restrictions.
+    /// Computes the schema rowsets (DBSCHEMA_CATALOGS and the MDSCHEMA_* rowsets the client reads) from the catalogs,
+    /// filtered by the request's restrictions: the MDSCHEMA_* rowsets of the catalog the request names, else the first.
     /// </summary>
     internal sealed class XmlaDiscover
     {
@@ -23,7 +23,7 @@ namespace StandIn
         private const int TreeOpSelf = 8;
         private const int TreeOpAncestors = 32;
 
-        private readonly Catalog _catalog;
+        private readonly IList<Catalog> _catalogs;
 
         #endregion
 
@@ -32,10 +32,10 @@ namespace StandIn
         /// <summary>
         /// Initializes a new instance of the <see cref="XmlaDiscover"/> class.
         /// </summary>
-        /// <param name="catalog">The catalog to describe.</param>
-        public XmlaDiscover(Catalog catalog)
+        /// <param name="catalogs">The catalogs to describe.</param>
+        public XmlaDiscover(IList<Catalog> catalogs)
         {
-            _catalog = catalog;
+            _catalogs = catalogs;
         }
 
         #endregion
@@ -53,29 +53,29 @@ namespace StandIn
         {
             string catalogProperty;
             properties.TryGetValue("Catalog", out catalogProperty);
-            _catalog.CheckName(catalogProperty);
+            Catalog catalog = Catalog.Find(_catalogs, catalogProperty);
 
             IEnumerable<XElement> rows;
             switch (requestType)
             {
                 case "DBSCHEMA_CATALOGS":
-                    rows = new[] { Row("CATALOG_NAME", _catalog.Name, "DESCRIPTION", _catalog.Description) };
+                    rows = _catalogs.Select(c => Row("CATALOG_NAME", c.Name, "DESCRIPTION", c.Description));
                     break;
                 case "MDSCHEMA_CUBES":
-                    rows = _catalog.Cubes.Select(c => Row(
-                        "CATALOG_NAME", _catalog.Name, "CUBE_NAME", c.Name, "CUBE_TYPE", "CUBE",
+                    rows = catalog.Cubes.Select(c => Row(
+                        "CATALOG_NAME", catalog.Name, "CUBE_NAME", c.Name, "CUBE_TYPE", "CUBE",
                         "LAST_SCHEMA_UPDATE", c.LastUpdate, "LAST_DATA_UPDATE", c.LastUpdate,
                         "DESCRIPTION", c.Description, "CUBE_CAPTION", c.Caption));
                     break;
                 case "MDSCHEMA_DIMENSIONS":
-                    rows = _catalog.Cubes.SelectMany(c => c.Dimensions.Select(d => Row(
-                        "CATALOG_NAME", _catalog.Name, "CUBE_NAME", c.Name,
+                    rows = catalog.Cubes.SelectMany(c => c.Dimensions.Select(d => Row(
+                        "CATALOG_NAME", catalog.Name, "CUBE_NAME", c.Name,
                         "DIMENSION_NAME", d.Name, "DIMENSION_UNIQUE_NAME", d.UniqueName, "DIMENSION_CAPTION", d.Caption,
                         "DIMENSION_TYPE", d.Type, "DESCRIPTION", string.Empty)));
                     break;
                 case "MDSCHEMA_HIERARCHIES":
-                    rows = _catalog.Cubes.SelectMany(c => c.Hierarchies.Select(h => Row(
-                        "CATALOG_NAME", _catalog.Name, "CUBE_NAME", c.Name, "DIMENSION_UNIQUE_NAME", h.Dimension.UniqueName,
+                    rows = catalog.Cubes.SelectMany(c => c.Hierarchies.Select(h => Row(
+                        "CATALOG_NAME", catalog.Name, "CUBE_NAME", c.Name, "DIMENSION_UNIQUE_NAME", h.Dimension.UniqueName,
                         "HIERARCHY_NAME", h.Name, "HIERARCHY_UNIQUE_NAME", h.UniqueName, "HIERARCHY_CAPTION", h.Caption,
                         "DEFAULT_MEMBER", h.DefaultMember.UniqueName,
                         "ALL_MEMBER", h.AllMember != null ? h.AllMember.UniqueName : null,
@@ -85,30 +85,30 @@ namespace StandIn
                         "HIERARCHY_DISPLAY_FOLDER", string.Empty)));
                     break;
                 case "MDSCHEMA_LEVELS":
-                    rows = _catalog.Cubes.SelectMany(c => c.Hierarchies.SelectMany(h => h.Levels).Select(l => Row(
-                        "CATALOG_NAME", _catalog.Name, "CUBE_NAME", c.Name, "DIMENSION_UNIQUE_NAME", l.Hierarchy.Dimension.UniqueName,
+                    rows = catalog.Cubes.SelectMany(c => c.Hierarchies.SelectMany(h => h.Levels).Select(l => Row(
+                        "CATALOG_NAME", catalog.Name, "CUBE_NAME", c.Name, "DIMENSION_UNIQUE_NAME", l.Hierarchy.Dimension.UniqueName,
                         "HIERARCHY_UNIQUE_NAME", l.Hierarchy.UniqueName, "LEVEL_NAME", l.Name, "LEVEL_UNIQUE_NAME", l.UniqueName,
                         "LEVEL_CAPTION", l.Caption, "LEVEL_NUMBER", l.Number,
                         "DESCRIPTION", string.Empty)));
                     break;
                 case "MDSCHEMA_MEASURES":
-                    rows = _catalog.Cubes.SelectMany(c => c.Measures.Select(m => Row(
-                        "CATALOG_NAME", _catalog.Name, "CUBE_NAME", c.Name, "MEASURE_NAME", m.Name,
+                    rows = catalog.Cubes.SelectMany(c => c.Measures.Select(m => Row(
+                        "CATALOG_NAME", catalog.Name, "CUBE_NAME", c.Name, "MEASURE_NAME", m.Name,
                         "MEASURE_UNIQUE_NAME", m.UniqueName, "MEASURE_CAPTION", m.Caption, "MEASURE_AGGREGATOR", m.Aggregator,
                         "DEFAULT_FORMAT_STRING", m.FormatString, "MEASUREGROUP_NAME", m.MeasureGroupName, "DESCRIPTION", string.Empty)));
                     break;
                 case "MDSCHEMA_MEASUREGROUPS":
-                    rows = _catalog.Cubes.SelectMany(c => c.MeasureGroups.Select(g => Row(
-                        "CATALOG_NAME", _catalog.Name, "CUBE_NAME", c.Name, "MEASUREGROUP_NAME", g,
+                    rows = catalog.Cubes.SelectMany(c => c.MeasureGroups.Select(g => Row(
+                        "CATALOG_NAME", catalog.Name, "CUBE_NAME", c.Name, "MEASUREGROUP_NAME", g,
                         "MEASUREGROUP_CAPTION", g, "DESCRIPTION", string.Empty)));
                     break;
                 case "MDSCHEMA_MEASUREGROUP_DIMENSIONS":
-                    rows = _catalog.Cubes.SelectMany(c => c.MeasureGroups.SelectMany(g => c.GetMeasureGroupDimensions(g).Select(d => Row(
-                        "CATALOG_NAME", _catalog.Name, "CUBE_NAME", c.Name, "MEASUREGROUP_NAME", g, "DIMENSION_UNIQUE_NAME", d.UniqueName))));
+                    rows = catalog.Cubes.SelectMany(c => c.MeasureGroups.SelectMany(g => c.GetMeasureGroupDimensions(g).Select(d => Row(
+                        "CATALOG_NAME", catalog.Name, "CUBE_NAME", c.Name, "MEASUREGROUP_NAME", g, "DIMENSION_UNIQUE_NAME", d.UniqueName))));
                     break;
                 case "MDSCHEMA_MEMBERS":
-                    rows = _catalog.Cubes.SelectMany(c => SelectMembers(c, restrictions).Select(m => Row(
-                        "CATALOG_NAME", _catalog.Name, "CUBE_NAME", c.Name, "LEVEL_UNIQUE_NAME", m.Level.UniqueName,
+                    rows = catalog.Cubes.SelectMany(c => SelectMembers(c, restrictions).Select(m => Row(
+                        "CATALOG_NAME", catalog.Name, "CUBE_NAME", c.Name, "LEVEL_UNIQUE_NAME", m.Level.UniqueName,
                         "LEVEL_NUMBER", m.Level.Number, "MEMBER_NAME", m.Name, "MEMBER_UNIQUE_NAME", m.UniqueName,
                         "MEMBER_CAPTION", m.Caption, "CHILDREN_CARDINALITY", m.Children.Count,
                         "PARENT_UNIQUE_NAME", m.Parent != null ? m.Parent.UniqueName : null)));

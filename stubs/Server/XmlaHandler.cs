@@ -8,7 +8,8 @@ namespace StandIn
 {
     /// <summary>
     /// Answers XMLA SOAP 1.1 requests: the method is the first element of the SOAP body (Discover or Execute in the
-    /// XMLA namespace). A request the stand-in can't answer gets a SOAP fault, sent with HTTP 200 as XMLA servers do.
+    /// XMLA namespace), run on the catalog its Catalog property names, else on the first. A request the stand-in can't
+    /// answer gets a SOAP fault, sent with HTTP 200 as XMLA servers do.
     /// </summary>
     internal sealed class XmlaHandler
     {
@@ -17,7 +18,7 @@ namespace StandIn
         private static readonly XNamespace XmlaNamespace = "urn:schemas-microsoft-com:xml-analysis";
 
         private readonly XmlaDiscover _discover;
-        private readonly Catalog _catalog;
+        private readonly IList<Catalog> _catalogs;
 
         #endregion
 
@@ -26,11 +27,11 @@ namespace StandIn
         /// <summary>
         /// Initializes a new instance of the <see cref="XmlaHandler"/> class.
         /// </summary>
-        /// <param name="catalog">The catalog to answer from.</param>
-        public XmlaHandler(Catalog catalog)
+        /// <param name="catalogs">The catalogs to answer from.</param>
+        public XmlaHandler(IList<Catalog> catalogs)
         {
-            _catalog = catalog;
-            _discover = new XmlaDiscover(catalog);
+            _catalogs = catalogs;
+            _discover = new XmlaDiscover(catalogs);
         }
 
         #endregion
@@ -61,18 +62,20 @@ namespace StandIn
 
         private XElement Answer(XElement method)
         {
+            Dictionary<string, string> properties = ReadList(method.Element(XmlaNamespace + "Properties"), "PropertyList");
             if (method.Name == XmlaNamespace + "Discover")
             {
                 string requestType = (string)method.Element(XmlaNamespace + "RequestType") ?? string.Empty;
                 Dictionary<string, string> restrictions = ReadList(method.Element(XmlaNamespace + "Restrictions"), "RestrictionList");
-                Dictionary<string, string> properties = ReadList(method.Element(XmlaNamespace + "Properties"), "PropertyList");
                 XElement root = _discover.Discover(requestType.Trim(), restrictions, properties);
                 return new XElement(XmlaNamespace + "DiscoverResponse", new XElement(XmlaNamespace + "return", root));
             }
             if (method.Name == XmlaNamespace + "Execute")
             {
                 string statement = method.Elements(XmlaNamespace + "Command").Elements(XmlaNamespace + "Statement").Select(e => e.Value).FirstOrDefault();
-                Cellset cellset = new MdxEvaluator(_catalog).Evaluate(statement);
+                string catalogName;
+                properties.TryGetValue("Catalog", out catalogName);
+                Cellset cellset = new MdxEvaluator(Catalog.Find(_catalogs, catalogName)).Evaluate(statement);
                 return new XElement(XmlaNamespace + "ExecuteResponse", new XElement(XmlaNamespace + "return", XmlaCellsetWriter.Write(cellset)));
             }
             throw new StandInException("UnknownMethod", "The method " + method.Name + " is not an XMLA Discover or Execute.");

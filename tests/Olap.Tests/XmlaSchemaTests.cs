@@ -38,7 +38,7 @@ namespace Olap.Tests
             await _standIn.HostThread;
             XmlaDataSource dataSource = await LoadAsync(null);
 
-            Assert.Equal(new[] { "Sales DB" }, dataSource.Databases.Select(d => d.Name));
+            Assert.Equal(new[] { "Sales DB", "Stock DB" }, dataSource.Databases.Select(d => d.Name));
             Assert.Same(dataSource.Databases["Sales DB"], dataSource.Database);
         }
 
@@ -46,15 +46,16 @@ namespace Olap.Tests
         public async Task DatabaseNamedBeforeTheSchemaLoadsIsChosenAndItsCubesLoad()
         {
             await _standIn.HostThread;
-            XmlaDataSource dataSource = await LoadAsync("Sales DB");
+            XmlaDataSource dataSource = await LoadAsync("Stock DB");
 
             Database database = Assert.IsType<Database>(dataSource.Database);
-            Assert.Equal("Sales DB", database.Name);
+            Assert.Same(dataSource.Databases["Stock DB"], database);
             Cube cube = Assert.IsType<Cube>(Assert.Single(dataSource.Cubes));
-            Assert.Equal("Sales", cube.Name);
-            Assert.Equal("Sales DB", cube.CatalogName);
+            Assert.Same(cube, dataSource.Cube);
+            Assert.Equal("Stock", cube.Name);
+            Assert.Equal("Stock DB", cube.CatalogName);
             Assert.Equal(CubeType.Cube, cube.CubeType);
-            Assert.Equal(new DateTime(2024, 1, 2, 3, 4, 5), cube.LastDataUpdate);
+            Assert.Equal(new DateTime(2024, 2, 3, 4, 5, 6), cube.LastDataUpdate);
         }
 
         [Fact]

@@ -30,7 +30,7 @@ namespace Olap.Tests
 
             string[] catalogs = e.Result.Return.Elements(Rowset + "row")
                 .Select(row => (string)row.Element(Rowset + "CATALOG_NAME")).ToArray();
-            Assert.Equal(new[] { "Sales DB" }, catalogs);
+            Assert.Equal(new[] { "Sales DB", "Stock DB" }, catalogs);
         }
 
         [Fact]
