@@ -78,8 +78,11 @@ namespace Olap.Tests
         public async Task RefreshSupersededByAnotherEndsAsCancelled()
         {
             await _standIn.HostThread;
-            XmlaDataSource dataSource = CreateDataSource("[Product].[Product]", null, "[Measures].[Amount]");
-            await LoadAsync(dataSource, r => true);
+            XmlaDataSource dataSource = CreateDataSource("[Store].[Store]", null, "[Measures].[Amount]");
+            // A filter of two members slices by a calculated member that aggregates them; it is
+            // resolved after the first query, and the last query of the load has it.
+            dataSource.Filters.InitialValue = "[Product].[Product]{[Product].[Product].&[Mountain],[Product].[Product].&[Socks]}";
+            await LoadAsync(dataSource, r => Value(r, 0, 0) == 260);
             List<AsyncCompletedEventArgs> ends = new List<AsyncCompletedEventArgs>();
             TaskCompletionSource<bool> second = new TaskCompletionSource<bool>(TaskCreationOptions.RunContinuationsAsynchronously);
             dataSource.ResultChanged += (sender, e) =>
@@ -101,7 +104,7 @@ namespace Olap.Tests
             Assert.True(ends[0].Cancelled);
             Assert.False(ends[1].Cancelled);
             Assert.Null(ends[1].Error);
-            Assert.Equal(new double?[] { 490d }, Column(dataSource.Result, 0));
+            Assert.Equal(new double?[] { 260d }, Column(dataSource.Result, 0));
         }
 
         [Fact]
