@@ -420,7 +420,8 @@ namespace Infragistics.Olap
         }
 
         /// <summary>
-        /// Loads the cubes of a database; the first of them becomes the <see cref="Cube"/>.
+        /// Loads the cubes of a database; the first of them becomes the <see cref="Cube"/>. A failed
+        /// load leaves no cubes and no cube.
         /// </summary>
         /// <param name="databaseName">The name of the database.</param>
         public void LoadCubesAsync(string databaseName)
@@ -750,6 +751,9 @@ namespace Infragistics.Olap
         {
             if (e.Error != null || e.Cancelled || e.Result == null)
             {
+                // Not loaded: the cubes of the database before are not this database's.
+                Cubes = null;
+                SetCube(null);
                 return;
             }
 

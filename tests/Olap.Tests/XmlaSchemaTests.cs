@@ -59,6 +59,23 @@ namespace Olap.Tests
         }
 
         [Fact]
+        public async Task DatabaseTheServerDoesNotHaveEndsItsLoadWithTheErrorAndNoCube()
+        {
+            await _standIn.HostThread;
+            XmlaDataSource dataSource = await LoadAsync(null);
+            TaskCompletionSource<LoadCubesCompletedEventArgs> completed = new TaskCompletionSource<LoadCubesCompletedEventArgs>(TaskCreationOptions.RunContinuationsAsynchronously);
+            dataSource.DataProvider.LoadCubesCompleted += (sender, e) => completed.TrySetResult(e);
+
+            dataSource.Database = new Database("Nowhere", "Nowhere", "Nowhere", null);
+
+            FaultException<XmlaSoapFault> fault = Assert.IsType<FaultException<XmlaSoapFault>>((await Wait.Within(completed.Task)).Error);
+            Assert.Equal("The catalog 'Nowhere' does not exist.", fault.Reason.ToString());
+            Assert.Equal("Nowhere", dataSource.Database.Name);
+            Assert.Null(dataSource.Cubes);
+            Assert.Null(dataSource.Cube);
+        }
+
+        [Fact]
         public async Task ChosenCubeLoadsItsDimensionsMeasuresAndMeasureGroups()
         {
             await _standIn.HostThread;
