@@ -35,8 +35,8 @@ namespace Olap.Tests
                 "[Product].[Product]{[Product].[Product].&[Mountain],[Product].[Product].&[Socks]}",
                 "[Measures].[Amount]");
 
-            // The first query runs before the pre-selected members are resolved; the layout ends with them.
-            IResult result = await LoadAsync(dataSource, r => r.RowAxis.Tuples.Count == 2);
+            // Queries run before the pre-selected members are resolved; the layout ends with them.
+            IResult result = await LoadAsync(dataSource, r => r.RowAxis.Tuples.Count == 2 && r.ColumnAxis.Tuples.Count == 5);
 
             IFilterViewModel store = Assert.IsAssignableFrom<IFilterViewModel>(Assert.Single(dataSource.Rows));
             Assert.Equal(new bool?[] { false, true }, store.FilterMembers.Single().FilterMembers.Select(m => m.IsSelected).ToArray());

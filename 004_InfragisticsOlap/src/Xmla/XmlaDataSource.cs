@@ -642,26 +642,33 @@ namespace Infragistics.Olap.Xmla
         private void ResolveMembersChain(IFilterViewModel filterViewModel, PrefilteredMemberInfo rootMember)
         {
             List<PrefilteredMemberInfo> membersList;
-            // The first chain for a filter starts the member load; later chains wait in the list
-            // until members exist, or drill straight away once they do.
+            // Every chain waits in the list until it is resolved, so a chain that drills down to
+            // members still to be loaded goes on once they are. The first chain for a filter starts
+            // the member load, unless the members are loaded already (the filter's other chains came
+            // back first and resolved); then it drills straight away, as later chains do.
             if (!_filterViewModelPreFilteredMembers.TryGetValue(filterViewModel, out membersList))
             {
                 membersList = new List<PrefilteredMemberInfo>();
                 _filterViewModelPreFilteredMembers.Add(filterViewModel, membersList);
                 membersList.Add(rootMember);
 
-                filterViewModel.LoadFilterMembersCompleted += FilterViewModelLoadFilterMembersCompleted;
-                filterViewModel.LoadFilterMembersAsync();
-            }
-            else
-            {
-                if (filterViewModel.FilterMembers != null)
+                if (filterViewModel.FilterMembers == null)
                 {
-                    DrillFilterMember(rootMember, filterViewModel, null);
+                    filterViewModel.LoadFilterMembersCompleted += FilterViewModelLoadFilterMembersCompleted;
+                    filterViewModel.LoadFilterMembersAsync();
                 }
                 else
                 {
-                    membersList.Add(rootMember);
+                    filterViewModel.DataProvider.LoadMembersCompleted += FilterViewModelLoadMembersCompleted;
+                    DrillFilterMember(rootMember, filterViewModel, null);
+                }
+            }
+            else
+            {
+                membersList.Add(rootMember);
+                if (filterViewModel.FilterMembers != null)
+                {
+                    DrillFilterMember(rootMember, filterViewModel, null);
                 }
             }
         }
