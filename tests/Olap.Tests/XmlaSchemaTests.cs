@@ -20,7 +20,7 @@ namespace Olap.Tests
 {
     /// <summary>
     /// J1-J4: an <see cref="XmlaDataSource"/> pointed at the stand-in loads its databases, cubes, cube
-    /// metadata and members; and the loads end with the error when the server fails.
+    /// metadata and members, on the host thread; and the loads end with the error when the server fails.
     /// </summary>
     [Collection(StandInFixture.Name)]
     public class XmlaSchemaTests
@@ -35,29 +35,50 @@ namespace Olap.Tests
         [Fact]
         public async Task LoadSchemaFillsDatabasesAndChoosesTheFirst()
         {
+            await _standIn.HostThread;
             XmlaDataSource dataSource = await LoadAsync(null);
 
-            Assert.Equal(new[] { "Sales DB" }, dataSource.Databases.Select(d => d.Name));
+            Assert.Equal(new[] { "Sales DB", "Stock DB" }, dataSource.Databases.Select(d => d.Name));
             Assert.Same(dataSource.Databases["Sales DB"], dataSource.Database);
         }
 
         [Fact]
         public async Task DatabaseNamedBeforeTheSchemaLoadsIsChosenAndItsCubesLoad()
         {
-            XmlaDataSource dataSource = await LoadAsync("Sales DB");
+            await _standIn.HostThread;
+            XmlaDataSource dataSource = await LoadAsync("Stock DB");
 
             Database database = Assert.IsType<Database>(dataSource.Database);
-            Assert.Equal("Sales DB", database.Name);
+            Assert.Same(dataSource.Databases["Stock DB"], database);
             Cube cube = Assert.IsType<Cube>(Assert.Single(dataSource.Cubes));
-            Assert.Equal("Sales", cube.Name);
-            Assert.Equal("Sales DB", cube.CatalogName);
+            Assert.Same(cube, dataSource.Cube);
+            Assert.Equal("Stock", cube.Name);
+            Assert.Equal("Stock DB", cube.CatalogName);
             Assert.Equal(CubeType.Cube, cube.CubeType);
-            Assert.Equal(new DateTime(2024, 1, 2, 3, 4, 5), cube.LastDataUpdate);
+            Assert.Equal(new DateTime(2024, 2, 3, 4, 5, 6), cube.LastDataUpdate);
+        }
+
+        [Fact]
+        public async Task DatabaseTheServerDoesNotHaveEndsItsLoadWithTheErrorAndNoCube()
+        {
+            await _standIn.HostThread;
+            XmlaDataSource dataSource = await LoadAsync(null);
+            TaskCompletionSource<LoadCubesCompletedEventArgs> completed = new TaskCompletionSource<LoadCubesCompletedEventArgs>(TaskCreationOptions.RunContinuationsAsynchronously);
+            dataSource.DataProvider.LoadCubesCompleted += (sender, e) => completed.TrySetResult(e);
+
+            dataSource.Database = new Database("Nowhere", "Nowhere", "Nowhere", null);
+
+            FaultException<XmlaSoapFault> fault = Assert.IsType<FaultException<XmlaSoapFault>>((await Wait.Within(completed.Task)).Error);
+            Assert.Equal("The catalog 'Nowhere' does not exist.", fault.Reason.ToString());
+            Assert.Equal("Nowhere", dataSource.Database.Name);
+            Assert.Null(dataSource.Cubes);
+            Assert.Null(dataSource.Cube);
         }
 
         [Fact]
         public async Task ChosenCubeLoadsItsDimensionsMeasuresAndMeasureGroups()
         {
+            await _standIn.HostThread;
             XmlaDataSource dataSource = await LoadAsync(null);
 
             ICube cube = dataSource.Cube;
@@ -101,6 +122,7 @@ namespace Olap.Tests
         [Fact]
         public async Task MembersOfALevelChildrenOfAMemberAndAncestorsOfAMemberLoad()
         {
+            await _standIn.HostThread;
             XmlaDataSource dataSource = await LoadAsync(null);
             IDataProvider provider = dataSource.DataProvider;
             ILevel top = dataSource.Cube.Dimensions["[Product]"].Hierarchies[0].Levels[0];
@@ -126,6 +148,7 @@ namespace Olap.Tests
         [Fact]
         public async Task LoadSchemaFromAServerThatIsNotThereEndsWithItsError()
         {
+            await _standIn.HostThread;
             TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
             listener.Start();
             int closedPort = ((IPEndPoint)listener.LocalEndpoint).Port;
@@ -144,6 +167,7 @@ namespace Olap.Tests
         [Fact]
         public async Task FaultWhileLoadingDimensionsEndsTheLoadWithIt()
         {
+            await _standIn.HostThread;
             XmlaDataSource dataSource = new XmlaDataSource { ServerUri = _standIn.Server.XmlaUri };
             Cube cube = new Cube("Sales", "Sales", null, CubeType.Cube, "Nowhere", DateTime.MinValue, DateTime.MinValue);
             TaskCompletionSource<AsyncCompletedEventArgs> completed = new TaskCompletionSource<AsyncCompletedEventArgs>(TaskCreationOptions.RunContinuationsAsynchronously);
@@ -161,6 +185,7 @@ namespace Olap.Tests
         [Fact]
         public async Task CubeWhoseMetadataLoadsFailStillEndsItsLoad()
         {
+            await _standIn.HostThread;
             XmlaDataSource dataSource = new XmlaDataSource { ServerUri = _standIn.Server.XmlaUri };
             Cube cube = new Cube("Sales", "Sales", null, CubeType.Cube, "Nowhere", DateTime.MinValue, DateTime.MinValue);
             // "Cube" is notified when the cube is chosen and again once its four metadata loads have ended.
