@@ -100,6 +100,7 @@ namespace Olap.Tests
         [Fact]
         public async Task LoadedCubeGivesItsMetadataTree()
         {
+            await _standIn.HostThread;
             XmlaDataSource dataSource = await LoadAsync(null);
 
             HierarchicalItem cube = Assert.Single(dataSource.MetadataTree);
