@@ -43,5 +43,26 @@ namespace Infragistics.Controls.Grids
             }
         }
         #endregion //Properties
+
+        #region Overrides
+
+        /// <summary>
+        /// Gives the command of the member filter's OK button the member tree as its parameter, so
+        /// the grid can be refreshed only while a member is checked.
+        /// </summary>
+        public override void OnApplyTemplate()
+        {
+            base.OnApplyTemplate();
+
+            // Another template may have neither part.
+            Button okButton = this.GetTemplateChild("OKButton") as Button;
+            CommandSource okCommand = okButton != null ? Commanding.GetCommand(okButton) : null;
+            if (okCommand != null)
+            {
+                okCommand.Parameter = this.GetTemplateChild("MemberTree");
+            }
+        }
+
+        #endregion //Overrides
     }
 }

@@ -13,8 +13,10 @@ namespace Infragistics
 	/// <remarks>
 	/// <para class="body">When <see cref="EventName"/> is raised, the source resolves its command and offers it to the targets
 	/// that support it: first the element and its ancestors that are <see cref="ICommandTarget"/>s, then the targets registered with
-	/// <see cref="CommandSourceManager"/>. Each target gives the parameter, and the command runs against the targets in turn until one
-	/// of them sets <see cref="Handled"/>. With no target the command runs once without a parameter.</para>
+	/// <see cref="CommandSourceManager"/>. Each target gives the parameter the command runs with against it, and the command runs
+	/// against the targets in turn until one of them sets <see cref="Handled"/>. With no target the command runs once with <see cref="Parameter"/>.
+	/// The command is asked whether it can run with <see cref="ParameterResolved"/>: <see cref="Parameter"/> when it is set, otherwise the
+	/// target's parameter.</para>
 	/// </remarks>
 	public abstract class CommandSource : DependencyObject
 	{
@@ -59,6 +61,25 @@ namespace Infragistics
 
 		#endregion //EventName
 
+		#region Parameter
+
+		/// <summary>
+		/// Identifies the <see cref="Parameter"/> dependency property.
+		/// </summary>
+		public static readonly DependencyProperty ParameterProperty = DependencyProperty.Register(
+			"Parameter", typeof(object), typeof(CommandSource), new PropertyMetadata(null));
+
+		/// <summary>
+		/// Gets or sets an explicit parameter for the command. When it is null, each target gives the parameter.
+		/// </summary>
+		public object Parameter
+		{
+			get { return this.GetValue(ParameterProperty); }
+			set { this.SetValue(ParameterProperty, value); }
+		}
+
+		#endregion //Parameter
+
 		/// <summary>
 		/// Gets the command this source runs, resolved on first use by <see cref="ResolveCommand"/>.
 		/// </summary>
@@ -89,7 +110,7 @@ namespace Infragistics
 		}
 
 		/// <summary>
-		/// Gets the parameter the command was last asked and run with.
+		/// Gets the parameter the command was last asked with: <see cref="Parameter"/> when it is set, otherwise the target's.
 		/// </summary>
 		public object ParameterResolved
 		{
@@ -196,7 +217,7 @@ namespace Infragistics
 
 			if (!targetFound)
 			{
-				this.ExecuteCommand(command, null);
+				this.ExecuteCommand(command, this.Parameter);
 			}
 		}
 
@@ -218,11 +239,14 @@ namespace Infragistics
 				commandBase.CommandSource = this;
 			}
 
-			object parameter = null;
-			foreach (ICommandTarget target in this.ResolveTargets(command))
+			object parameter = this.Parameter;
+			if (parameter == null)
 			{
-				parameter = target.GetParameter(this);
-				break;
+				foreach (ICommandTarget target in this.ResolveTargets(command))
+				{
+					parameter = target.GetParameter(this);
+					break;
+				}
 			}
 
 			this.ParameterResolved = parameter;
@@ -235,8 +259,8 @@ namespace Infragistics
 
 		private void ExecuteCommand(ICommand command, object parameter)
 		{
-			this.ParameterResolved = parameter;
-			if (command.CanExecute(parameter))
+			this.ParameterResolved = this.Parameter ?? parameter;
+			if (command.CanExecute(this.ParameterResolved))
 			{
 				command.Execute(parameter);
 			}
