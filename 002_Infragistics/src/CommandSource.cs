@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Reflection;
 using System.Windows;
+using System.Windows.Controls.Primitives;
 using System.Windows.Input;
 using System.Windows.Media;
 
@@ -282,10 +283,12 @@ namespace Infragistics
 					targets.Add(target);
 				}
 
+				// With no visual parent the logical one is taken. A popup's child goes on to its popup, which is in the tree
+				// of the element that holds it, since the child's visual parents end at the popup's own root.
+				FrameworkElement fe = current as FrameworkElement;
 				DependencyObject parent = current is Visual ? VisualTreeHelper.GetParent(current) : null;
-				if (parent == null)
+				if (parent == null || (fe != null && fe.Parent is Popup))
 				{
-					FrameworkElement fe = current as FrameworkElement;
 					parent = fe != null ? fe.Parent : null;
 				}
 
