@@ -1,3 +1,4 @@
+using System.Windows;
 using System.Windows.Input;
 using Infragistics.Controls.Grids.Primitives;
 
@@ -44,6 +45,21 @@ namespace Infragistics.Controls.Grids
             }
 
             return null;
+        }
+
+        /// <summary>
+        /// Asks the command again only while the column header holds a cell. A header control
+        /// measured only for the scroll estimate is released in the same pass, so it is loaded
+        /// with no cell and has no column to give.
+        /// </summary>
+        protected override void OnSourceElementLoaded()
+        {
+            FrameworkElement element = this.SourceElement as FrameworkElement;
+            PivotColumnHeaderCellControl header = element != null ? element.TemplatedParent as PivotColumnHeaderCellControl : null;
+            if (header == null || header.Cell != null)
+            {
+                base.OnSourceElementLoaded();
+            }
         }
 
         #endregion // Methods

@@ -140,6 +140,14 @@ namespace Infragistics
 		/// <returns>An <see cref="ICommand"/>, usually a <see cref="CommandBase"/>, or null.</returns>
 		protected abstract ICommand ResolveCommand();
 
+		/// <summary>
+		/// Called when the source element is loaded: asks the command again whether it can run.
+		/// </summary>
+		protected virtual void OnSourceElementLoaded()
+		{
+			this.RefreshCanExecute();
+		}
+
 		#endregion //Protected
 
 		#region Internal
@@ -336,7 +344,7 @@ namespace Infragistics
 
 		private void SourceElement_Loaded(object sender, RoutedEventArgs e)
 		{
-			this.RefreshCanExecute();
+			this.OnSourceElementLoaded();
 		}
 
 		private void Command_CanExecuteChanged(object sender, EventArgs e)
