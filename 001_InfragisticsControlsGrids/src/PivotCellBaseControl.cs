@@ -249,7 +249,7 @@ namespace Infragistics.Controls.Grids
 			this.Cursor = null;
 			this._currentWidth = 0;
 
-			this.Cell.Grid.InvalidateScrollPanel();
+			xamGrid.InvalidateScrollPanel();
 		}
 
 		/// <summary>

@@ -8,7 +8,7 @@ namespace Infragistics
 	public interface IRecyclableElement
 	{
 		/// <summary>
-		/// Gets or sets whether the element must not go back to the pool yet; while it is true, the manager refuses to release it.
+		/// Gets or sets whether the element must not go back to the pool yet; when its release sets it, the manager keeps it out of the pool.
 		/// </summary>
 		bool DelayRecycling { get; set; }
 

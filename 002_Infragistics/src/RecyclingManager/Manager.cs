@@ -68,7 +68,8 @@ namespace Infragistics.RecyclingManager
 		/// </summary>
 		/// <param name="container">The container that no longer needs its element.</param>
 		/// <param name="panel">The panel the element is shown in.</param>
-		/// <returns>False if the element asks to stay (<see cref="IRecyclableElement.DelayRecycling"/>); the container then keeps it.</returns>
+		/// <returns>False if the release asks to keep the element (<see cref="IRecyclableElement.DelayRecycling"/>): it stays in the
+		/// panel, out of the pool, and finishes its release itself.</returns>
 		public static bool ReleaseElement(RecyclingContainerBase container, Panel panel)
 		{
 			FrameworkElement element = container.AttachedElement;
@@ -78,12 +79,13 @@ namespace Infragistics.RecyclingManager
 			}
 
 			IRecyclableElement recyclable = element as IRecyclableElement;
+			container.Release();
+
+			// The release is what sets the flag (a cell control that is being resized), so it is read afterwards.
 			if (recyclable != null && recyclable.DelayRecycling)
 			{
 				return false;
 			}
-
-			container.Release();
 
 			if (container.IsDirty)
 			{
