@@ -268,9 +268,7 @@ namespace Infragistics.Controls.Grids
         {
             base.OnCellDragging(type);
 
-            // Only a drag that started on a cell selects cells; a row or column drag crossing the
-            // data cells is left to its headers, as a plain row or column press clears the cells.
-            if (PivotDragSelectType.Cell == type)
+            if (PivotDragSelectType.Column != type)
                 this.Grid.SelectCell(this, PivotInvokeAction.MouseMove);
         }
 
