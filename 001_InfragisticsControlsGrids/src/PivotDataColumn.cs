@@ -169,7 +169,7 @@ namespace Infragistics.Controls.Grids
         /// <summary>
         /// The layout passes no None to the data source, so the column's sort descriptor is
         /// removed here (all of them unless the other columns keep their sort) and the data
-        /// source queries again when that changed its sort.
+        /// source queries again when that changed its sort, keeping the columns as a sort does.
         /// </summary>
         private void RemoveSort(bool keepOtherSorts)
         {
@@ -192,6 +192,7 @@ namespace Infragistics.Controls.Grids
 
             if (dataSource.SortDescriptors.Count != count)
             {
+                this.GridLayout.KeepColumnsOnNextLayout();
                 this.GridLayout.Grid.DataSource.RefreshGrid();
             }
         }

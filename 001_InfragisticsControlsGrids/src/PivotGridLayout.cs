@@ -328,6 +328,15 @@ namespace Infragistics.Controls.Grids
                 _isUpdateFromSorting = true;
             }
         }
+
+        /// <summary>
+        /// Tells the next InitializeLayout to keep Columns, as a sort does, for the re-query that
+        /// follows taking a column out of the sort.
+        /// </summary>
+        internal void KeepColumnsOnNextLayout()
+        {
+            _isUpdateFromSorting = true;
+        }
         internal void InitializeLayout()
         {
             // Cached header cells are dropped, so the lazy getters rebuild them against the new
