@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Reflection;
 using System.Windows;
+using System.Windows.Controls.Primitives;
 using System.Windows.Input;
 using System.Windows.Media;
 
@@ -13,8 +14,10 @@ namespace Infragistics
 	/// <remarks>
 	/// <para class="body">When <see cref="EventName"/> is raised, the source resolves its command and offers it to the targets
 	/// that support it: first the element and its ancestors that are <see cref="ICommandTarget"/>s, then the targets registered with
-	/// <see cref="CommandSourceManager"/>. Each target gives the parameter, and the command runs against the targets in turn until one
-	/// of them sets <see cref="Handled"/>. With no target the command runs once without a parameter.</para>
+	/// <see cref="CommandSourceManager"/>. Each target gives the parameter the command runs with against it, and the command runs
+	/// against the targets in turn until one of them sets <see cref="Handled"/>. With no target the command runs once with <see cref="Parameter"/>.
+	/// The command is asked whether it can run with <see cref="ParameterResolved"/>: <see cref="Parameter"/> when it is set, otherwise the
+	/// target's parameter.</para>
 	/// </remarks>
 	public abstract class CommandSource : DependencyObject
 	{
@@ -59,6 +62,25 @@ namespace Infragistics
 
 		#endregion //EventName
 
+		#region Parameter
+
+		/// <summary>
+		/// Identifies the <see cref="Parameter"/> dependency property.
+		/// </summary>
+		public static readonly DependencyProperty ParameterProperty = DependencyProperty.Register(
+			"Parameter", typeof(object), typeof(CommandSource), new PropertyMetadata(null));
+
+		/// <summary>
+		/// Gets or sets an explicit parameter for the command. When it is null, each target gives the parameter.
+		/// </summary>
+		public object Parameter
+		{
+			get { return this.GetValue(ParameterProperty); }
+			set { this.SetValue(ParameterProperty, value); }
+		}
+
+		#endregion //Parameter
+
 		/// <summary>
 		/// Gets the command this source runs, resolved on first use by <see cref="ResolveCommand"/>.
 		/// </summary>
@@ -89,7 +111,7 @@ namespace Infragistics
 		}
 
 		/// <summary>
-		/// Gets the parameter the command was last asked and run with.
+		/// Gets the parameter the command was last asked with: <see cref="Parameter"/> when it is set, otherwise the target's.
 		/// </summary>
 		public object ParameterResolved
 		{
@@ -117,6 +139,14 @@ namespace Infragistics
 		/// </summary>
 		/// <returns>An <see cref="ICommand"/>, usually a <see cref="CommandBase"/>, or null.</returns>
 		protected abstract ICommand ResolveCommand();
+
+		/// <summary>
+		/// Called when the source element is loaded: asks the command again whether it can run.
+		/// </summary>
+		protected virtual void OnSourceElementLoaded()
+		{
+			this.RefreshCanExecute();
+		}
 
 		#endregion //Protected
 
@@ -196,7 +226,7 @@ namespace Infragistics
 
 			if (!targetFound)
 			{
-				this.ExecuteCommand(command, null);
+				this.ExecuteCommand(command, this.Parameter);
 			}
 		}
 
@@ -218,11 +248,14 @@ namespace Infragistics
 				commandBase.CommandSource = this;
 			}
 
-			object parameter = null;
-			foreach (ICommandTarget target in this.ResolveTargets(command))
+			object parameter = this.Parameter;
+			if (parameter == null)
 			{
-				parameter = target.GetParameter(this);
-				break;
+				foreach (ICommandTarget target in this.ResolveTargets(command))
+				{
+					parameter = target.GetParameter(this);
+					break;
+				}
 			}
 
 			this.ParameterResolved = parameter;
@@ -235,8 +268,8 @@ namespace Infragistics
 
 		private void ExecuteCommand(ICommand command, object parameter)
 		{
-			this.ParameterResolved = parameter;
-			if (command.CanExecute(parameter))
+			this.ParameterResolved = this.Parameter ?? parameter;
+			if (command.CanExecute(this.ParameterResolved))
 			{
 				command.Execute(parameter);
 			}
@@ -258,10 +291,12 @@ namespace Infragistics
 					targets.Add(target);
 				}
 
+				// With no visual parent the logical one is taken. A popup's child goes on to its popup, which is in the tree
+				// of the element that holds it, since the child's visual parents end at the popup's own root.
+				FrameworkElement fe = current as FrameworkElement;
 				DependencyObject parent = current is Visual ? VisualTreeHelper.GetParent(current) : null;
-				if (parent == null)
+				if (parent == null || (fe != null && fe.Parent is Popup))
 				{
-					FrameworkElement fe = current as FrameworkElement;
 					parent = fe != null ? fe.Parent : null;
 				}
 
@@ -309,7 +344,7 @@ namespace Infragistics
 
 		private void SourceElement_Loaded(object sender, RoutedEventArgs e)
 		{
-			this.RefreshCanExecute();
+			this.OnSourceElementLoaded();
 		}
 
 		private void Command_CanExecuteChanged(object sender, EventArgs e)
