@@ -72,15 +72,8 @@ namespace StandIn
         /// <exception cref="StandInException">UnknownCatalog: no catalog has that name.</exception>
         public static Catalog Find(IList<Catalog> catalogs, string name)
         {
-            if (string.IsNullOrEmpty(name))
-            {
-                return catalogs[0];
-            }
-            Catalog catalog = catalogs.FirstOrDefault(c => string.Equals(c.Name, name, StringComparison.OrdinalIgnoreCase));
-            if (catalog == null)
-            {
-                throw new StandInException("UnknownCatalog", "The catalog '" + name + "' does not exist.");
-            }
+            Catalog catalog = catalogs.FirstOrDefault(c => string.Equals(c.Name, name, StringComparison.OrdinalIgnoreCase)) ?? catalogs[0];
+            catalog.CheckName(name);
             return catalog;
         }
 
