@@ -56,6 +56,16 @@ namespace Olap.Tests
             Assert.Equal("Stock DB", cube.CatalogName);
             Assert.Equal(CubeType.Cube, cube.CubeType);
             Assert.Equal(new DateTime(2024, 2, 3, 4, 5, 6), cube.LastDataUpdate);
+
+            // Its query runs in that database, where its cube is.
+            dataSource.DeferredLayoutUpdate = true;
+            dataSource.Rows.Add(dataSource.CreateFilterViewModel(cube.Dimensions["[Warehouse]"].Hierarchies[0]));
+            dataSource.Measures.Add(dataSource.CreateMeasureViewModel(cube.Measures["[Measures].[Units]"]));
+            Task<IResult> refreshed = Wait.ForResult(dataSource);
+            dataSource.RefreshGrid();
+            IResult result = await refreshed;
+            Assert.Equal("All Warehouses", Assert.Single(result.RowAxis.Tuples).Members[0].Caption);
+            Assert.Equal(12d, result.Cells[0, 0].Value);
         }
 
         [Fact]

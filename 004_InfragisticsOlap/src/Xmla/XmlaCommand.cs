@@ -167,6 +167,11 @@ namespace Infragistics.Olap.Xmla
         protected const string PostStringConstant = "POST";
 
         /// <summary>
+        /// Sets the Catalog property name constant, the property which selects the database.
+        /// </summary>
+        protected const string CatalogPropertyNameStringConstant = "Catalog";
+
+        /// <summary>
         /// Sets the VisualTotals constant.
         /// </summary>
         protected const string VisualTotalsConstant = "VisualTotals";
@@ -306,6 +311,7 @@ namespace Infragistics.Olap.Xmla
             sm.RequestCompleted += XmlaServiceExecuteCompleted;
 
             var params_ = new XmlaSoapMethodExecute(statement);
+            params_.Properties.Add(CatalogPropertyNameStringConstant, ((SqlAnalysisServices2008.Cube)query.Cube).CatalogName);
 
             // Starting the web service method execution. Result of the execution will be returned to the XmlaServiceExecuteCompleted 
             sm.RequestAsync(params_, query);
