@@ -204,9 +204,9 @@ namespace Infragistics.Controls.Grids
 
             // Tests run in order, so data that is both a measure and a hierarchy gets only the
             // Measures channel.
-            if (data is IMeasure)
+            if (data is IMeasure || data is IMeasureViewModel)
             {
-                // is measure, set measures drag channel
+                // is measure or measure view model, set measures drag channel
                 this.AssociatedObject.DragChannels.Add("Measures");
             }
             else if ((data is IFilterViewModel || data is IHierarchy))
