@@ -192,6 +192,24 @@ namespace Olap.Tests
             Assert.Null(args.Result.RowAxis);
         }
 
+        [Fact]
+        public async Task CommandCancelledOnceRunsItsNextQuery()
+        {
+            XmlaCommand command = new XmlaCommand(new XmlaConnection(new XmlaConnectionSettings { ServerUri = _standIn.Server.XmlaUri }));
+            SqlAnalysisServices2008.Cube cube = new SqlAnalysisServices2008.Cube(
+                "Sales", "Sales", null, SqlAnalysisServices2008.CubeType.Cube, "Sales DB", DateTime.MinValue, DateTime.MinValue);
+            TaskCompletionSource<ExecuteCommandCompletedEventArgs> completed = new TaskCompletionSource<ExecuteCommandCompletedEventArgs>(TaskCreationOptions.RunContinuationsAsynchronously);
+            command.ExecuteCommandCompleted += (sender, e) => completed.TrySetResult(e);
+
+            command.ExecuteCommandCancelAsync();
+            command.ExecuteCommandAsync(new SqlAnalysisServices2008.Query(null, null, null, cube));
+            ExecuteCommandCompletedEventArgs args = await Wait.Within(completed.Task);
+
+            Assert.False(args.Cancelled);
+            Assert.Null(args.Error);
+            Assert.Equal(490d, args.Result.Cells[0, 0].Value);
+        }
+
         private XmlaDataSource CreateDataSource(string rows, string columns, string measures)
         {
             XmlaDataSource dataSource = new XmlaDataSource { ServerUri = _standIn.Server.XmlaUri };

@@ -154,6 +154,14 @@ namespace Olap.Tests
             Assert.Equal("[Product].[Product].&[Bikes]", chainTop.Child.UniqueName);
             Assert.Equal("[Product].[Product].&[Mountain]", chainTop.Child.Child.UniqueName);
             Assert.True(chainTop.Child.Child.IsSelected);
+
+            // A search the server fails gives the searched member alone, as one that finds no ancestors.
+            Cube nowhere = new Cube("Sales", "Sales", null, CubeType.Cube, "Nowhere", DateTime.MinValue, DateTime.MinValue);
+            TaskCompletionSource<PrefilteredMemberInfo> failed = new TaskCompletionSource<PrefilteredMemberInfo>(TaskCreationOptions.RunContinuationsAsynchronously);
+            provider.LoadMembers(nowhere, null, "[Product].[Product].&[Mountain]", 32, (filterViewModel, chain) => failed.TrySetResult(chain));
+            PrefilteredMemberInfo searched = await Wait.Within(failed.Task);
+            Assert.Equal("[Product].[Product].&[Mountain]", searched.UniqueName);
+            Assert.Null(searched.Child);
         }
 
         [Fact]

@@ -50,6 +50,21 @@ namespace Olap.Tests
             Assert.Same(fault, Assert.Throws<TargetInvocationException>(() => e.Result).InnerException);
         }
 
+        [Fact]
+        public async Task SecondRequestOnABusyClientIsSentAndCompletes()
+        {
+            XmlaSoapWebClient<DiscoverResponseResult> client = new XmlaSoapWebClient<DiscoverResponseResult>(_standIn.Server.XmlaUri);
+            TaskCompletionSource<bool> first = new TaskCompletionSource<bool>(TaskCreationOptions.RunContinuationsAsynchronously);
+            TaskCompletionSource<bool> second = new TaskCompletionSource<bool>(TaskCreationOptions.RunContinuationsAsynchronously);
+            client.RequestCompleted += (sender, e) => (e.UserState == first ? first : second).TrySetResult(e.Error == null);
+
+            client.RequestAsync(new XmlaSoapMethodDiscover("DBSCHEMA_CATALOGS"), first);
+            client.RequestAsync(new XmlaSoapMethodDiscover("DBSCHEMA_CATALOGS"), second);
+
+            Assert.True(await Wait.Within(first.Task));
+            Assert.True(await Wait.Within(second.Task));
+        }
+
         /// <summary>
         /// Sends the request and waits for RequestCompleted.
         /// </summary>

@@ -280,6 +280,8 @@ namespace Infragistics.Olap.Xmla
         /// <param name="query">MDX query object describing cube content.</param>
         public void ExecuteCommandAsync(IQuery query)
         {
+            // A cancel ends the execution it was requested for; a new execution starts uncancelled.
+            CancelPending = false;
             this.ExecuteCommandAsync(query, _connection);
         }
 
@@ -296,8 +298,7 @@ namespace Infragistics.Olap.Xmla
         {
             string statement = GenerateCommand(query);
 
-            // The cancel flag is never reset, so once set every later execution on this instance
-            // returns here without sending a request.
+            // A cancel requested since this execution started sends no request.
             if (CancelPending)
             {
                 return;

@@ -377,7 +377,8 @@ namespace Infragistics.Olap.Xmla
 			webClient.RequestCompleted += (sender, args) =>
 				{
 					var userState = args.UserState as IFilterViewModel;
-					var rows =
+					// A failed search has no result and is taken as one that returned no rows.
+					var rows = args.Error != null ? Enumerable.Empty<string>() :
 						from c in args.Result.Return.Elements(XName.Get(RowStringConstant, RowsetNamespaceStringConstant)) select
 						StringOrNull(c.Element(XName.Get(MemberUniqueNameStringConstant, RowsetNamespaceStringConstant)));
 

@@ -274,12 +274,12 @@ namespace Infragistics.Olap.Xmla
             if (filterMember.FilterMembers == null)
             {
                 resolveFilterMemberFurther = true;
-                // The handler is never removed, so it stays attached to the filter view model
-                // after it runs.
+                // The handler removes itself once the load for this member has completed.
                 loadMembersCompleted = (sender, args) =>
                     {
                         if (filterMember.Equals(args.UserState))
                         {
+                            filterMember.FilterViewModel.LoadFilterMembersCompleted -= loadMembersCompleted;
                             this.CurrentQuery = XmlaDataProvider.CreateQuery(this.Filters.ToList(), this.Rows.ToList(), this.Columns.ToList(), this.Measures.ToList(), this.Cube);
                             this.BuildDataAsync();
                         }

@@ -53,8 +53,8 @@ namespace Infragistics.Olap.Xmla
         public XmlaSoapWebClient(Uri serverUri)
         {
             _webClient = new WebClient();
-            // A single WebClient is created per instance, and its completion handler is attached
-            // once here for every later request.
+            // One WebClient is created per instance, and its completion handler is attached once
+            // here for every later request that finds it free.
             _webClient.UploadStringCompleted += RequestAsyncCompleted;
             ServerUri = serverUri;
         }
@@ -86,24 +86,32 @@ namespace Infragistics.Olap.Xmla
             // follows.
             if (RegisterPrefix(ServerUri.AbsoluteUri) == true)
             {
+                // A WebClient runs one request at a time, so a request made while the shared one
+                // is busy gets a WebClient of its own.
+                WebClient webClient = _webClient;
+                if (webClient.IsBusy)
+                {
+                    webClient = new WebClient();
+                    webClient.UploadStringCompleted += RequestAsyncCompleted;
+                }
                 // Explicit Credentials take priority over the default login. Each branch resets
                 // the setting the other branch uses, so a reused client does not keep the previous
                 // mode.
                 if (this.Credentials != null)
                 {
-                    _webClient.UseDefaultCredentials = false;
-                    _webClient.Credentials = this.Credentials;
+                    webClient.UseDefaultCredentials = false;
+                    webClient.Credentials = this.Credentials;
                 }
                 else
                 {
-                    _webClient.Credentials = null;
-                    _webClient.UseDefaultCredentials = true;
+                    webClient.Credentials = null;
+                    webClient.UseDefaultCredentials = true;
                 }
                 // Set before every upload so each SOAP request is sent as text/xml.
-                _webClient.Headers["Content-Type"] = "text/xml";
+                webClient.Headers["Content-Type"] = "text/xml";
                 // A null method means the WebClient default method is used. userData comes back as
                 // UserState in the completion args.
-                _webClient.UploadStringAsync(ServerUri, null, soapMessage, userData);
+                webClient.UploadStringAsync(ServerUri, null, soapMessage, userData);
             }       
         }
 

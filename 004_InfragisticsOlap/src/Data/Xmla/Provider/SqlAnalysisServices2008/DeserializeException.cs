@@ -17,7 +17,7 @@ namespace Infragistics.Olap.Data.Xmla.Provider.SqlAnalysisServices2008
         /// Initializes a new instance of the <see cref="DeserializeException"/>
         /// </summary>
         /// <param name="message">The message.</param>
-        public DeserializeException(string message) : base(string.Format(CultureInfo.CurrentCulture, message)) { }
+        public DeserializeException(string message) : base(message) { }
 
         /// <summary>
         /// Initializes a new instance of the <see cref="DeserializeException"/>
