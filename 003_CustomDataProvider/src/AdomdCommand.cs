@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
+using System.ServiceModel;
 using Infragistics.Olap;
 using Infragistics.Olap.Data;
 using Infragistics.Olap.Data.Base;
@@ -32,6 +33,12 @@ namespace CustomDataProvider
 			AnalysisAccess.AdomdConnectorClient service = new AnalysisAccess.AdomdConnectorClient();
 			service.ExecuteCommandCompleted += (s, args) =>
 			{
+				// The call has ended, so its channel is released here, on success and on error alike.
+				if (service.State == CommunicationState.Faulted)
+					service.Abort();
+				else
+					service.Close();
+
 				OlapSchema schema = new OlapSchema();
 				IResult result = null;
 

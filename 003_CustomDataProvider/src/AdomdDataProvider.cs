@@ -1,5 +1,6 @@
 using System;
 using System.ComponentModel;
+using System.ServiceModel;
 using Infragistics.Olap;
 using Infragistics.Olap.Data;
 using Infragistics.Olap.Data.Base;
@@ -57,6 +58,12 @@ namespace CustomDataProvider
 			AnalysisAccess.AdomdConnectorClient service = new AnalysisAccess.AdomdConnectorClient();
 			service.LoadSchemaCompleted += (s, args) =>
 			{
+				// The call has ended, so its channel is released here, on success and on error alike.
+				if (service.State == CommunicationState.Faulted)
+					service.Abort();
+				else
+					service.Close();
+
 				OlapSchema schema = new OlapSchema();
 
 				if (args.Error == null && !args.Cancelled)
@@ -81,6 +88,11 @@ namespace CustomDataProvider
 			AnalysisAccess.AdomdConnectorClient service = new AnalysisAccess.AdomdConnectorClient();
 			service.LoadCubesCompleted += (s, args) =>
 			{
+				if (service.State == CommunicationState.Faulted)
+					service.Abort();
+				else
+					service.Close();
+
 				OlapSchema schema = new OlapSchema();
 
 				if (args.Error == null && !args.Cancelled)
@@ -108,6 +120,11 @@ namespace CustomDataProvider
 			AnalysisAccess.AdomdConnectorClient service = new AnalysisAccess.AdomdConnectorClient();
 			service.LoadDimensionsCompleted += (s, args) =>
 			{
+				if (service.State == CommunicationState.Faulted)
+					service.Abort();
+				else
+					service.Close();
+
 				if (args.Error == null && !args.Cancelled)
 				{
 					foreach (AnalysisAccess.AdomdDimension dimensionData in args.Result)
@@ -146,6 +163,11 @@ namespace CustomDataProvider
 			AnalysisAccess.AdomdConnectorClient service = new AnalysisAccess.AdomdConnectorClient();
 			service.LoadMeasuresCompleted += (s, args) =>
 			{
+				if (service.State == CommunicationState.Faulted)
+					service.Abort();
+				else
+					service.Close();
+
 				if (args.Error == null && !args.Cancelled)
 				{
 					foreach (AnalysisAccess.AdomdMeasure measureData in args.Result)
@@ -170,6 +192,11 @@ namespace CustomDataProvider
 
 			service.LoadFilterMemberMembersCompleted += (s, args) =>
 			{
+				if (service.State == CommunicationState.Faulted)
+					service.Abort();
+				else
+					service.Close();
+
 				if (args.Error == null && !args.Cancelled)
 				{
 					Member filterMemberAsLogicalMember = filterMember.Member as Member;
@@ -201,6 +228,11 @@ namespace CustomDataProvider
 
 			service.LoadLevelMembersCompleted += (s, args) =>
 			{
+				if (service.State == CommunicationState.Faulted)
+					service.Abort();
+				else
+					service.Close();
+
 				if (args.Error == null && !args.Cancelled)
 				{
 					DataProviderBase.ClearMemberChildren(level as Level);
@@ -224,6 +256,11 @@ namespace CustomDataProvider
 			AnalysisAccess.AdomdConnectorClient service = new AnalysisAccess.AdomdConnectorClient();
 			service.LoadMeasureGroupsCompleted += (s, args) =>
 			{
+				if (service.State == CommunicationState.Faulted)
+					service.Abort();
+				else
+					service.Close();
+
 				if (args.Error == null && !args.Cancelled)
 				{
 					// The all-measure-groups entry is added first, and only when at least one
@@ -248,6 +285,11 @@ namespace CustomDataProvider
 			AnalysisAccess.AdomdConnectorClient service = new AnalysisAccess.AdomdConnectorClient();
 			service.LoadMeasureGroupDimensionsCompleted += (s, args) =>
 			{
+				if (service.State == CommunicationState.Faulted)
+					service.Abort();
+				else
+					service.Close();
+
 				if (args.Error == null && !args.Cancelled)
 				{
 					foreach (var kvp in args.Result)
