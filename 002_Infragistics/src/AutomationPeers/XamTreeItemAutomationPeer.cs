@@ -275,8 +275,8 @@ namespace Infragistics.AutomationPeers
 		/// </summary>
 		public IRawElementProviderSimple SelectionContainer
 		{
-			// The container reported here is this item's own provider, not the tree's.
-			get { return base.ProviderFromPeer(this); }
+			// The container is the tree that holds this item, reached through its peer.
+			get { return base.ProviderFromPeer(FrameworkElementAutomationPeer.FromElement(this.OwningTreeItem.XamTree) ?? FrameworkElementAutomationPeer.CreatePeerForElement(this.OwningTreeItem.XamTree)); }
 		}
 		#endregion //ISelectionItemProvider Interface	
 

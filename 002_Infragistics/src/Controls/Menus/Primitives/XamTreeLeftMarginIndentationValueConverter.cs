@@ -27,9 +27,9 @@ namespace Infragistics.Controls.Menus.Primitives
 			if (value is int && parameter is string)
 			{
 				int level = (int)value;
-				// The parameter is parsed with the current culture, so a decimal indentation must
-				// use that culture's separator or parsing throws.
-				double indentation = double.Parse(parameter.ToString(), System.Globalization.CultureInfo.CurrentCulture);
+				// The parameter comes from markup, so it is parsed with the invariant culture: a
+				// decimal indentation uses a period whatever the current culture.
+				double indentation = double.Parse(parameter.ToString(), System.Globalization.CultureInfo.InvariantCulture);
 
 				// Example: level 3 with parameter "16" gives a left margin of 48.
 				return new Thickness(level * indentation, 0, 0, 0);
