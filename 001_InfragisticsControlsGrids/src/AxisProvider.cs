@@ -180,9 +180,9 @@ namespace Infragistics.Controls.Grids
 
 			Collection<PivotHeaderCell> returnCells = new Collection<PivotHeaderCell>();
 
-			// With compact layout off, an expanded cell whose toggle is shown yields an empty
-			// collection here.
-			if (!headerCell.Grid.AllowCompactLayout && headerCell.IsExpanded && headerCell.IsToggleVisible)
+			// With compact layout off, a collapsed cell whose toggle is shown has no child cells,
+			// so it yields an empty collection here.
+			if (!headerCell.Grid.AllowCompactLayout && !headerCell.IsExpanded && headerCell.IsToggleVisible)
 			{
 				return returnCells;
 			}
@@ -820,9 +820,9 @@ namespace Infragistics.Controls.Grids
 			ITuple tuple = this.AxisTuples[index];
 
 			IMember childMember = tuple.Members[headerCell.MemberIndex];
-			// The scan ends at a tuple whose member is shallower than the parent or carries the
-			// parent's own unique name.
-			if (childMember.LevelDepth < headerCell.Member.LevelDepth || childMember.UniqueName == headerCell.Member.UniqueName)
+			// The scan ends at a tuple whose member is no deeper than the parent, such as a sibling,
+			// or carries the parent's own unique name.
+			if (childMember.LevelDepth <= headerCell.Member.LevelDepth || childMember.UniqueName == headerCell.Member.UniqueName)
 			{
 				return true;
 			}

@@ -48,9 +48,9 @@ namespace Infragistics.Controls.Grids
 			// only in case very last row already contains grouping
 			int tupleCount = tuples.Count;
 
-			// Reads the last copied tuple, so a startIndex at or beyond the tuple count leaves the
-			// collection empty and this index throws.
-			if (0 < tuples[tupleCount - 1].Members.Count)
+			// Reads the last copied tuple; a startIndex at or beyond the tuple count leaves the
+			// collection empty, and the empty sequence is returned.
+			if (0 < tupleCount && 0 < tuples[tupleCount - 1].Members.Count)
 			{
 				int memberIndex = tuples[tupleCount - 1].Members.Count - 1;
 				int levelDepth = tuples[tupleCount - 1].Members[memberIndex].LevelDepth;

@@ -545,9 +545,10 @@ namespace Infragistics.Controls.Grids
             PrivateRowsForColumnPanel.Clear();
 
 
-            // Only the last entry is used for the column axis. If maxes is empty, axisCount keeps
-            // its value from the row axis.
+            // Only the last entry is used for the column axis. If maxes is empty, no header rows
+            // are built.
             maxes = Result.ColumnAxis.MaxDepthAxis;
+            axisCount = 0;
             if (maxes != null && maxes.Length > 0)
             {
                 axisCount = maxes[maxes.Length - 1];

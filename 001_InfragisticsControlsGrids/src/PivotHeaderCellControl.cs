@@ -82,12 +82,11 @@ namespace Infragistics.Controls.Grids
 		protected internal override void EnsureContent()
 		{
 			base.EnsureContent();
-			// The binding is set up only when a cell is present; ResolveData above is called on
-			// Cell without a check.
-			this.Content = this.Cell.ResolveData();
-
+			// The content and the binding are set up only when a cell is present.
 			if (this.Cell != null)
 			{
+				this.Content = this.Cell.ResolveData();
+
 				// A two-way binding keeps the expansion state of the control and the header cell
 				// in sync.
 				Binding b = new Binding("IsExpanded")

@@ -551,9 +551,8 @@ namespace Infragistics.Controls.Grids
                 // this branch uses RealColumnSpan.
                 int countIndex = index + cell.ColumnSpan;
 
-                // PanelScrollBar is read with no null check, so a spanning header needs the scroll
-                // bar to exist.
-                double scrollOffset = this.PanelScrollBar.Value;
+                // A panel with no scroll bar counts as not scrolled, as in MeasureOverride.
+                double scrollOffset = this.PanelScrollBar != null ? this.PanelScrollBar.Value : 0;
                 double fractialPart = 1 - (scrollOffset - (int)scrollOffset);
 
                 // For a column cell that starts left of the scroll position, only the visible part

@@ -178,9 +178,10 @@ namespace Infragistics.Controls.Grids
 
             if (headerCell.Grid.ParentInFront)
             {
-                // There is no bounds check here, so the walk relies on a tuple with a different
-                // member coming before the end of AxisTuples.
-                while (this.AxisTuples[current].Members[headerCell.MemberIndex].UniqueName == headerCell.Member.UniqueName)
+                // A member that spans through the last tuple stops the walk at the end of
+                // AxisTuples.
+                while (current < this.AxisTuples.Count &&
+                       this.AxisTuples[current].Members[headerCell.MemberIndex].UniqueName == headerCell.Member.UniqueName)
                     current++;
             }
 

@@ -39,9 +39,9 @@ namespace Infragistics.Controls.Grids
                 realTupleIndexes.Add(i);
             }
 
-            // The first tuple is read without an emptiness check, so at least one tuple must have
-            // been copied above.
-            if (tuples[0].Members.Count > 0)
+            // A startIndex at or beyond the tuple count copies nothing, and the empty sequence is
+            // returned.
+            if (tuples.Count > 0 && tuples[0].Members.Count > 0)
             {
                 int mIndex = tuples[0].Members.Count - 1;
                 int levelDepth = tuples[0].Members[mIndex].LevelDepth;
