@@ -51,9 +51,12 @@ namespace Infragistics.Controls.Grids
             get { return this.Grid.ActiveCell == this; }
             set 
             {
-                // Writing false clears the grid's active cell even if another cell was active.
+                // Writing false clears the grid's active cell only if this cell is the active one.
                 if (false == value)
-                    this.Grid.ActiveCell = null;
+                {
+                    if (this.Grid.ActiveCell == this)
+                        this.Grid.ActiveCell = null;
+                }
                 else
                     this.Grid.ActiveCell = this; 
             } 

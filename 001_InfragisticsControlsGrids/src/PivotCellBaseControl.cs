@@ -187,9 +187,9 @@ namespace Infragistics.Controls.Grids
 			{
 				if (e.Key == Key.Escape)
 				{
-					// Escape restores the original width; every other key is swallowed while
-					// resizing.
-					this.CancelDragResize(true);
+					// Escape restores the original width without reporting a resize; every other
+					// key is swallowed while resizing.
+					this.CancelDragResize(false);
 				}
 
 				e.Handled = true;
