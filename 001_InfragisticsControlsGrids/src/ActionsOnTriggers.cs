@@ -598,9 +598,19 @@ namespace Infragistics.Controls.Grids
         /// </summary>
         public override void OnDetaching()
         {
-            // Removes the handler added in Invoke for root items; for other items no handler was
-            // added, and removing one that is absent does nothing.
-            this.AssociatedObject.XamTree.ItemCheckChanged -= this.XamTreeItemCheckChanged;
+            // Removes the handlers added in Invoke: the tree's for root items (for other items no
+            // handler was added, and removing one that is absent does nothing) and the combo box's.
+            // An item without a tree had neither added.
+            if (this.AssociatedObject.XamTree != null)
+            {
+                this.AssociatedObject.XamTree.ItemCheckChanged -= this.XamTreeItemCheckChanged;
+                var parentComboBox = TemplatedParentHelper.GetTemplatedParentInstance<ComboBox>(this.AssociatedObject.XamTree);
+                if (parentComboBox != null)
+                {
+                    parentComboBox.DropDownClosed -= this.DropDownClosed;
+                }
+            }
+
             base.OnDetaching();
         }
 

@@ -193,6 +193,11 @@ namespace Infragistics.Controls.Grids
         {
             base.OnApplyTemplate();
 
+            if (_expansionButton != null)
+            {
+                _expansionButton.Click -= ExpansionButtonButtonClick;
+            }
+
             // The as-cast leaves the field null when the part is missing or is not a Button, and
             // the null check below then skips the subscription.
             _expansionButton = GetTemplateChild(ExpansionButtonName) as Button;

@@ -522,7 +522,7 @@ namespace Infragistics.Controls.Grids
                         this.Popup.VerticalOffset = childOffset.Y * zoom;
                         break;
                     }
-                    else if (mousePosition.Y >= childOffset.Y && mousePosition.Y > childOffset.Y + child.DesiredSize.Height / 2)
+                    else if (mousePosition.Y >= childOffset.Y && mousePosition.Y >= childOffset.Y + child.DesiredSize.Height / 2)
                     {
                         dragElementIndex++;
                         dragIndex = dragElementIndex;
@@ -533,7 +533,7 @@ namespace Infragistics.Controls.Grids
 
                 // For a virtualizing panel, the index among realized children is mapped to an
                 // index in the items collection through the ItemContainerGenerator; an index equal
-                // to the child count is left unchanged.
+                // to the child count is mapped to the item after the last realized child.
                 var virtualizingPanel = panel as VirtualizingPanel;
 
                 if (virtualizingPanel != null)
@@ -543,9 +543,10 @@ namespace Infragistics.Controls.Grids
                         var generatorPosition = new System.Windows.Controls.Primitives.GeneratorPosition(dragIndex, 0);
                         dragIndex = virtualizingPanel.ItemContainerGenerator.IndexFromGeneratorPosition(generatorPosition);
                     }
-                    else if (dragIndex > virtualizingPanel.Children.Count)
+                    else
                     {
-                        dragIndex = virtualizingPanel.Children.Count;
+                        var generatorPosition = new System.Windows.Controls.Primitives.GeneratorPosition(virtualizingPanel.Children.Count - 1, 1);
+                        dragIndex = virtualizingPanel.ItemContainerGenerator.IndexFromGeneratorPosition(generatorPosition);
                     }
                 }
 
@@ -602,12 +603,29 @@ namespace Infragistics.Controls.Grids
                         break;
                     }
                     else if (mousePosition.X >= childOffset.X &&
-                             mousePosition.X > childOffset.X + child.DesiredSize.Width / 2)
+                             mousePosition.X >= childOffset.X + child.DesiredSize.Width / 2)
                     {
                         dragElementIndex++;
                         dragIndex = dragElementIndex;
                         this.Popup.HorizontalOffset = (childOffset.X + child.DesiredSize.Width) * zoom;
                         break;
+                    }
+                }
+
+                // The index among realized children is mapped to the items collection as above.
+                var virtualizingPanel = panel as VirtualizingPanel;
+
+                if (virtualizingPanel != null)
+                {
+                    if (dragIndex < virtualizingPanel.Children.Count)
+                    {
+                        var generatorPosition = new System.Windows.Controls.Primitives.GeneratorPosition(dragIndex, 0);
+                        dragIndex = virtualizingPanel.ItemContainerGenerator.IndexFromGeneratorPosition(generatorPosition);
+                    }
+                    else
+                    {
+                        var generatorPosition = new System.Windows.Controls.Primitives.GeneratorPosition(virtualizingPanel.Children.Count - 1, 1);
+                        dragIndex = virtualizingPanel.ItemContainerGenerator.IndexFromGeneratorPosition(generatorPosition);
                     }
                 }
 

@@ -19,7 +19,7 @@ namespace Infragistics.Controls.Grids
         /// </summary>
         /// <param name="message">The messange of exception.</param>
         public PivotResizingColumnCannotBeRemovedException(string message)
-            : base(string.Format(CultureInfo.CurrentCulture, message)) { }
+            : base(message) { }
 
         /// <summary>
         /// Initializes a new instance of the <see cref="PivotResizingColumnCannotBeRemovedException"/> class with a specified error message and important exception that indirectly created the current one.

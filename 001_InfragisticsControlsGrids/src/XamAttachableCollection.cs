@@ -1,9 +1,9 @@
 /*
  * Base for an ObservableCollection that belongs to one DependencyObject at a time and passes its
  * membership changes to per-item hooks. Attach stores the owner and then calls OnAttached. Detach
- * calls OnDetaching and then clears the owner. OnCollectionChanged sends each added or removed
- * item to ItemAdded or ItemRemoved, so subclasses can keep their items attached to the same owner
- * as the collection.
+ * calls OnDetaching and then clears the owner. OnCollectionChanged and ClearItems send each added
+ * or removed item to ItemAdded or ItemRemoved, so subclasses can keep their items attached to the
+ * same owner as the collection.
  */
 using System;
 using System.Collections.ObjectModel;
@@ -89,8 +89,8 @@ namespace Infragistics.Controls.Grids
         /// <param name="e">Arguments describing the change.</param>
         protected override void OnCollectionChanged(NotifyCollectionChangedEventArgs e)
         {
-            // Only Add and Remove reach the hooks; Replace, Move and Reset (which Clear raises)
-            // are passed to neither.
+            // Add and Remove reach the hooks, and Replace reaches both; Move reaches neither, and
+            // the items that Clear removes are passed by ClearItems, since its Reset carries none.
             switch (e.Action)
             {
                 case NotifyCollectionChangedAction.Add:
@@ -105,7 +105,26 @@ namespace Infragistics.Controls.Grids
                         this.ItemRemoved(removedItem);
                     }
                     break;
+                case NotifyCollectionChangedAction.Replace:
+                    this.ItemRemoved((T)e.OldItems[0]);
+                    this.ItemAdded((T)e.NewItems[0]);
+                    break;
             }
+
+            base.OnCollectionChanged(e);
+        }
+
+        /// <summary>
+        /// Removes all items and passes each of them to <see cref="ItemRemoved"/>.
+        /// </summary>
+        protected override void ClearItems()
+        {
+            foreach (T removedItem in this.Items)
+            {
+                this.ItemRemoved(removedItem);
+            }
+
+            base.ClearItems();
         }
 
         #endregion
@@ -113,8 +132,8 @@ namespace Infragistics.Controls.Grids
         #region Internal Members
 
         /// <summary>
-        /// Called once for each item of an Add change and never for items already present at attach
-        /// time; those are handled by OnAttached.
+        /// Called once for each item of an Add or Replace change and never for items already present
+        /// at attach time; those are handled by OnAttached.
         /// </summary>
         internal abstract void ItemAdded(T item);
 
