@@ -91,7 +91,7 @@ namespace Infragistics.Controls.Grids
                         PivotSelectedColumnsCollection selectedColumns = this.Grid.SelectionSettings.SelectedColumns;
 
                         // Selected columns are reset only when the clicked column is one of them;
-                        // the selected columns get width 0 rather than AutoColumnWidth.
+                        // width 0 has them measured again, as ResetVisibleAxis does.
                         if (selectedColumns.Contains(this.Column as PivotDataColumn))
                         {
                             foreach (var selectedColumn in selectedColumns)

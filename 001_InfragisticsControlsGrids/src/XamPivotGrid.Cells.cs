@@ -208,7 +208,11 @@ namespace Infragistics.Controls.Grids
 
                 case Key.End:
                     if (indexCell == this.DataRow.Cells.Count - 1)
-                        nextCell = this.Grid.DataRows[this.Grid.DataRows.Count -1].Cells[this.DataRow.Cells.Count - 1];
+                    {
+                        // The last cell of the last row, by that row's own cell count.
+                        PivotDataRow lastRow = this.Grid.DataRows[this.Grid.DataRows.Count - 1];
+                        nextCell = lastRow.Cells[lastRow.Cells.Count - 1];
+                    }
                     else
                         nextCell = this.DataRow.Cells[this.DataRow.Cells.Count - 1];
                     break;

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
-using System.ServiceModel;
 using Infragistics.Olap;
 using Infragistics.Olap.Data;
 using Infragistics.Olap.Data.Base;
@@ -33,11 +32,7 @@ namespace CustomDataProvider
 			AnalysisAccess.AdomdConnectorClient service = new AnalysisAccess.AdomdConnectorClient();
 			service.ExecuteCommandCompleted += (s, args) =>
 			{
-				// The call has ended, so its channel is released here, on success and on error alike.
-				if (service.State == CommunicationState.Faulted)
-					service.Abort();
-				else
-					service.Close();
+				AdomdDataProvider.CloseService(service);
 
 				OlapSchema schema = new OlapSchema();
 				IResult result = null;

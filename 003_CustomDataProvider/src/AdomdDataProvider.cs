@@ -58,11 +58,7 @@ namespace CustomDataProvider
 			AnalysisAccess.AdomdConnectorClient service = new AnalysisAccess.AdomdConnectorClient();
 			service.LoadSchemaCompleted += (s, args) =>
 			{
-				// The call has ended, so its channel is released here, on success and on error alike.
-				if (service.State == CommunicationState.Faulted)
-					service.Abort();
-				else
-					service.Close();
+				CloseService(service);
 
 				OlapSchema schema = new OlapSchema();
 
@@ -88,10 +84,7 @@ namespace CustomDataProvider
 			AnalysisAccess.AdomdConnectorClient service = new AnalysisAccess.AdomdConnectorClient();
 			service.LoadCubesCompleted += (s, args) =>
 			{
-				if (service.State == CommunicationState.Faulted)
-					service.Abort();
-				else
-					service.Close();
+				CloseService(service);
 
 				OlapSchema schema = new OlapSchema();
 
@@ -120,10 +113,7 @@ namespace CustomDataProvider
 			AnalysisAccess.AdomdConnectorClient service = new AnalysisAccess.AdomdConnectorClient();
 			service.LoadDimensionsCompleted += (s, args) =>
 			{
-				if (service.State == CommunicationState.Faulted)
-					service.Abort();
-				else
-					service.Close();
+				CloseService(service);
 
 				if (args.Error == null && !args.Cancelled)
 				{
@@ -163,10 +153,7 @@ namespace CustomDataProvider
 			AnalysisAccess.AdomdConnectorClient service = new AnalysisAccess.AdomdConnectorClient();
 			service.LoadMeasuresCompleted += (s, args) =>
 			{
-				if (service.State == CommunicationState.Faulted)
-					service.Abort();
-				else
-					service.Close();
+				CloseService(service);
 
 				if (args.Error == null && !args.Cancelled)
 				{
@@ -192,10 +179,7 @@ namespace CustomDataProvider
 
 			service.LoadFilterMemberMembersCompleted += (s, args) =>
 			{
-				if (service.State == CommunicationState.Faulted)
-					service.Abort();
-				else
-					service.Close();
+				CloseService(service);
 
 				if (args.Error == null && !args.Cancelled)
 				{
@@ -228,10 +212,7 @@ namespace CustomDataProvider
 
 			service.LoadLevelMembersCompleted += (s, args) =>
 			{
-				if (service.State == CommunicationState.Faulted)
-					service.Abort();
-				else
-					service.Close();
+				CloseService(service);
 
 				if (args.Error == null && !args.Cancelled)
 				{
@@ -256,10 +237,7 @@ namespace CustomDataProvider
 			AnalysisAccess.AdomdConnectorClient service = new AnalysisAccess.AdomdConnectorClient();
 			service.LoadMeasureGroupsCompleted += (s, args) =>
 			{
-				if (service.State == CommunicationState.Faulted)
-					service.Abort();
-				else
-					service.Close();
+				CloseService(service);
 
 				if (args.Error == null && !args.Cancelled)
 				{
@@ -285,10 +263,7 @@ namespace CustomDataProvider
 			AnalysisAccess.AdomdConnectorClient service = new AnalysisAccess.AdomdConnectorClient();
 			service.LoadMeasureGroupDimensionsCompleted += (s, args) =>
 			{
-				if (service.State == CommunicationState.Faulted)
-					service.Abort();
-				else
-					service.Close();
+				CloseService(service);
 
 				if (args.Error == null && !args.Cancelled)
 				{
@@ -306,6 +281,22 @@ namespace CustomDataProvider
 
 			
 			service.LoadMeasureGroupDimensionsAsync(ConnectionString, cube.Name, ((Cube)cube).CatalogName);
+		}
+
+		#endregion
+
+		#region CloseService
+
+		/// <summary>
+		/// Releases a service client whose call has ended, on success and on error alike: a faulted
+		/// channel is aborted, since closing it throws; any other is closed.
+		/// </summary>
+		internal static void CloseService(AnalysisAccess.AdomdConnectorClient service)
+		{
+			if (service.State == CommunicationState.Faulted)
+				service.Abort();
+			else
+				service.Close();
 		}
 
 		#endregion
