@@ -17,7 +17,7 @@ using SqlAnalysisServices2008 = Infragistics.Olap.Data.Xmla.SqlAnalysisServices2
 namespace Olap.Tests
 {
     /// <summary>
-    /// J11-J14: the service-backed provider and command of CustomDataProvider against the stand-in's AdomdConnector
+    /// The service-backed provider and command of CustomDataProvider against the stand-in's AdomdConnector
     /// service, each call through the generated client. Those clients take the endpoint of the tests'
     /// App.config, so the stand-in is started on its port; and every load ends with its error when no
     /// service is there. The class runs in the stand-in's collection, one test at a time with the others,
