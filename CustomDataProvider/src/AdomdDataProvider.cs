@@ -122,14 +122,14 @@ namespace CustomDataProvider
 						// The dimension type is parsed by name, ignoring case, and a name not in
 						// DimensionType makes Enum.Parse throw.
 						DimensionType type = (DimensionType)Enum.Parse(typeof(DimensionType), dimensionData.DimensionType.ToString(), true);
-						Dimension dimemsion = new Dimension(dimensionData.Name, dimensionData.UniqueName, dimensionData.Caption, dimensionData.Description, type);
+						Dimension dimension = new Dimension(dimensionData.Name, dimensionData.UniqueName, dimensionData.Caption, dimensionData.Description, type);
 
 						foreach (AnalysisAccess.AdomdHierarchy hierarchyData in dimensionData.Hierarchies)
 						{
 							// The default member is passed twice, and every hierarchy is marked as
 							// an attribute hierarchy.
 							var hier = new Hierarchy(hierarchyData.Name, hierarchyData.UniqueName, hierarchyData.Caption, hierarchyData.Description, 
-								hierarchyData.DefaultMember, hierarchyData.DefaultMember, dimemsion, string.Empty, HierarchyOrigin.AttributeHierarchy);
+								hierarchyData.DefaultMember, hierarchyData.DefaultMember, dimension, string.Empty, HierarchyOrigin.AttributeHierarchy);
 							foreach (AnalysisAccess.AdomdLevel levelData in hierarchyData.Levels)
 							{
 								// The level number also selects this level's slot when members are
@@ -137,9 +137,9 @@ namespace CustomDataProvider
 								Level level = new Level(levelData.Name, levelData.Caption, levelData.UniqueName, levelData.Description, (int)levelData.Number, hier);
 								DataProviderBase.AddLevel(hier, level);
 							}
-							DataProviderBase.AddHierarchy(dimemsion, hier);
+							DataProviderBase.AddHierarchy(dimension, hier);
 						}
-						DataProviderBase.AddDimension((Cube)cube, dimemsion);
+						DataProviderBase.AddDimension((Cube)cube, dimension);
 					}
 				}
 				OnLoadDimensionsCompleted(new AsyncCompletedEventArgs(args.Error, args.Cancelled, cube));
