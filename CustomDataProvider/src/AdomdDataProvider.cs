@@ -134,7 +134,7 @@ namespace CustomDataProvider
 							{
 								// The level number also selects this level's slot when members are
 								// later matched to Levels by number.
-								Level level = new Level(levelData.Name, levelData.Caption, levelData.UniqueName, levelData.Description, (int)levelData.Number, hier);
+								Level level = new Level(levelData.Name, levelData.Caption, levelData.UniqueName, levelData.Description, levelData.Number, hier);
 								DataProviderBase.AddLevel(hier, level);
 							}
 							DataProviderBase.AddHierarchy(dimension, hier);
@@ -192,7 +192,7 @@ namespace CustomDataProvider
 					{
 						// LevelNumber indexes the hierarchy's Levels, so it must be within the
 						// loaded level count.
-						Member m = new Member(member.Name, member.UniqueName, member.Caption, member.ParentUniqueName, member.LevelUniqueName, (int)member.LevelNumber, filterMember.Member.ParentLevel.ParentHierarchy.Levels[(int)member.LevelNumber], member.ChildrenCardinality,
+						Member m = new Member(member.Name, member.UniqueName, member.Caption, member.ParentUniqueName, member.LevelUniqueName, member.LevelNumber, filterMember.Member.ParentLevel.ParentHierarchy.Levels[member.LevelNumber], member.ChildrenCardinality,
 							false, false, false);
 
 						DataProviderBase.AddMember(filterMemberAsLogicalMember, m);
@@ -219,7 +219,7 @@ namespace CustomDataProvider
 					DataProviderBase.ClearMemberChildren(level as Level);
 					foreach (AnalysisAccess.AdomdMember member in args.Result)
 					{
-						Member m = new Member(member.Name, member.UniqueName, member.Caption, member.ParentUniqueName, member.LevelUniqueName, (int)member.LevelNumber, level.ParentHierarchy.Levels[(int)member.LevelNumber], member.ChildrenCardinality,
+						Member m = new Member(member.Name, member.UniqueName, member.Caption, member.ParentUniqueName, member.LevelUniqueName, member.LevelNumber, level.ParentHierarchy.Levels[member.LevelNumber], member.ChildrenCardinality,
 							false, false, false);
 
 						DataProviderBase.AddMember(level as Level, m);
