@@ -65,12 +65,12 @@ namespace CustomDataProvider
 			// has one row or column.
 			if (axis == null)
 			{
-				var m = new List<IMember>();
-				var t = new Tuple(new OlapElementCollection<IMember>(m));
-				var e = new Member(string.Empty, string.Empty, string.Empty, string.Empty, string.Empty, 0, null, 0, false, false, false);
+				var members = new List<IMember>();
+				var tuple = new Tuple(new OlapElementCollection<IMember>(members));
+				var emptyMember = new Member(string.Empty, string.Empty, string.Empty, string.Empty, string.Empty, 0, null, 0, false, false, false);
 
-				m.Add(e);
-				tuples.Add(t);
+				members.Add(emptyMember);
+				tuples.Add(tuple);
 
 				hierarchizedDepths = new[] { 1 };
 			}
