@@ -141,8 +141,7 @@ namespace CustomDataProvider
 					int sum = 0;
 					for (int hierarchyIndex = 0; hierarchyIndex < hierarchizedDepths.Length; hierarchyIndex++)
 					{
-						int val = hierarchizedDepths[hierarchyIndex];
-						sum += val;
+						sum += hierarchizedDepths[hierarchyIndex];
 						hierarchizedDepths[hierarchyIndex] = sum;
 					}
 				}
@@ -190,8 +189,7 @@ namespace CustomDataProvider
 			ICell[,] cells = new ICell[verticalAxis.Tuples.Count, horizontalAxis.Tuples.Count];
 			FillCellData(cells, cellsData);
 
-			var result = new Result(verticalAxis, horizontalAxis, cells);
-			return result;
+			return new Result(verticalAxis, horizontalAxis, cells);
 		}
 	}
 }
