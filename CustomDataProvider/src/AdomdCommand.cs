@@ -6,7 +6,6 @@ using Infragistics.Olap.Data.Base;
 using Infragistics.Olap.Data.Xmla.SqlAnalysisServices2008;
 using Infragistics.Olap.Xmla;
 using Member = Infragistics.Olap.Data.Xmla.SqlAnalysisServices2008.Member;
-using OlapSchema = Infragistics.Olap.Data.Xmla.SqlAnalysisServices2008.OlapSchema;
 using Tuple = Infragistics.Olap.Data.Xmla.SqlAnalysisServices2008.Tuple;
 
 namespace CustomDataProvider
@@ -34,7 +33,6 @@ namespace CustomDataProvider
 			{
 				AdomdDataProvider.CloseService(service);
 
-				OlapSchema schema = new OlapSchema();
 				IResult result = null;
 
 				if (args.Error == null && !args.Cancelled)
