@@ -6,7 +6,6 @@ using Infragistics.Olap.Data.Base;
 using Infragistics.Olap.Data.Xmla.SqlAnalysisServices2008;
 using Infragistics.Olap.Xmla;
 using Member = Infragistics.Olap.Data.Xmla.SqlAnalysisServices2008.Member;
-using OlapSchema = Infragistics.Olap.Data.Xmla.SqlAnalysisServices2008.OlapSchema;
 using Tuple = Infragistics.Olap.Data.Xmla.SqlAnalysisServices2008.Tuple;
 
 namespace CustomDataProvider
@@ -34,7 +33,6 @@ namespace CustomDataProvider
 			{
 				AdomdDataProvider.CloseService(service);
 
-				OlapSchema schema = new OlapSchema();
 				IResult result = null;
 
 				if (args.Error == null && !args.Cancelled)
@@ -65,12 +63,12 @@ namespace CustomDataProvider
 			// has one row or column.
 			if (axis == null)
 			{
-				var m = new List<IMember>();
-				var t = new Tuple(new OlapElementCollection<IMember>(m));
-				var e = new Member(string.Empty, string.Empty, string.Empty, string.Empty, string.Empty, 0, null, 0, false, false, false);
+				var members = new List<IMember>();
+				var tuple = new Tuple(new OlapElementCollection<IMember>(members));
+				var emptyMember = new Member(string.Empty, string.Empty, string.Empty, string.Empty, string.Empty, 0, null, 0, false, false, false);
 
-				m.Add(e);
-				tuples.Add(t);
+				members.Add(emptyMember);
+				tuples.Add(tuple);
 
 				hierarchizedDepths = new[] { 1 };
 			}
@@ -141,8 +139,7 @@ namespace CustomDataProvider
 					int sum = 0;
 					for (int hierarchyIndex = 0; hierarchyIndex < hierarchizedDepths.Length; hierarchyIndex++)
 					{
-						int val = hierarchizedDepths[hierarchyIndex];
-						sum += val;
+						sum += hierarchizedDepths[hierarchyIndex];
 						hierarchizedDepths[hierarchyIndex] = sum;
 					}
 				}
@@ -190,8 +187,7 @@ namespace CustomDataProvider
 			ICell[,] cells = new ICell[verticalAxis.Tuples.Count, horizontalAxis.Tuples.Count];
 			FillCellData(cells, cellsData);
 
-			var result = new Result(verticalAxis, horizontalAxis, cells);
-			return result;
+			return new Result(verticalAxis, horizontalAxis, cells);
 		}
 	}
 }

@@ -122,24 +122,24 @@ namespace CustomDataProvider
 						// The dimension type is parsed by name, ignoring case, and a name not in
 						// DimensionType makes Enum.Parse throw.
 						DimensionType type = (DimensionType)Enum.Parse(typeof(DimensionType), dimensionData.DimensionType.ToString(), true);
-						Dimension dimemsion = new Dimension(dimensionData.Name, dimensionData.UniqueName, dimensionData.Caption, dimensionData.Description, type);
+						Dimension dimension = new Dimension(dimensionData.Name, dimensionData.UniqueName, dimensionData.Caption, dimensionData.Description, type);
 
 						foreach (AnalysisAccess.AdomdHierarchy hierarchyData in dimensionData.Hierarchies)
 						{
 							// The default member is passed twice, and every hierarchy is marked as
 							// an attribute hierarchy.
 							var hier = new Hierarchy(hierarchyData.Name, hierarchyData.UniqueName, hierarchyData.Caption, hierarchyData.Description, 
-								hierarchyData.DefaultMember, hierarchyData.DefaultMember, dimemsion, string.Empty, HierarchyOrigin.AttributeHierarchy);
+								hierarchyData.DefaultMember, hierarchyData.DefaultMember, dimension, string.Empty, HierarchyOrigin.AttributeHierarchy);
 							foreach (AnalysisAccess.AdomdLevel levelData in hierarchyData.Levels)
 							{
 								// The level number also selects this level's slot when members are
 								// later matched to Levels by number.
-								Level level = new Level(levelData.Name, levelData.Caption, levelData.UniqueName, levelData.Description, (int)levelData.Number, hier);
+								Level level = new Level(levelData.Name, levelData.Caption, levelData.UniqueName, levelData.Description, levelData.Number, hier);
 								DataProviderBase.AddLevel(hier, level);
 							}
-							DataProviderBase.AddHierarchy(dimemsion, hier);
+							DataProviderBase.AddHierarchy(dimension, hier);
 						}
-						DataProviderBase.AddDimension((Cube)cube, dimemsion);
+						DataProviderBase.AddDimension((Cube)cube, dimension);
 					}
 				}
 				OnLoadDimensionsCompleted(new AsyncCompletedEventArgs(args.Error, args.Cancelled, cube));
@@ -192,7 +192,7 @@ namespace CustomDataProvider
 					{
 						// LevelNumber indexes the hierarchy's Levels, so it must be within the
 						// loaded level count.
-						Member m = new Member(member.Name, member.UniqueName, member.Caption, member.ParentUniqueName, member.LevelUniqueName, (int)member.LevelNumber, filterMember.Member.ParentLevel.ParentHierarchy.Levels[(int)member.LevelNumber], member.ChildrenCardinality,
+						Member m = new Member(member.Name, member.UniqueName, member.Caption, member.ParentUniqueName, member.LevelUniqueName, member.LevelNumber, filterMember.Member.ParentLevel.ParentHierarchy.Levels[member.LevelNumber], member.ChildrenCardinality,
 							false, false, false);
 
 						DataProviderBase.AddMember(filterMemberAsLogicalMember, m);
@@ -219,7 +219,7 @@ namespace CustomDataProvider
 					DataProviderBase.ClearMemberChildren(level as Level);
 					foreach (AnalysisAccess.AdomdMember member in args.Result)
 					{
-						Member m = new Member(member.Name, member.UniqueName, member.Caption, member.ParentUniqueName, member.LevelUniqueName, (int)member.LevelNumber, level.ParentHierarchy.Levels[(int)member.LevelNumber], member.ChildrenCardinality,
+						Member m = new Member(member.Name, member.UniqueName, member.Caption, member.ParentUniqueName, member.LevelUniqueName, member.LevelNumber, level.ParentHierarchy.Levels[member.LevelNumber], member.ChildrenCardinality,
 							false, false, false);
 
 						DataProviderBase.AddMember(level as Level, m);
