@@ -2566,28 +2566,28 @@ namespace Infragistics.Controls.Grids
             // follows the same pattern.
             add
             {
-                EventHandler<PivotSelectionCollectionChangedEventArgs<PivotSelectedCellsCollection>> eventHandler = _selectedCellsCollectionChanged;
+                EventHandler<PivotSelectionCollectionChangedEventArgs<PivotSelectedCellsCollection>> currentHandler = _selectedCellsCollectionChanged;
 
-                EventHandler<PivotSelectionCollectionChangedEventArgs<PivotSelectedCellsCollection>> eventHandler2;
+                EventHandler<PivotSelectionCollectionChangedEventArgs<PivotSelectedCellsCollection>> expectedHandler;
                 do
                 {
-                    eventHandler2 = eventHandler;
-                    EventHandler<PivotSelectionCollectionChangedEventArgs<PivotSelectedCellsCollection>> value2 = (EventHandler<PivotSelectionCollectionChangedEventArgs<PivotSelectedCellsCollection>>)Delegate.Combine(eventHandler2, value);
-                    eventHandler = System.Threading.Interlocked.CompareExchange< EventHandler<PivotSelectionCollectionChangedEventArgs<PivotSelectedCellsCollection>>>(ref _selectedCellsCollectionChanged, value2, eventHandler2);
+                    expectedHandler = currentHandler;
+                    EventHandler<PivotSelectionCollectionChangedEventArgs<PivotSelectedCellsCollection>> newHandler = (EventHandler<PivotSelectionCollectionChangedEventArgs<PivotSelectedCellsCollection>>)Delegate.Combine(expectedHandler, value);
+                    currentHandler = System.Threading.Interlocked.CompareExchange< EventHandler<PivotSelectionCollectionChangedEventArgs<PivotSelectedCellsCollection>>>(ref _selectedCellsCollectionChanged, newHandler, expectedHandler);
                 }
-                while (eventHandler != eventHandler2);
+                while (currentHandler != expectedHandler);
             }
             remove
             {
-                EventHandler<PivotSelectionCollectionChangedEventArgs<PivotSelectedCellsCollection>> eventHandler = _selectedCellsCollectionChanged;
-                EventHandler<PivotSelectionCollectionChangedEventArgs<PivotSelectedCellsCollection>> eventHandler2;
+                EventHandler<PivotSelectionCollectionChangedEventArgs<PivotSelectedCellsCollection>> currentHandler = _selectedCellsCollectionChanged;
+                EventHandler<PivotSelectionCollectionChangedEventArgs<PivotSelectedCellsCollection>> expectedHandler;
                 do
                 {
-                    eventHandler2 = eventHandler;
-                    EventHandler<PivotSelectionCollectionChangedEventArgs<PivotSelectedCellsCollection>> value2 = (EventHandler<PivotSelectionCollectionChangedEventArgs<PivotSelectedCellsCollection>>)Delegate.Remove(eventHandler2, value);
-                    eventHandler = System.Threading.Interlocked.CompareExchange< EventHandler<PivotSelectionCollectionChangedEventArgs<PivotSelectedCellsCollection>>>(ref _selectedCellsCollectionChanged, value2, eventHandler2);
+                    expectedHandler = currentHandler;
+                    EventHandler<PivotSelectionCollectionChangedEventArgs<PivotSelectedCellsCollection>> newHandler = (EventHandler<PivotSelectionCollectionChangedEventArgs<PivotSelectedCellsCollection>>)Delegate.Remove(expectedHandler, value);
+                    currentHandler = System.Threading.Interlocked.CompareExchange< EventHandler<PivotSelectionCollectionChangedEventArgs<PivotSelectedCellsCollection>>>(ref _selectedCellsCollectionChanged, newHandler, expectedHandler);
                 }
-                while (eventHandler != eventHandler2);
+                while (currentHandler != expectedHandler);
             }
         }
 
@@ -2639,29 +2639,29 @@ namespace Infragistics.Controls.Grids
         {
             add
             {
-                EventHandler<PivotSelectionCollectionChangedEventArgs<PivotSelectedRowsCollection>> eventHandler = _selectedRowsCollectionChanged;
+                EventHandler<PivotSelectionCollectionChangedEventArgs<PivotSelectedRowsCollection>> currentHandler = _selectedRowsCollectionChanged;
 
-                EventHandler<PivotSelectionCollectionChangedEventArgs<PivotSelectedRowsCollection>> eventHandler2;
+                EventHandler<PivotSelectionCollectionChangedEventArgs<PivotSelectedRowsCollection>> expectedHandler;
                 do
                 {
-                    eventHandler2 = eventHandler;
-                    EventHandler<PivotSelectionCollectionChangedEventArgs<PivotSelectedRowsCollection>> value2 = (EventHandler<PivotSelectionCollectionChangedEventArgs<PivotSelectedRowsCollection>>)Delegate.Combine(eventHandler2, value);
-                    eventHandler = System.Threading.Interlocked.CompareExchange(ref _selectedRowsCollectionChanged, value2, eventHandler2);
+                    expectedHandler = currentHandler;
+                    EventHandler<PivotSelectionCollectionChangedEventArgs<PivotSelectedRowsCollection>> newHandler = (EventHandler<PivotSelectionCollectionChangedEventArgs<PivotSelectedRowsCollection>>)Delegate.Combine(expectedHandler, value);
+                    currentHandler = System.Threading.Interlocked.CompareExchange(ref _selectedRowsCollectionChanged, newHandler, expectedHandler);
                 }
-                while (eventHandler != eventHandler2);
+                while (currentHandler != expectedHandler);
             }
             remove
             {
-                EventHandler<PivotSelectionCollectionChangedEventArgs<PivotSelectedRowsCollection>> eventHandler = _selectedRowsCollectionChanged;
+                EventHandler<PivotSelectionCollectionChangedEventArgs<PivotSelectedRowsCollection>> currentHandler = _selectedRowsCollectionChanged;
 
-                EventHandler<PivotSelectionCollectionChangedEventArgs<PivotSelectedRowsCollection>> eventHandler2;
+                EventHandler<PivotSelectionCollectionChangedEventArgs<PivotSelectedRowsCollection>> expectedHandler;
                 do
                 {
-                    eventHandler2 = eventHandler;
-                    EventHandler<PivotSelectionCollectionChangedEventArgs<PivotSelectedRowsCollection>> value2 = (EventHandler<PivotSelectionCollectionChangedEventArgs<PivotSelectedRowsCollection>>)Delegate.Remove(eventHandler2, value);
-                    eventHandler = System.Threading.Interlocked.CompareExchange(ref _selectedRowsCollectionChanged, value2, eventHandler2);
+                    expectedHandler = currentHandler;
+                    EventHandler<PivotSelectionCollectionChangedEventArgs<PivotSelectedRowsCollection>> newHandler = (EventHandler<PivotSelectionCollectionChangedEventArgs<PivotSelectedRowsCollection>>)Delegate.Remove(expectedHandler, value);
+                    currentHandler = System.Threading.Interlocked.CompareExchange(ref _selectedRowsCollectionChanged, newHandler, expectedHandler);
                 }
-                while (eventHandler != eventHandler2);
+                while (currentHandler != expectedHandler);
             }
         }
 
@@ -2710,29 +2710,29 @@ namespace Infragistics.Controls.Grids
         {
             add
             {
-                EventHandler<PivotSelectionCollectionChangedEventArgs<PivotSelectedColumnsCollection>> eventHandler = _selectedColumnsCollectionChanged;
+                EventHandler<PivotSelectionCollectionChangedEventArgs<PivotSelectedColumnsCollection>> currentHandler = _selectedColumnsCollectionChanged;
 
-                EventHandler<PivotSelectionCollectionChangedEventArgs<PivotSelectedColumnsCollection>> eventHandler2;
+                EventHandler<PivotSelectionCollectionChangedEventArgs<PivotSelectedColumnsCollection>> expectedHandler;
                 do
                 {
-                    eventHandler2 = eventHandler;
-                    EventHandler<PivotSelectionCollectionChangedEventArgs<PivotSelectedColumnsCollection>> value2 = (EventHandler<PivotSelectionCollectionChangedEventArgs<PivotSelectedColumnsCollection>>)Delegate.Combine(eventHandler2, value);
-                    eventHandler = System.Threading.Interlocked.CompareExchange(ref _selectedColumnsCollectionChanged, value2, eventHandler2);
+                    expectedHandler = currentHandler;
+                    EventHandler<PivotSelectionCollectionChangedEventArgs<PivotSelectedColumnsCollection>> newHandler = (EventHandler<PivotSelectionCollectionChangedEventArgs<PivotSelectedColumnsCollection>>)Delegate.Combine(expectedHandler, value);
+                    currentHandler = System.Threading.Interlocked.CompareExchange(ref _selectedColumnsCollectionChanged, newHandler, expectedHandler);
                 }
-                while (eventHandler != eventHandler2);
+                while (currentHandler != expectedHandler);
             }
             remove
             {
-                EventHandler<PivotSelectionCollectionChangedEventArgs<PivotSelectedColumnsCollection>> eventHandler = _selectedColumnsCollectionChanged;
+                EventHandler<PivotSelectionCollectionChangedEventArgs<PivotSelectedColumnsCollection>> currentHandler = _selectedColumnsCollectionChanged;
 
-                EventHandler<PivotSelectionCollectionChangedEventArgs<PivotSelectedColumnsCollection>> eventHandler2;
+                EventHandler<PivotSelectionCollectionChangedEventArgs<PivotSelectedColumnsCollection>> expectedHandler;
                 do
                 {
-                    eventHandler2 = eventHandler;
-                    EventHandler<PivotSelectionCollectionChangedEventArgs<PivotSelectedColumnsCollection>> value2 = (EventHandler<PivotSelectionCollectionChangedEventArgs<PivotSelectedColumnsCollection>>)Delegate.Remove(eventHandler2, value);
-                    eventHandler = System.Threading.Interlocked.CompareExchange(ref _selectedColumnsCollectionChanged, value2, eventHandler2);
+                    expectedHandler = currentHandler;
+                    EventHandler<PivotSelectionCollectionChangedEventArgs<PivotSelectedColumnsCollection>> newHandler = (EventHandler<PivotSelectionCollectionChangedEventArgs<PivotSelectedColumnsCollection>>)Delegate.Remove(expectedHandler, value);
+                    currentHandler = System.Threading.Interlocked.CompareExchange(ref _selectedColumnsCollectionChanged, newHandler, expectedHandler);
                 }
-                while (eventHandler != eventHandler2);
+                while (currentHandler != expectedHandler);
             }
         }
 
@@ -2781,27 +2781,27 @@ namespace Infragistics.Controls.Grids
         {
             add
             {
-                EventHandler<PivotActiveCellChangingEventArgs> eventHandler = this._activeCellChanging;
-                EventHandler<PivotActiveCellChangingEventArgs> eventHandler2;
+                EventHandler<PivotActiveCellChangingEventArgs> currentHandler = this._activeCellChanging;
+                EventHandler<PivotActiveCellChangingEventArgs> expectedHandler;
                 do
                 {
-                    eventHandler2 = eventHandler;
-                    EventHandler<PivotActiveCellChangingEventArgs> value2 = (EventHandler<PivotActiveCellChangingEventArgs>)Delegate.Combine(eventHandler2, value);
-                    eventHandler = System.Threading.Interlocked.CompareExchange<EventHandler<PivotActiveCellChangingEventArgs>>(ref this._activeCellChanging, value2, eventHandler2);
+                    expectedHandler = currentHandler;
+                    EventHandler<PivotActiveCellChangingEventArgs> newHandler = (EventHandler<PivotActiveCellChangingEventArgs>)Delegate.Combine(expectedHandler, value);
+                    currentHandler = System.Threading.Interlocked.CompareExchange<EventHandler<PivotActiveCellChangingEventArgs>>(ref this._activeCellChanging, newHandler, expectedHandler);
                 }
-                while (eventHandler != eventHandler2);
+                while (currentHandler != expectedHandler);
             }
             remove
             {
-                EventHandler<PivotActiveCellChangingEventArgs> eventHandler = this._activeCellChanging;
-                EventHandler<PivotActiveCellChangingEventArgs> eventHandler2;
+                EventHandler<PivotActiveCellChangingEventArgs> currentHandler = this._activeCellChanging;
+                EventHandler<PivotActiveCellChangingEventArgs> expectedHandler;
                 do
                 {
-                    eventHandler2 = eventHandler;
-                    EventHandler<PivotActiveCellChangingEventArgs> value2 = (EventHandler<PivotActiveCellChangingEventArgs>)Delegate.Remove(eventHandler2, value);
-                    eventHandler = System.Threading.Interlocked.CompareExchange<EventHandler<PivotActiveCellChangingEventArgs>>(ref this._activeCellChanging, value2, eventHandler2);
+                    expectedHandler = currentHandler;
+                    EventHandler<PivotActiveCellChangingEventArgs> newHandler = (EventHandler<PivotActiveCellChangingEventArgs>)Delegate.Remove(expectedHandler, value);
+                    currentHandler = System.Threading.Interlocked.CompareExchange<EventHandler<PivotActiveCellChangingEventArgs>>(ref this._activeCellChanging, newHandler, expectedHandler);
                 }
-                while (eventHandler != eventHandler2);
+                while (currentHandler != expectedHandler);
             }
         }
 
@@ -2829,27 +2829,27 @@ namespace Infragistics.Controls.Grids
         {
             add
             {
-                EventHandler<EventArgs> eventHandler = this._activeCellChanged;
-                EventHandler<EventArgs> eventHandler2;
+                EventHandler<EventArgs> currentHandler = this._activeCellChanged;
+                EventHandler<EventArgs> expectedHandler;
                 do
                 {
-                    eventHandler2 = eventHandler;
-                    EventHandler<EventArgs> value2 = (EventHandler<EventArgs>)Delegate.Combine(eventHandler2, value);
-                    eventHandler = System.Threading.Interlocked.CompareExchange<EventHandler<EventArgs>>(ref this._activeCellChanged, value2, eventHandler2);
+                    expectedHandler = currentHandler;
+                    EventHandler<EventArgs> newHandler = (EventHandler<EventArgs>)Delegate.Combine(expectedHandler, value);
+                    currentHandler = System.Threading.Interlocked.CompareExchange<EventHandler<EventArgs>>(ref this._activeCellChanged, newHandler, expectedHandler);
                 }
-                while (eventHandler != eventHandler2);
+                while (currentHandler != expectedHandler);
             }
             remove
             {
-                EventHandler<EventArgs> eventHandler = this._activeCellChanged;
-                EventHandler<EventArgs> eventHandler2;
+                EventHandler<EventArgs> currentHandler = this._activeCellChanged;
+                EventHandler<EventArgs> expectedHandler;
                 do
                 {
-                    eventHandler2 = eventHandler;
-                    EventHandler<EventArgs> value2 = (EventHandler<EventArgs>)Delegate.Remove(eventHandler2, value);
-                    eventHandler = System.Threading.Interlocked.CompareExchange<EventHandler<EventArgs>>(ref this._activeCellChanged, value2, eventHandler2);
+                    expectedHandler = currentHandler;
+                    EventHandler<EventArgs> newHandler = (EventHandler<EventArgs>)Delegate.Remove(expectedHandler, value);
+                    currentHandler = System.Threading.Interlocked.CompareExchange<EventHandler<EventArgs>>(ref this._activeCellChanged, newHandler, expectedHandler);
                 }
-                while (eventHandler != eventHandler2);
+                while (currentHandler != expectedHandler);
             }
         }
 
@@ -2875,27 +2875,27 @@ namespace Infragistics.Controls.Grids
         {
             add
             {
-                EventHandler<PivotCancellableAxisEventArgs> eventHandler = this._axisExpansionChanging;
-                EventHandler<PivotCancellableAxisEventArgs> eventHandler2;
+                EventHandler<PivotCancellableAxisEventArgs> currentHandler = this._axisExpansionChanging;
+                EventHandler<PivotCancellableAxisEventArgs> expectedHandler;
                 do
                 {
-                    eventHandler2 = eventHandler;
-                    EventHandler<PivotCancellableAxisEventArgs> value2 = (EventHandler<PivotCancellableAxisEventArgs>)Delegate.Combine(eventHandler2, value);
-                    eventHandler = System.Threading.Interlocked.CompareExchange<EventHandler<PivotCancellableAxisEventArgs>>(ref this._axisExpansionChanging, value2, eventHandler2);
+                    expectedHandler = currentHandler;
+                    EventHandler<PivotCancellableAxisEventArgs> newHandler = (EventHandler<PivotCancellableAxisEventArgs>)Delegate.Combine(expectedHandler, value);
+                    currentHandler = System.Threading.Interlocked.CompareExchange<EventHandler<PivotCancellableAxisEventArgs>>(ref this._axisExpansionChanging, newHandler, expectedHandler);
                 }
-                while (eventHandler != eventHandler2);
+                while (currentHandler != expectedHandler);
             }
             remove
             {
-                EventHandler<PivotCancellableAxisEventArgs> eventHandler = this._axisExpansionChanging;
-                EventHandler<PivotCancellableAxisEventArgs> eventHandler2;
+                EventHandler<PivotCancellableAxisEventArgs> currentHandler = this._axisExpansionChanging;
+                EventHandler<PivotCancellableAxisEventArgs> expectedHandler;
                 do
                 {
-                    eventHandler2 = eventHandler;
-                    EventHandler<PivotCancellableAxisEventArgs> value2 = (EventHandler<PivotCancellableAxisEventArgs>)Delegate.Remove(eventHandler2, value);
-                    eventHandler = System.Threading.Interlocked.CompareExchange<EventHandler<PivotCancellableAxisEventArgs>>(ref this._axisExpansionChanging, value2, eventHandler2);
+                    expectedHandler = currentHandler;
+                    EventHandler<PivotCancellableAxisEventArgs> newHandler = (EventHandler<PivotCancellableAxisEventArgs>)Delegate.Remove(expectedHandler, value);
+                    currentHandler = System.Threading.Interlocked.CompareExchange<EventHandler<PivotCancellableAxisEventArgs>>(ref this._axisExpansionChanging, newHandler, expectedHandler);
                 }
-                while (eventHandler != eventHandler2);
+                while (currentHandler != expectedHandler);
             }
         }
 
@@ -2929,27 +2929,27 @@ namespace Infragistics.Controls.Grids
         {
             add
             {
-                EventHandler<PivotAxisExpansionChangedEventArgs> eventHandler = this._axisExpansionChanged;
-                EventHandler<PivotAxisExpansionChangedEventArgs> eventHandler2;
+                EventHandler<PivotAxisExpansionChangedEventArgs> currentHandler = this._axisExpansionChanged;
+                EventHandler<PivotAxisExpansionChangedEventArgs> expectedHandler;
                 do
                 {
-                    eventHandler2 = eventHandler;
-                    EventHandler<PivotAxisExpansionChangedEventArgs> value2 = (EventHandler<PivotAxisExpansionChangedEventArgs>)Delegate.Combine(eventHandler2, value);
-                    eventHandler = System.Threading.Interlocked.CompareExchange<EventHandler<PivotAxisExpansionChangedEventArgs>>(ref this._axisExpansionChanged, value2, eventHandler2);
+                    expectedHandler = currentHandler;
+                    EventHandler<PivotAxisExpansionChangedEventArgs> newHandler = (EventHandler<PivotAxisExpansionChangedEventArgs>)Delegate.Combine(expectedHandler, value);
+                    currentHandler = System.Threading.Interlocked.CompareExchange<EventHandler<PivotAxisExpansionChangedEventArgs>>(ref this._axisExpansionChanged, newHandler, expectedHandler);
                 }
-                while (eventHandler != eventHandler2);
+                while (currentHandler != expectedHandler);
             }
             remove
             {
-                EventHandler<PivotAxisExpansionChangedEventArgs> eventHandler = this._axisExpansionChanged;
-                EventHandler<PivotAxisExpansionChangedEventArgs> eventHandler2;
+                EventHandler<PivotAxisExpansionChangedEventArgs> currentHandler = this._axisExpansionChanged;
+                EventHandler<PivotAxisExpansionChangedEventArgs> expectedHandler;
                 do
                 {
-                    eventHandler2 = eventHandler;
-                    EventHandler<PivotAxisExpansionChangedEventArgs> value2 = (EventHandler<PivotAxisExpansionChangedEventArgs>)Delegate.Remove(eventHandler2, value);
-                    eventHandler = System.Threading.Interlocked.CompareExchange<EventHandler<PivotAxisExpansionChangedEventArgs>>(ref this._axisExpansionChanged, value2, eventHandler2);
+                    expectedHandler = currentHandler;
+                    EventHandler<PivotAxisExpansionChangedEventArgs> newHandler = (EventHandler<PivotAxisExpansionChangedEventArgs>)Delegate.Remove(expectedHandler, value);
+                    currentHandler = System.Threading.Interlocked.CompareExchange<EventHandler<PivotAxisExpansionChangedEventArgs>>(ref this._axisExpansionChanged, newHandler, expectedHandler);
                 }
-                while (eventHandler != eventHandler2);
+                while (currentHandler != expectedHandler);
             }
         }
 
@@ -2977,27 +2977,27 @@ namespace Infragistics.Controls.Grids
         {
             add
             {
-                EventHandler<PivotCellControlAttachedEventArgs> eventHandler = this._cellControlAttached;
-                EventHandler<PivotCellControlAttachedEventArgs> eventHandler2;
+                EventHandler<PivotCellControlAttachedEventArgs> currentHandler = this._cellControlAttached;
+                EventHandler<PivotCellControlAttachedEventArgs> expectedHandler;
                 do
                 {
-                    eventHandler2 = eventHandler;
-                    EventHandler<PivotCellControlAttachedEventArgs> value2 = (EventHandler<PivotCellControlAttachedEventArgs>)Delegate.Combine(eventHandler2, value);
-                    eventHandler = System.Threading.Interlocked.CompareExchange<EventHandler<PivotCellControlAttachedEventArgs>>(ref this._cellControlAttached, value2, eventHandler2);
+                    expectedHandler = currentHandler;
+                    EventHandler<PivotCellControlAttachedEventArgs> newHandler = (EventHandler<PivotCellControlAttachedEventArgs>)Delegate.Combine(expectedHandler, value);
+                    currentHandler = System.Threading.Interlocked.CompareExchange<EventHandler<PivotCellControlAttachedEventArgs>>(ref this._cellControlAttached, newHandler, expectedHandler);
                 }
-                while (eventHandler != eventHandler2);
+                while (currentHandler != expectedHandler);
             }
             remove
             {
-                EventHandler<PivotCellControlAttachedEventArgs> eventHandler = this._cellControlAttached;
-                EventHandler<PivotCellControlAttachedEventArgs> eventHandler2;
+                EventHandler<PivotCellControlAttachedEventArgs> currentHandler = this._cellControlAttached;
+                EventHandler<PivotCellControlAttachedEventArgs> expectedHandler;
                 do
                 {
-                    eventHandler2 = eventHandler;
-                    EventHandler<PivotCellControlAttachedEventArgs> value2 = (EventHandler<PivotCellControlAttachedEventArgs>)Delegate.Remove(eventHandler2, value);
-                    eventHandler = System.Threading.Interlocked.CompareExchange<EventHandler<PivotCellControlAttachedEventArgs>>(ref this._cellControlAttached, value2, eventHandler2);
+                    expectedHandler = currentHandler;
+                    EventHandler<PivotCellControlAttachedEventArgs> newHandler = (EventHandler<PivotCellControlAttachedEventArgs>)Delegate.Remove(expectedHandler, value);
+                    currentHandler = System.Threading.Interlocked.CompareExchange<EventHandler<PivotCellControlAttachedEventArgs>>(ref this._cellControlAttached, newHandler, expectedHandler);
                 }
-                while (eventHandler != eventHandler2);
+                while (currentHandler != expectedHandler);
             }
         }
 
@@ -3032,27 +3032,27 @@ namespace Infragistics.Controls.Grids
         {
             add
             {
-                EventHandler<PivotCellClickedEventArgs> eventHandler = this._cellClicked;
-                EventHandler<PivotCellClickedEventArgs> eventHandler2;
+                EventHandler<PivotCellClickedEventArgs> currentHandler = this._cellClicked;
+                EventHandler<PivotCellClickedEventArgs> expectedHandler;
                 do
                 {
-                    eventHandler2 = eventHandler;
-                    EventHandler<PivotCellClickedEventArgs> value2 = (EventHandler<PivotCellClickedEventArgs>)Delegate.Combine(eventHandler2, value);
-                    eventHandler = System.Threading.Interlocked.CompareExchange<EventHandler<PivotCellClickedEventArgs>>(ref this._cellClicked, value2, eventHandler2);
+                    expectedHandler = currentHandler;
+                    EventHandler<PivotCellClickedEventArgs> newHandler = (EventHandler<PivotCellClickedEventArgs>)Delegate.Combine(expectedHandler, value);
+                    currentHandler = System.Threading.Interlocked.CompareExchange<EventHandler<PivotCellClickedEventArgs>>(ref this._cellClicked, newHandler, expectedHandler);
                 }
-                while (eventHandler != eventHandler2);
+                while (currentHandler != expectedHandler);
             }
             remove
             {
-                EventHandler<PivotCellClickedEventArgs> eventHandler = this._cellClicked;
-                EventHandler<PivotCellClickedEventArgs> eventHandler2;
+                EventHandler<PivotCellClickedEventArgs> currentHandler = this._cellClicked;
+                EventHandler<PivotCellClickedEventArgs> expectedHandler;
                 do
                 {
-                    eventHandler2 = eventHandler;
-                    EventHandler<PivotCellClickedEventArgs> value2 = (EventHandler<PivotCellClickedEventArgs>)Delegate.Remove(eventHandler2, value);
-                    eventHandler = System.Threading.Interlocked.CompareExchange<EventHandler<PivotCellClickedEventArgs>>(ref this._cellClicked, value2, eventHandler2);
+                    expectedHandler = currentHandler;
+                    EventHandler<PivotCellClickedEventArgs> newHandler = (EventHandler<PivotCellClickedEventArgs>)Delegate.Remove(expectedHandler, value);
+                    currentHandler = System.Threading.Interlocked.CompareExchange<EventHandler<PivotCellClickedEventArgs>>(ref this._cellClicked, newHandler, expectedHandler);
                 }
-                while (eventHandler != eventHandler2);
+                while (currentHandler != expectedHandler);
             }
         }
 
@@ -3080,27 +3080,27 @@ namespace Infragistics.Controls.Grids
         {
             add
             {
-                EventHandler<PivotCellClickedEventArgs> eventHandler = this._cellDoubleClicked;
-                EventHandler<PivotCellClickedEventArgs> eventHandler2;
+                EventHandler<PivotCellClickedEventArgs> currentHandler = this._cellDoubleClicked;
+                EventHandler<PivotCellClickedEventArgs> expectedHandler;
                 do
                 {
-                    eventHandler2 = eventHandler;
-                    EventHandler<PivotCellClickedEventArgs> value2 = (EventHandler<PivotCellClickedEventArgs>)Delegate.Combine(eventHandler2, value);
-                    eventHandler = System.Threading.Interlocked.CompareExchange<EventHandler<PivotCellClickedEventArgs>>(ref this._cellDoubleClicked, value2, eventHandler2);
+                    expectedHandler = currentHandler;
+                    EventHandler<PivotCellClickedEventArgs> newHandler = (EventHandler<PivotCellClickedEventArgs>)Delegate.Combine(expectedHandler, value);
+                    currentHandler = System.Threading.Interlocked.CompareExchange<EventHandler<PivotCellClickedEventArgs>>(ref this._cellDoubleClicked, newHandler, expectedHandler);
                 }
-                while (eventHandler != eventHandler2);
+                while (currentHandler != expectedHandler);
             }
             remove
             {
-                EventHandler<PivotCellClickedEventArgs> eventHandler = this._cellDoubleClicked;
-                EventHandler<PivotCellClickedEventArgs> eventHandler2;
+                EventHandler<PivotCellClickedEventArgs> currentHandler = this._cellDoubleClicked;
+                EventHandler<PivotCellClickedEventArgs> expectedHandler;
                 do
                 {
-                    eventHandler2 = eventHandler;
-                    EventHandler<PivotCellClickedEventArgs> value2 = (EventHandler<PivotCellClickedEventArgs>)Delegate.Remove(eventHandler2, value);
-                    eventHandler = System.Threading.Interlocked.CompareExchange<EventHandler<PivotCellClickedEventArgs>>(ref this._cellDoubleClicked, value2, eventHandler2);
+                    expectedHandler = currentHandler;
+                    EventHandler<PivotCellClickedEventArgs> newHandler = (EventHandler<PivotCellClickedEventArgs>)Delegate.Remove(expectedHandler, value);
+                    currentHandler = System.Threading.Interlocked.CompareExchange<EventHandler<PivotCellClickedEventArgs>>(ref this._cellDoubleClicked, newHandler, expectedHandler);
                 }
-                while (eventHandler != eventHandler2);
+                while (currentHandler != expectedHandler);
             }
         }
 
@@ -3127,27 +3127,27 @@ namespace Infragistics.Controls.Grids
         {
             add
             {
-                EventHandler<PivotSortingCancellableEventArgs> eventHandler = this._columnSorting;
-                EventHandler<PivotSortingCancellableEventArgs> eventHandler2;
+                EventHandler<PivotSortingCancellableEventArgs> currentHandler = this._columnSorting;
+                EventHandler<PivotSortingCancellableEventArgs> expectedHandler;
                 do
                 {
-                    eventHandler2 = eventHandler;
-                    EventHandler<PivotSortingCancellableEventArgs> value2 = (EventHandler<PivotSortingCancellableEventArgs>)Delegate.Combine(eventHandler2, value);
-                    eventHandler = System.Threading.Interlocked.CompareExchange<EventHandler<PivotSortingCancellableEventArgs>>(ref this._columnSorting, value2, eventHandler2);
+                    expectedHandler = currentHandler;
+                    EventHandler<PivotSortingCancellableEventArgs> newHandler = (EventHandler<PivotSortingCancellableEventArgs>)Delegate.Combine(expectedHandler, value);
+                    currentHandler = System.Threading.Interlocked.CompareExchange<EventHandler<PivotSortingCancellableEventArgs>>(ref this._columnSorting, newHandler, expectedHandler);
                 }
-                while (eventHandler != eventHandler2);
+                while (currentHandler != expectedHandler);
             }
             remove
             {
-                EventHandler<PivotSortingCancellableEventArgs> eventHandler = this._columnSorting;
-                EventHandler<PivotSortingCancellableEventArgs> eventHandler2;
+                EventHandler<PivotSortingCancellableEventArgs> currentHandler = this._columnSorting;
+                EventHandler<PivotSortingCancellableEventArgs> expectedHandler;
                 do
                 {
-                    eventHandler2 = eventHandler;
-                    EventHandler<PivotSortingCancellableEventArgs> value2 = (EventHandler<PivotSortingCancellableEventArgs>)Delegate.Remove(eventHandler2, value);
-                    eventHandler = System.Threading.Interlocked.CompareExchange<EventHandler<PivotSortingCancellableEventArgs>>(ref this._columnSorting, value2, eventHandler2);
+                    expectedHandler = currentHandler;
+                    EventHandler<PivotSortingCancellableEventArgs> newHandler = (EventHandler<PivotSortingCancellableEventArgs>)Delegate.Remove(expectedHandler, value);
+                    currentHandler = System.Threading.Interlocked.CompareExchange<EventHandler<PivotSortingCancellableEventArgs>>(ref this._columnSorting, newHandler, expectedHandler);
                 }
-                while (eventHandler != eventHandler2);
+                while (currentHandler != expectedHandler);
             }
         }
 
@@ -3184,27 +3184,27 @@ namespace Infragistics.Controls.Grids
         {
             add
             {
-                EventHandler<PivotSortedColumnEventArgs> eventHandler = this._columnSorted;
-                EventHandler<PivotSortedColumnEventArgs> eventHandler2;
+                EventHandler<PivotSortedColumnEventArgs> currentHandler = this._columnSorted;
+                EventHandler<PivotSortedColumnEventArgs> expectedHandler;
                 do
                 {
-                    eventHandler2 = eventHandler;
-                    EventHandler<PivotSortedColumnEventArgs> value2 = (EventHandler<PivotSortedColumnEventArgs>)Delegate.Combine(eventHandler2, value);
-                    eventHandler = System.Threading.Interlocked.CompareExchange<EventHandler<PivotSortedColumnEventArgs>>(ref this._columnSorted, value2, eventHandler2);
+                    expectedHandler = currentHandler;
+                    EventHandler<PivotSortedColumnEventArgs> newHandler = (EventHandler<PivotSortedColumnEventArgs>)Delegate.Combine(expectedHandler, value);
+                    currentHandler = System.Threading.Interlocked.CompareExchange<EventHandler<PivotSortedColumnEventArgs>>(ref this._columnSorted, newHandler, expectedHandler);
                 }
-                while (eventHandler != eventHandler2);
+                while (currentHandler != expectedHandler);
             }
             remove
             {
-                EventHandler<PivotSortedColumnEventArgs> eventHandler = this._columnSorted;
-                EventHandler<PivotSortedColumnEventArgs> eventHandler2;
+                EventHandler<PivotSortedColumnEventArgs> currentHandler = this._columnSorted;
+                EventHandler<PivotSortedColumnEventArgs> expectedHandler;
                 do
                 {
-                    eventHandler2 = eventHandler;
-                    EventHandler<PivotSortedColumnEventArgs> value2 = (EventHandler<PivotSortedColumnEventArgs>)Delegate.Remove(eventHandler2, value);
-                    eventHandler = System.Threading.Interlocked.CompareExchange<EventHandler<PivotSortedColumnEventArgs>>(ref this._columnSorted, value2, eventHandler2);
+                    expectedHandler = currentHandler;
+                    EventHandler<PivotSortedColumnEventArgs> newHandler = (EventHandler<PivotSortedColumnEventArgs>)Delegate.Remove(expectedHandler, value);
+                    currentHandler = System.Threading.Interlocked.CompareExchange<EventHandler<PivotSortedColumnEventArgs>>(ref this._columnSorted, newHandler, expectedHandler);
                 }
-                while (eventHandler != eventHandler2);
+                while (currentHandler != expectedHandler);
             }
         }
 
@@ -3233,27 +3233,27 @@ namespace Infragistics.Controls.Grids
         {
             add
             {
-                EventHandler<PivotCancellableColumnResizingEventArgs> eventHandler = this._columnResizing;
-                EventHandler<PivotCancellableColumnResizingEventArgs> eventHandler2;
+                EventHandler<PivotCancellableColumnResizingEventArgs> currentHandler = this._columnResizing;
+                EventHandler<PivotCancellableColumnResizingEventArgs> expectedHandler;
                 do
                 {
-                    eventHandler2 = eventHandler;
-                    EventHandler<PivotCancellableColumnResizingEventArgs> value2 = (EventHandler<PivotCancellableColumnResizingEventArgs>)Delegate.Combine(eventHandler2, value);
-                    eventHandler = System.Threading.Interlocked.CompareExchange<EventHandler<PivotCancellableColumnResizingEventArgs>>(ref this._columnResizing, value2, eventHandler2);
+                    expectedHandler = currentHandler;
+                    EventHandler<PivotCancellableColumnResizingEventArgs> newHandler = (EventHandler<PivotCancellableColumnResizingEventArgs>)Delegate.Combine(expectedHandler, value);
+                    currentHandler = System.Threading.Interlocked.CompareExchange<EventHandler<PivotCancellableColumnResizingEventArgs>>(ref this._columnResizing, newHandler, expectedHandler);
                 }
-                while (eventHandler != eventHandler2);
+                while (currentHandler != expectedHandler);
             }
             remove
             {
-                EventHandler<PivotCancellableColumnResizingEventArgs> eventHandler = this._columnResizing;
-                EventHandler<PivotCancellableColumnResizingEventArgs> eventHandler2;
+                EventHandler<PivotCancellableColumnResizingEventArgs> currentHandler = this._columnResizing;
+                EventHandler<PivotCancellableColumnResizingEventArgs> expectedHandler;
                 do
                 {
-                    eventHandler2 = eventHandler;
-                    EventHandler<PivotCancellableColumnResizingEventArgs> value2 = (EventHandler<PivotCancellableColumnResizingEventArgs>)Delegate.Remove(eventHandler2, value);
-                    eventHandler = System.Threading.Interlocked.CompareExchange<EventHandler<PivotCancellableColumnResizingEventArgs>>(ref this._columnResizing, value2, eventHandler2);
+                    expectedHandler = currentHandler;
+                    EventHandler<PivotCancellableColumnResizingEventArgs> newHandler = (EventHandler<PivotCancellableColumnResizingEventArgs>)Delegate.Remove(expectedHandler, value);
+                    currentHandler = System.Threading.Interlocked.CompareExchange<EventHandler<PivotCancellableColumnResizingEventArgs>>(ref this._columnResizing, newHandler, expectedHandler);
                 }
-                while (eventHandler != eventHandler2);
+                while (currentHandler != expectedHandler);
             }
         }
 
@@ -3288,27 +3288,27 @@ namespace Infragistics.Controls.Grids
         {
             add
             {
-                EventHandler<PivotColumnResizedEventArgs> eventHandler = this._columnResized;
-                EventHandler<PivotColumnResizedEventArgs> eventHandler2;
+                EventHandler<PivotColumnResizedEventArgs> currentHandler = this._columnResized;
+                EventHandler<PivotColumnResizedEventArgs> expectedHandler;
                 do
                 {
-                    eventHandler2 = eventHandler;
-                    EventHandler<PivotColumnResizedEventArgs> value2 = (EventHandler<PivotColumnResizedEventArgs>)Delegate.Combine(eventHandler2, value);
-                    eventHandler = System.Threading.Interlocked.CompareExchange<EventHandler<PivotColumnResizedEventArgs>>(ref this._columnResized, value2, eventHandler2);
+                    expectedHandler = currentHandler;
+                    EventHandler<PivotColumnResizedEventArgs> newHandler = (EventHandler<PivotColumnResizedEventArgs>)Delegate.Combine(expectedHandler, value);
+                    currentHandler = System.Threading.Interlocked.CompareExchange<EventHandler<PivotColumnResizedEventArgs>>(ref this._columnResized, newHandler, expectedHandler);
                 }
-                while (eventHandler != eventHandler2);
+                while (currentHandler != expectedHandler);
             }
             remove
             {
-                EventHandler<PivotColumnResizedEventArgs> eventHandler = this._columnResized;
-                EventHandler<PivotColumnResizedEventArgs> eventHandler2;
+                EventHandler<PivotColumnResizedEventArgs> currentHandler = this._columnResized;
+                EventHandler<PivotColumnResizedEventArgs> expectedHandler;
                 do
                 {
-                    eventHandler2 = eventHandler;
-                    EventHandler<PivotColumnResizedEventArgs> value2 = (EventHandler<PivotColumnResizedEventArgs>)Delegate.Remove(eventHandler2, value);
-                    eventHandler = System.Threading.Interlocked.CompareExchange<EventHandler<PivotColumnResizedEventArgs>>(ref this._columnResized, value2, eventHandler2);
+                    expectedHandler = currentHandler;
+                    EventHandler<PivotColumnResizedEventArgs> newHandler = (EventHandler<PivotColumnResizedEventArgs>)Delegate.Remove(expectedHandler, value);
+                    currentHandler = System.Threading.Interlocked.CompareExchange<EventHandler<PivotColumnResizedEventArgs>>(ref this._columnResized, newHandler, expectedHandler);
                 }
-                while (eventHandler != eventHandler2);
+                while (currentHandler != expectedHandler);
             }
         }
 
@@ -3340,27 +3340,27 @@ namespace Infragistics.Controls.Grids
         {
             add
             {
-                EventHandler<EventArgs> eventHandler = this._layoutLoaded;
-                EventHandler<EventArgs> eventHandler2;
+                EventHandler<EventArgs> currentHandler = this._layoutLoaded;
+                EventHandler<EventArgs> expectedHandler;
                 do
                 {
-                    eventHandler2 = eventHandler;
-                    EventHandler<EventArgs> value2 = (EventHandler<EventArgs>)Delegate.Combine(eventHandler2, value);
-                    eventHandler = System.Threading.Interlocked.CompareExchange<EventHandler<EventArgs>>(ref this._layoutLoaded, value2, eventHandler2);
+                    expectedHandler = currentHandler;
+                    EventHandler<EventArgs> newHandler = (EventHandler<EventArgs>)Delegate.Combine(expectedHandler, value);
+                    currentHandler = System.Threading.Interlocked.CompareExchange<EventHandler<EventArgs>>(ref this._layoutLoaded, newHandler, expectedHandler);
                 }
-                while (eventHandler != eventHandler2);
+                while (currentHandler != expectedHandler);
             }
             remove
             {
-                EventHandler<EventArgs> eventHandler = this._layoutLoaded;
-                EventHandler<EventArgs> eventHandler2;
+                EventHandler<EventArgs> currentHandler = this._layoutLoaded;
+                EventHandler<EventArgs> expectedHandler;
                 do
                 {
-                    eventHandler2 = eventHandler;
-                    EventHandler<EventArgs> value2 = (EventHandler<EventArgs>)Delegate.Remove(eventHandler2, value);
-                    eventHandler = System.Threading.Interlocked.CompareExchange<EventHandler<EventArgs>>(ref this._layoutLoaded, value2, eventHandler2);
+                    expectedHandler = currentHandler;
+                    EventHandler<EventArgs> newHandler = (EventHandler<EventArgs>)Delegate.Remove(expectedHandler, value);
+                    currentHandler = System.Threading.Interlocked.CompareExchange<EventHandler<EventArgs>>(ref this._layoutLoaded, newHandler, expectedHandler);
                 }
-                while (eventHandler != eventHandler2);
+                while (currentHandler != expectedHandler);
             }
         }
 
@@ -3430,27 +3430,27 @@ namespace Infragistics.Controls.Grids
         {
             add
             {
-                PropertyChangedEventHandler handler = this._propertyChanged;
-                PropertyChangedEventHandler handler2;
+                PropertyChangedEventHandler currentHandler = this._propertyChanged;
+                PropertyChangedEventHandler expectedHandler;
                 do
                 {
-                    handler2 = handler;
-                    PropertyChangedEventHandler value2 = (PropertyChangedEventHandler)Delegate.Combine(handler2, value);
-                    handler = System.Threading.Interlocked.CompareExchange<PropertyChangedEventHandler>(ref this._propertyChanged, value2, handler2);
+                    expectedHandler = currentHandler;
+                    PropertyChangedEventHandler newHandler = (PropertyChangedEventHandler)Delegate.Combine(expectedHandler, value);
+                    currentHandler = System.Threading.Interlocked.CompareExchange<PropertyChangedEventHandler>(ref this._propertyChanged, newHandler, expectedHandler);
                 }
-                while (handler != handler2);
+                while (currentHandler != expectedHandler);
             }
             remove
             {
-                PropertyChangedEventHandler handler = this._propertyChanged;
-                PropertyChangedEventHandler handler2;
+                PropertyChangedEventHandler currentHandler = this._propertyChanged;
+                PropertyChangedEventHandler expectedHandler;
                 do
                 {
-                    handler2 = handler;
-                    PropertyChangedEventHandler value2 = (PropertyChangedEventHandler)Delegate.Remove(handler2, value);
-                    handler = System.Threading.Interlocked.CompareExchange<PropertyChangedEventHandler>(ref this._propertyChanged, value2, handler2);
+                    expectedHandler = currentHandler;
+                    PropertyChangedEventHandler newHandler = (PropertyChangedEventHandler)Delegate.Remove(expectedHandler, value);
+                    currentHandler = System.Threading.Interlocked.CompareExchange<PropertyChangedEventHandler>(ref this._propertyChanged, newHandler, expectedHandler);
                 }
-                while (handler != handler2);
+                while (currentHandler != expectedHandler);
             }
         }
         /// <summary>
