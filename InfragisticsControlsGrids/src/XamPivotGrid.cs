@@ -423,7 +423,7 @@ namespace Infragistics.Controls.Grids
                 return false;
             }
 
-            bool rowSelected = false;
+            bool columnSelected = false;
             if (dataColumn != null)
             {
                 var colSelection = this.SelectionSettings.ColumnSelection;
@@ -482,7 +482,7 @@ namespace Infragistics.Controls.Grids
                                 }
                             }
 
-                            rowSelected = true;
+                            columnSelected = true;
                         }
 
                     }
@@ -495,7 +495,7 @@ namespace Infragistics.Controls.Grids
                     this.InvalidateScrollPanel();
                 }
             }
-            return rowSelected;
+            return columnSelected;
         }
 
         #endregion //SelectColumn
@@ -1292,8 +1292,7 @@ namespace Infragistics.Controls.Grids
         {
             bool isDoubleClick = false;
 
-            DateTime date = DateTime.Now;
-            long currentTime = date.Ticks;
+            long currentTime = DateTime.Now.Ticks;
             this._initialDraggingPosition = e.GetPosition(this);
             PivotCellBaseControl ctrl = GetCellFromSource(e.OriginalSource as DependencyObject);
             if (ctrl != null && ctrl.Cell != null)
@@ -1358,7 +1357,7 @@ namespace Infragistics.Controls.Grids
         /// </summary>
         private void PivotGrid_KeyDown(object sender, KeyEventArgs e)
         {
-            int rowsOnPage;
+            int targetRowIndex;
             if (e.Handled)
             {
                 return;
@@ -1382,12 +1381,12 @@ namespace Infragistics.Controls.Grids
                             // Example: active row 20 with 10 visible rows gives row 11, the last
                             // row of the previous page that still overlaps. The result is clamped
                             // at 0.
-                            rowsOnPage = activeRowIndex - this.GridLayout.VisibleRowsCount + 1;
-                            if (rowsOnPage < 0)
+                            targetRowIndex = activeRowIndex - this.GridLayout.VisibleRowsCount + 1;
+                            if (targetRowIndex < 0)
                             {
-                                rowsOnPage = 0;
+                                targetRowIndex = 0;
                             }
-                            PivotDataRow row = this.DataRows[rowsOnPage];
+                            PivotDataRow row = this.DataRows[targetRowIndex];
                             if (row  != null && row.Cells.Count > 0)
                             {
                                 this.SetActiveCell(row.Cells[position], PivotCellAlignment.Top, PivotInvokeAction.Keyboard, true, true, true);
@@ -1401,12 +1400,12 @@ namespace Infragistics.Controls.Grids
                             int activeRowIndex =  this.ActiveCell != null ? this.DataRows.IndexOf((PivotDataRow)this.ActiveCell.Row) : this.GridLayout.VisibleRowStartIndex;
                             // Example: active row 20 with 10 visible rows gives row 29. It is
                             // clamped to the last data row.
-                            rowsOnPage = activeRowIndex + this.GridLayout.VisibleRowsCount - 1;
-                            if (rowsOnPage >= this.DataRows.Count)
+                            targetRowIndex = activeRowIndex + this.GridLayout.VisibleRowsCount - 1;
+                            if (targetRowIndex >= this.DataRows.Count)
                             {
-                                rowsOnPage = this.DataRows.Count - 1;
+                                targetRowIndex = this.DataRows.Count - 1;
                             }
-                            PivotDataRow row = this.DataRows[rowsOnPage];
+                            PivotDataRow row = this.DataRows[targetRowIndex];
                             if (row != null && row.Cells.Count > 0)
                             {
                                 this.SetActiveCell(row.Cells[position], PivotCellAlignment.Bottom, PivotInvokeAction.Keyboard, true, true, true);
@@ -2263,8 +2262,8 @@ namespace Infragistics.Controls.Grids
 
         private static void ParentInFrontChanged(DependencyObject obj, DependencyPropertyChangedEventArgs e)
         {
-            XamPivotGrid d = (XamPivotGrid)obj;
-            d.OnParentInFrontChanged((bool)e.NewValue, (bool)e.OldValue);
+            XamPivotGrid pivotGrid = (XamPivotGrid)obj;
+            pivotGrid.OnParentInFrontChanged((bool)e.NewValue, (bool)e.OldValue);
         }
 
         /// <summary>
@@ -3323,8 +3322,7 @@ namespace Infragistics.Controls.Grids
             {
                 // Handlers get a read-only copy, so later changes to the caller's collection do
                 // not reach them and handlers cannot modify it.
-                List<PivotColumnBase> List = new List<PivotColumnBase>(columns);
-                this._columnResized(this, new PivotColumnResizedEventArgs() { Columns = new ReadOnlyCollection<PivotColumnBase>(List) });
+                this._columnResized(this, new PivotColumnResizedEventArgs() { Columns = new ReadOnlyCollection<PivotColumnBase>(new List<PivotColumnBase>(columns)) });
             }
         }
 
