@@ -100,16 +100,16 @@ namespace Infragistics.Controls.Grids
                 indexColumn = 0;
 
             //transform tab and enter to arrows
-            bool forward2backward = false;
+            bool fromTabOrEnter = false;
             bool isShiftApplied = (Keyboard.Modifiers & ModifierKeys.Shift) == ModifierKeys.Shift;
             if (this.Grid.TabNavigation != KeyboardNavigationMode.Once && key == Key.Tab)
             {
-                forward2backward = true;
+                fromTabOrEnter = true;
                 key = isShiftApplied ? Key.Left : Key.Right;
             }
             if (key == Key.Enter)
             {
-                forward2backward = true;
+                fromTabOrEnter = true;
                 key = isShiftApplied ? Key.Up : Key.Down;
             }
 
@@ -147,7 +147,7 @@ namespace Infragistics.Controls.Grids
                     
                     // Shift+Tab and Shift+Enter activate the target cell with the extra flag and
                     // return at once, without running the shared activation below.
-                    if (forward2backward)
+                    if (fromTabOrEnter)
                         if (isShiftApplied && nextCell != null)
                         {
                             this.Grid.SetActiveCell(nextCell, PivotCellAlignment.NotSet,
@@ -187,7 +187,7 @@ namespace Infragistics.Controls.Grids
                             }
                         }
 
-                    if (forward2backward)
+                    if (fromTabOrEnter)
                         if (isShiftApplied && nextCell != null)
                         {
                             this.Grid.SetActiveCell(nextCell, PivotCellAlignment.NotSet,
