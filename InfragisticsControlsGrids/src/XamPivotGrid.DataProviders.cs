@@ -32,8 +32,8 @@ namespace Infragistics.Controls.Grids
             int i = startIndex;
             // The end is capped at the axis size, so a page running past the last tuple just gets
             // fewer tuples.
-            int c = AxisTuples.Count < startIndex + count ? AxisTuples.Count : startIndex + count;
-            for (; i < c; i++)
+            int endIndex = AxisTuples.Count < startIndex + count ? AxisTuples.Count : startIndex + count;
+            for (; i < endIndex; i++)
             {
                 tuples.Add(AxisTuples[i]);
                 realTupleIndexes.Add(i);
