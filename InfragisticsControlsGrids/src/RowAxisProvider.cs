@@ -30,9 +30,9 @@ namespace Infragistics.Controls.Grids
         /// Initializes a new instance of the<see cref="RowAxisProvider"/> class.
         /// </summary>
         /// <param name="gridLayout">The grid layout.</param>
-        /// <param name="isParentInFrot">if set to <c>true</c> [is parent in frot].</param>
-        public RowAxisProvider(PivotGridLayout gridLayout, bool isParentInFrot)
-            : base(gridLayout, isParentInFrot)
+        /// <param name="isParentInFront">if set to <c>true</c> [is parent in front].</param>
+        public RowAxisProvider(PivotGridLayout gridLayout, bool isParentInFront)
+            : base(gridLayout, isParentInFront)
         { }
         #endregion // Constructor
 
@@ -154,7 +154,7 @@ namespace Infragistics.Controls.Grids
             this.DataProvider.AddFakeRowHeaderCell(axisTuples, headerCell.Column, tuple, tupleIndex, memberIndex, member, offsetIndex);
         }
 
-        protected override void VerifiedIndexes(out int axisIndex, out int hierIndex, int rowIndex, int columnIndex)
+        protected override void VerifiedIndexes(out int axisIndex, out int hierarchyIndex, int rowIndex, int columnIndex)
         {
             if (rowIndex > this.AxisTuples.Count - 1 || rowIndex < 0)
                 throw new ArgumentOutOfRangeException("rowIndex");
@@ -164,7 +164,7 @@ namespace Infragistics.Controls.Grids
                 throw new ArgumentOutOfRangeException("columnIndex");
 
             axisIndex = rowIndex;
-            hierIndex = columnIndex;
+            hierarchyIndex = columnIndex;
         }
 
         /// <summary>
@@ -206,8 +206,8 @@ namespace Infragistics.Controls.Grids
 
         protected override PivotHeaderCell CreateHeaderCell(int layoutIndex, int axisSpan, IMember member, int axisIndex, int memberIndex, int realAxisIndex)
         {
-            var lastRow = this.Rows[axisIndex] as PivotDataRow;
-            var lastColumn = this.Columns[layoutIndex];
+            var row = this.Rows[axisIndex] as PivotDataRow;
+            var column = this.Columns[layoutIndex];
 
             PivotHeaderCell headerCell;
             // A reused cell has its spans and row reset, because an earlier layout may have left
@@ -216,14 +216,14 @@ namespace Infragistics.Controls.Grids
             {
                 headerCell.ColumnSpan = axisSpan;
                 headerCell.RowSpan = 1;
-                headerCell.Row = lastRow;
+                headerCell.Row = row;
                 return headerCell;
             }
 
             headerCell = new PivotRowHeaderCell
             {
-                Row = lastRow,
-                Column = lastColumn,
+                Row = row,
+                Column = column,
                 ColumnSpan = axisSpan,
                 Member = member,
                 MemberIndex = memberIndex,
