@@ -74,7 +74,7 @@ namespace Infragistics.Controls.Grids
         {
             if (parameter != null)
             {
-                XamTree tree = (XamTree)(parameter as XamTree);
+                XamTree tree = parameter as XamTree;
                 if (tree != null)
                 {
                     if (tree.Items.Count > 0)
