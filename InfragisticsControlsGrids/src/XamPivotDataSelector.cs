@@ -132,16 +132,16 @@ namespace  Infragistics.Controls.Grids
 			// With no source the current visual state is left as it is.
 			if (DataSource != null)
 			{
-				string str = "Normal";
+				string stateName = "Normal";
 				// The type is resolved by name at run time, so no assembly reference is needed. If
 				// it cannot be resolved, GetType returns null and the state stays "Normal".
 				string assemblyQualifiedName = "Infragistics.Olap.FlatData.FlatDataSource, DalbeLor.Olap.FlatData.v10.3, Version=10.3.20103.135, Culture=neutral, PublicKeyToken=7dd5c3163f2cd0cb";
 				Type flatDataSourceType = Type.GetType(assemblyQualifiedName);
 				if (flatDataSourceType != null && flatDataSourceType.IsAssignableFrom(DataSource.GetType()))
 				{
-					str = "FlatDataSource";
+					stateName = "FlatDataSource";
 				}
-				VisualStateManager.GoToState(this, str, false);
+				VisualStateManager.GoToState(this, stateName, false);
 			}
 		} 
         #endregion
