@@ -279,7 +279,7 @@ namespace Infragistics.Controls.Grids
                                             {
                                                 for (int iC = findMin; iC <= findMax; iC++)
                                                 {
-                                                    PivotCell c = (PivotCell)cellCollection[iC];
+                                                    PivotCell c = cellCollection[iC];
                                                     if (c != null && c.Row.AllowSelection)
                                                     {
                                                         selCells.SelectItem(c, true);
@@ -290,7 +290,7 @@ namespace Infragistics.Controls.Grids
                                             {
                                                 for (int iRC = findMin; iRC >= findMax; iRC--)
                                                 {
-                                                    PivotCell c = (PivotCell)cellCollection[iRC];
+                                                    PivotCell c = cellCollection[iRC];
                                                     if (c != null && c.Row.AllowSelection)
                                                     {
                                                         selCells.SelectItem(c, true);
@@ -324,7 +324,7 @@ namespace Infragistics.Controls.Grids
                                             {
                                                 for (int iC = findMin; iC <= findMax; iC++)
                                                 {
-                                                    PivotCell c = (PivotCell)cellCollection[iC];
+                                                    PivotCell c = cellCollection[iC];
                                                     if (c != null && c.Row.AllowSelection)
                                                     {
                                                         selCells.SelectItem(c, true);
@@ -335,7 +335,7 @@ namespace Infragistics.Controls.Grids
                                             {
                                                 for (int iRC = findMin; iRC >= findMax; iRC--)
                                                 {
-                                                    PivotCell c = (PivotCell)cellCollection[iRC];
+                                                    PivotCell c = cellCollection[iRC];
                                                     if (c != null && c.Row.AllowSelection)
                                                     {
                                                         selCells.SelectItem(c, true);
