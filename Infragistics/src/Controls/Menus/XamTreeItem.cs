@@ -668,15 +668,15 @@ namespace Infragistics.Controls.Menus
             XamTreeItem item = obj as XamTreeItem;
             if (item._tree != null)
             {
-                bool shouldBeSelected = item._tree.IsItemSelected(item.DataResolved);
+                bool isSelectedInTree = item._tree.IsItemSelected(item.DataResolved);
 
-                if ((bool)e.NewValue == true && !shouldBeSelected)
+                if ((bool)e.NewValue == true && !isSelectedInTree)
                 {
                     item._tree.SelectItem(item.DataResolved, false);
                 }
                 else if ((bool)e.NewValue == false)
                 {
-                    if (shouldBeSelected)
+                    if (isSelectedInTree)
                     {
                         item._tree.UnselectItem(item.DataResolved);
                     }
