@@ -24,19 +24,19 @@ namespace Infragistics.AutomationPeers
 		/// <returns>The collection of child peers.</returns>
 		protected override List<AutomationPeer> GetChildrenCore()
 		{
-			List<AutomationPeer> items = new List<AutomationPeer>(OwningWebTree.Items.Count);
-			foreach (XamTreeItem item in OwningWebTree.XamTreeItems)
+			List<AutomationPeer> items = new List<AutomationPeer>(OwningTree.Items.Count);
+			foreach (XamTreeItem item in OwningTree.XamTreeItems)
 			{
-				AutomationPeer currentItem = FrameworkElementAutomationPeer.FromElement(item);
-				if (currentItem == null)
+				AutomationPeer itemPeer = FrameworkElementAutomationPeer.FromElement(item);
+				if (itemPeer == null)
 				{
 					// Reuses an existing peer when there is one, so automation clients keep seeing
 					// the same peer object for an item.
-					currentItem = FrameworkElementAutomationPeer.CreatePeerForElement(item);
+					itemPeer = FrameworkElementAutomationPeer.CreatePeerForElement(item);
                 }
-				if (currentItem != null) 
+				if (itemPeer != null) 
 				{
-					items.Add(currentItem);
+					items.Add(itemPeer);
 				}
 			}
 			return items;
@@ -98,16 +98,16 @@ namespace Infragistics.AutomationPeers
 					name = labelPeer.GetName();
 				}
 
-				if (string.IsNullOrEmpty(name) && OwningWebTree.Name != null)
+				if (string.IsNullOrEmpty(name) && OwningTree.Name != null)
 				{
-					name = OwningWebTree.Name;
+					name = OwningTree.Name;
 				}
 			}
 
 			return name;
 		}
 
-		private XamTree OwningWebTree
+		private XamTree OwningTree
 		{
 			get
 			{
@@ -126,7 +126,7 @@ namespace Infragistics.AutomationPeers
 		{
 			// Selected items without a peer are skipped, so the returned array can be shorter than
 			// the selection. An empty selection gives an empty array, not null.
-			List<XamTreeItem> selectedItems = OwningWebTree.GetSelectedXamTreeItems();
+			List<XamTreeItem> selectedItems = OwningTree.GetSelectedXamTreeItems();
             List<IRawElementProviderSimple> selectedElements = new List<IRawElementProviderSimple>(selectedItems.Count);
 			foreach (var selectedItem in selectedItems)
 			{
@@ -151,7 +151,7 @@ namespace Infragistics.AutomationPeers
 			{
                 // Only Extended selection reports multi-select; every other selection type reports
                 // single selection.
-                if (OwningWebTree.SelectionType == ItemSelectionType.Extended)
+                if (OwningTree.SelectionType == ItemSelectionType.Extended)
                 {
                     return true;
                 }
