@@ -52,11 +52,11 @@ namespace Infragistics.AutomationPeers
 			var items = new List<AutomationPeer>(this.OwningTreeItem.Items.Count);
 			// XamTreeItems gives the container of each entry in Items, also when Items holds
 			// plain data objects.
-			foreach (UIElement owningItem in this.OwningTreeItem.XamTreeItems)
+			foreach (UIElement childItem in this.OwningTreeItem.XamTreeItems)
 			{
 				// Reuses a peer already made for the child so clients see one stable peer per
 				// element; a child that yields no peer is left out of the list.
-				var automationPeer = FrameworkElementAutomationPeer.FromElement(owningItem) ?? FrameworkElementAutomationPeer.CreatePeerForElement(owningItem);
+				var automationPeer = FrameworkElementAutomationPeer.FromElement(childItem) ?? FrameworkElementAutomationPeer.CreatePeerForElement(childItem);
 				if (null != automationPeer)
 				{
 					items.Add(automationPeer);
