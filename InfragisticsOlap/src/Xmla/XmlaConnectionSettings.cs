@@ -12,44 +12,44 @@ namespace Infragistics.Olap.Xmla
 		/// </summary>
 		static XmlaConnectionSettings()
 		{
-			OlapComposition composition = new OlapComposition();
-			composition.AddOlapPart<XmlaDataSource>(typeof(IDataProvider));
-			composition.AddOlapPart<XmlaDataProvider>(typeof(IOlapConnection));
-			composition.AddOlapPart<XmlaConnection>(typeof(IConnectionSettings));
-			composition.AddOlapPart<XmlaConnectionSettings>();
+			OlapComposition viewModelComposition = new OlapComposition();
+			viewModelComposition.AddOlapPart<XmlaDataSource>(typeof(IDataProvider));
+			viewModelComposition.AddOlapPart<XmlaDataProvider>(typeof(IOlapConnection));
+			viewModelComposition.AddOlapPart<XmlaConnection>(typeof(IConnectionSettings));
+			viewModelComposition.AddOlapPart<XmlaConnectionSettings>();
 
-			OlapContainer<IOlapViewModel>.Instance.Register(typeof(XmlaConnectionSettings), composition);
+			OlapContainer<IOlapViewModel>.Instance.Register(typeof(XmlaConnectionSettings), viewModelComposition);
 
-			OlapComposition composition2 = new OlapComposition();
-			composition2.AddOlapPart<XmlaDataProvider>(typeof(IOlapConnection));
-			composition2.AddOlapPart<XmlaConnection>(typeof(IConnectionSettings));
-			composition2.AddOlapPart<XmlaConnectionSettings>();
+			OlapComposition dataProviderComposition = new OlapComposition();
+			dataProviderComposition.AddOlapPart<XmlaDataProvider>(typeof(IOlapConnection));
+			dataProviderComposition.AddOlapPart<XmlaConnection>(typeof(IConnectionSettings));
+			dataProviderComposition.AddOlapPart<XmlaConnectionSettings>();
 
-			OlapContainer<IDataProvider>.Instance.Register(typeof(XmlaConnectionSettings), composition2);
+			OlapContainer<IDataProvider>.Instance.Register(typeof(XmlaConnectionSettings), dataProviderComposition);
 
-			OlapComposition composition3 = new OlapComposition();
+			OlapComposition filterViewModelComposition = new OlapComposition();
 			// The filter view model is listed with the constructor argument types it takes:
 			// provider, cube, hierarchy and a flag.
-			composition3.AddOlapPart<FilterViewModelBase>(typeof(IDataProvider), typeof(ICube), typeof(IHierarchy), typeof(bool));
-			composition3.AddOlapPart<XmlaDataProvider>(typeof(IOlapConnection));
-			composition3.AddOlapPart<XmlaConnection>(typeof(IConnectionSettings));
-			composition3.AddOlapPart<XmlaConnectionSettings>();
-			composition3.AddOlapPart<Data.Xmla.SqlAnalysisServices2008.Cube>();
-			composition3.AddOlapPart<Data.Xmla.SqlAnalysisServices2008.Hierarchy>();
+			filterViewModelComposition.AddOlapPart<FilterViewModelBase>(typeof(IDataProvider), typeof(ICube), typeof(IHierarchy), typeof(bool));
+			filterViewModelComposition.AddOlapPart<XmlaDataProvider>(typeof(IOlapConnection));
+			filterViewModelComposition.AddOlapPart<XmlaConnection>(typeof(IConnectionSettings));
+			filterViewModelComposition.AddOlapPart<XmlaConnectionSettings>();
+			filterViewModelComposition.AddOlapPart<Data.Xmla.SqlAnalysisServices2008.Cube>();
+			filterViewModelComposition.AddOlapPart<Data.Xmla.SqlAnalysisServices2008.Hierarchy>();
 
-			OlapContainer<IFilterViewModel>.Instance.Register(typeof(XmlaConnectionSettings), composition3);
+			OlapContainer<IFilterViewModel>.Instance.Register(typeof(XmlaConnectionSettings), filterViewModelComposition);
 
-			OlapComposition composition4 = new OlapComposition();
+			OlapComposition measureViewModelComposition = new OlapComposition();
 			// The measure view model likewise needs a parent view model, provider, cube and
 			// measure.
-			composition4.AddOlapPart<BaseMeasureViewModel>(typeof(IOlapViewModel), typeof(IDataProvider), typeof(ICube), typeof(IMeasure));
-			composition4.AddOlapPart<XmlaDataProvider>(typeof(IOlapConnection));
-			composition4.AddOlapPart<XmlaConnection>(typeof(IConnectionSettings));
-			composition4.AddOlapPart<XmlaConnectionSettings>();
-			composition4.AddOlapPart<Data.Xmla.SqlAnalysisServices2008.Cube>();
-			composition4.AddOlapPart<Data.Xmla.SqlAnalysisServices2008.Measure>();
+			measureViewModelComposition.AddOlapPart<BaseMeasureViewModel>(typeof(IOlapViewModel), typeof(IDataProvider), typeof(ICube), typeof(IMeasure));
+			measureViewModelComposition.AddOlapPart<XmlaDataProvider>(typeof(IOlapConnection));
+			measureViewModelComposition.AddOlapPart<XmlaConnection>(typeof(IConnectionSettings));
+			measureViewModelComposition.AddOlapPart<XmlaConnectionSettings>();
+			measureViewModelComposition.AddOlapPart<Data.Xmla.SqlAnalysisServices2008.Cube>();
+			measureViewModelComposition.AddOlapPart<Data.Xmla.SqlAnalysisServices2008.Measure>();
 
-			OlapContainer<IMeasureViewModel>.Instance.Register(typeof(XmlaConnectionSettings), composition4);
+			OlapContainer<IMeasureViewModel>.Instance.Register(typeof(XmlaConnectionSettings), measureViewModelComposition);
 		}
 
 		public XmlaConnectionSettings()
