@@ -215,31 +215,31 @@ namespace Infragistics.Olap.Xmla
         {
             add
             {
-                EventHandler<ExecuteCommandCompletedEventArgs> handler2;
+                EventHandler<ExecuteCommandCompletedEventArgs> snapshot;
                 // Lock-free subscription: combine onto a snapshot and retry with CompareExchange
                 // until no other thread has changed the field in between.
-                EventHandler<ExecuteCommandCompletedEventArgs> handler = executeCommandCompleted;
+                EventHandler<ExecuteCommandCompletedEventArgs> current = executeCommandCompleted;
                 do
                 {
-                    handler2 = handler;
-                    EventHandler<ExecuteCommandCompletedEventArgs> handler3 = (EventHandler<ExecuteCommandCompletedEventArgs>)Delegate.Combine(handler2, value);
-                    handler = System.Threading.Interlocked.CompareExchange<EventHandler<ExecuteCommandCompletedEventArgs>>(ref this.executeCommandCompleted, handler3, handler2);
+                    snapshot = current;
+                    EventHandler<ExecuteCommandCompletedEventArgs> combined = (EventHandler<ExecuteCommandCompletedEventArgs>)Delegate.Combine(snapshot, value);
+                    current = System.Threading.Interlocked.CompareExchange<EventHandler<ExecuteCommandCompletedEventArgs>>(ref this.executeCommandCompleted, combined, snapshot);
                 }
-                while (handler != handler2);
+                while (current != snapshot);
             }
             remove
             {
-                EventHandler<ExecuteCommandCompletedEventArgs> handler2;
-                EventHandler<ExecuteCommandCompletedEventArgs> handler = executeCommandCompleted;
+                EventHandler<ExecuteCommandCompletedEventArgs> snapshot;
+                EventHandler<ExecuteCommandCompletedEventArgs> current = executeCommandCompleted;
                 do
                 {
-                    handler2 = handler;
+                    snapshot = current;
                     // Same retry pattern as add, so removal cannot drop a handler added
                     // concurrently.
-                    EventHandler<ExecuteCommandCompletedEventArgs> handler3 = (EventHandler<ExecuteCommandCompletedEventArgs>)Delegate.Remove(handler2, value);
-                    handler = System.Threading.Interlocked.CompareExchange<EventHandler<ExecuteCommandCompletedEventArgs>>(ref this.executeCommandCompleted, handler3, handler2);
+                    EventHandler<ExecuteCommandCompletedEventArgs> remaining = (EventHandler<ExecuteCommandCompletedEventArgs>)Delegate.Remove(snapshot, value);
+                    current = System.Threading.Interlocked.CompareExchange<EventHandler<ExecuteCommandCompletedEventArgs>>(ref this.executeCommandCompleted, remaining, snapshot);
                 }
-                while (handler != handler2);
+                while (current != snapshot);
             }
         }
 
@@ -307,15 +307,15 @@ namespace Infragistics.Olap.Xmla
             // Execution request of asynchronous web service methods is started using SoapMethod class.
             // Setting up RequestCompletedHandler. The handler contains the code that is processing the data returned
             // by asynchronous web services method. 
-            var sm = connection.GetXmlaSoapWebClient<ExecuteResponseResult>();
+            var webClient = connection.GetXmlaSoapWebClient<ExecuteResponseResult>();
             // A handler is attached to each client obtained here and never detached.
-            sm.RequestCompleted += XmlaServiceExecuteCompleted;
+            webClient.RequestCompleted += XmlaServiceExecuteCompleted;
 
-            var params_ = new XmlaSoapMethodExecute(statement);
-            params_.Properties.Add(CatalogPropertyNameStringConstant, ((SqlAnalysisServices2008.Cube)query.Cube).CatalogName);
+            var methodExecute = new XmlaSoapMethodExecute(statement);
+            methodExecute.Properties.Add(CatalogPropertyNameStringConstant, ((SqlAnalysisServices2008.Cube)query.Cube).CatalogName);
 
             // Starting the web service method execution. Result of the execution will be returned to the XmlaServiceExecuteCompleted 
-            sm.RequestAsync(params_, query);
+            webClient.RequestAsync(methodExecute, query);
         }
 
         /// <summary>
@@ -1027,8 +1027,8 @@ namespace Infragistics.Olap.Xmla
         /// <param name="cellData">Cell data extracted from an XMLA response.</param>
         private static void FillCellData(ICell[,] cells, CellData cellData)
         {
-            // Despite its name this holds the column count, which is the stride of CellOrdinal.
-            int rows = cells.GetLength(1);
+            // The column count, which is the stride of CellOrdinal.
+            int columns = cells.GetLength(1);
 
             // Iterate the cells and find their place in the result array.
             foreach (Cell xmlaCell in cellData.Cells)
@@ -1042,20 +1042,20 @@ namespace Infragistics.Olap.Xmla
 
                 // CellOrdinal runs column-fastest, so the column count (dimension 1) splits it;
                 // with 4 columns, ordinal 9 lands at row 2, column 1.
-                int x = xmlaCell.CellOrdinal % rows;
-                int y = xmlaCell.CellOrdinal / rows;
+                int x = xmlaCell.CellOrdinal % columns;
+                int y = xmlaCell.CellOrdinal / columns;
 
                 string val = vals.FirstOrDefault();
 
                 string fmtVal = fmtVals.FirstOrDefault();
 
-                double db;
+                double number;
                 // Only cells whose Value parses as an invariant-culture number are stored;
                 // non-numeric or missing values leave that array slot null.
-                if (double.TryParse(val, NumberStyles.Float, CultureInfo.InvariantCulture, out db))
+                if (double.TryParse(val, NumberStyles.Float, CultureInfo.InvariantCulture, out number))
                 {
                     // Set the value of the cell using the value and formatted value.
-                    cells[y, x] = new ResultCell(db, fmtVal);
+                    cells[y, x] = new ResultCell(number, fmtVal);
                 }
             }
         }
@@ -1091,7 +1091,7 @@ namespace Infragistics.Olap.Xmla
             else
             {
                 // Get the set that has actual tuple information.
-                var tuples2 = from tuple in axis.SetTypes where tuple is Tuples select (Tuples)tuple;
+                var tupleSets = from setType in axis.SetTypes where setType is Tuples select (Tuples)setType;
 
                 // Temporary list of depth information to add to each tuple.
                 var depth = new List<int>();
@@ -1099,7 +1099,7 @@ namespace Infragistics.Olap.Xmla
                 Tuple parentTuple = null;
 
                 // Cycle through all of the tuples returned.
-                foreach (Provider.Tuple xmlTuple in tuples2.First().Children)
+                foreach (Provider.Tuple xmlTuple in tupleSets.First().Children)
                 {
                     var members = new List<IMember>();
                     int memberIndex = 0;
@@ -1250,14 +1250,14 @@ namespace Infragistics.Olap.Xmla
 
                 // adjust levels to be cumulative, length to be one more than last level value, which should be 
                 // the max number
-                int xx = 0;
+                int runningSum = 0;
                 // Turns per-position heights into running sums; heights {2, 3} become {2, 5}, so
                 // the last entry is the total header height.
                 for (int i = 0; i < depth.Count; i++)
                 {
                     int temp = depth[i];
-                    xx += temp;
-                    depth[i] = xx;
+                    runningSum += temp;
+                    depth[i] = runningSum;
                 }
 
                 levels = depth.ToArray();
@@ -1325,11 +1325,11 @@ namespace Infragistics.Olap.Xmla
             }
 
             // raise result events
-            var handler2 = executeCommandCompleted;
-            if (handler2 != null)
+            var handler = executeCommandCompleted;
+            if (handler != null)
             {
                 // Cancelled reports either a transport cancellation or a local cancel request.
-                handler2(this, new ExecuteCommandCompletedEventArgs(resultOfGetExecute, error, e.Cancelled || CancelPending, e.UserState));
+                handler(this, new ExecuteCommandCompletedEventArgs(resultOfGetExecute, error, e.Cancelled || CancelPending, e.UserState));
             }
         }
 
