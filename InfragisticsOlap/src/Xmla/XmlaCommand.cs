@@ -405,7 +405,7 @@ namespace Infragistics.Olap.Xmla
             commandText.Append(OpenSquareBracketStringConstant);
             // The cube name is placed in brackets without escaping, so a name containing ']' would
             // break the statement.
-            commandText.Append(((IOlapElement)query.Cube).Name);
+            commandText.Append(query.Cube.Name);
             commandText.Append(CloseSquareBracketStringConstant);
 
             // Check to make sure that there is the need for a where clause.
@@ -1255,8 +1255,7 @@ namespace Infragistics.Olap.Xmla
                 // the last entry is the total header height.
                 for (int i = 0; i < depth.Count; i++)
                 {
-                    int temp = depth[i];
-                    runningSum += temp;
+                    runningSum += depth[i];
                     depth[i] = runningSum;
                 }
 
