@@ -80,8 +80,8 @@ namespace Infragistics.Olap.Xmla
             {
                 return;
             }
-            XmlaSoapMessageBuilder _builder = new XmlaSoapMessageBuilder() { XmlaMethod = xmlaSoapMethod };
-            string soapMessage = _builder.Build();
+            XmlaSoapMessageBuilder builder = new XmlaSoapMessageBuilder() { XmlaMethod = xmlaSoapMethod };
+            string soapMessage = builder.Build();
             // When the prefix cannot be registered, nothing is sent and no completion event
             // follows.
             if (RegisterPrefix(ServerUri.AbsoluteUri) == true)
@@ -197,7 +197,7 @@ namespace Infragistics.Olap.Xmla
             XElement parent = root;
 
             XElement fault = null;            
-            bool fault_part2 = false;
+            bool insideFault = false;
             
             Stack<XElement> elementStack = new Stack<XElement>();
 
@@ -216,7 +216,7 @@ namespace Infragistics.Olap.Xmla
                         string xmlnsPrefix = xmlReader.Prefix;
                         string xmlElementName = xmlReader.LocalName;
 
-                        if (fault_part2)
+                        if (insideFault)
                         {
                             // Explicitly set the XML namespace to be empty for this section of the XML
                             // because its alias (i.e. prefix) is not used when its elements are prefixed.
@@ -236,7 +236,7 @@ namespace Infragistics.Olap.Xmla
                             // Each element named Fault flips this flag. Elements after the first
                             // Fault, up to the next element named Fault, are rebuilt with an empty
                             // namespace, so their contents deserialize without a namespace.
-                            fault_part2 = !fault_part2;
+                            insideFault = !insideFault;
                         }
 
                         // if the element has a prefix, make sure we add a namespace declaration
