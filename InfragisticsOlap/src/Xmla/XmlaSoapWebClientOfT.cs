@@ -222,8 +222,8 @@ namespace Infragistics.Olap.Xmla
                             // because its alias (i.e. prefix) is not used when its elements are prefixed.
                             // http://schemas.microsoft.com/analysisservices/2003/xmla
                             xmlnsPrefix = string.Empty;
-                            // Clearing the prefix here also means line 211 adds no xmlns
-                            // declaration for these elements.
+                            // Clearing the prefix here also means the prefix check below adds no
+                            // xmlns declaration for these elements.
                             xmlnsName = XNamespace.Get(string.Empty);
                         }
 
@@ -253,7 +253,7 @@ namespace Infragistics.Olap.Xmla
                         {
                             // Only non-empty elements become the parent. Self-closing elements
                             // raise no EndElement, so pushing them would leave the stack
-                            // unbalanced at line 244.
+                            // unbalanced at EndElement.
                             elementStack.Push(parent);
                             parent = temp;
                         }
@@ -266,8 +266,8 @@ namespace Infragistics.Olap.Xmla
                                 xmlReader.MoveToAttribute(i);
                                 // Skips any attribute whose value equals the element's own
                                 // namespace URI. This drops the reader's namespace declaration for
-                                // the element, which line 211 has already re-added under the
-                                // element's prefix.
+                                // the element, which the prefix check above has already re-added
+                                // under the element's prefix.
                                 if ((XNamespace)xmlReader.Value != xmlnsName)
                                 {
                                     temp.Add(new XAttribute(xmlReader.LocalName, xmlReader.Value));
