@@ -15,6 +15,7 @@ using CubeType = Infragistics.Olap.Data.Xmla.SqlAnalysisServices2008.CubeType;
 using Database = Infragistics.Olap.Data.Xmla.SqlAnalysisServices2008.Database;
 using Measure = Infragistics.Olap.Data.Xmla.SqlAnalysisServices2008.Measure;
 using MeasureAggregator = Infragistics.Olap.Data.Xmla.SqlAnalysisServices2008.MeasureAggregator;
+using TreeOpValue = Infragistics.Olap.Data.Xmla.SqlAnalysisServices2008.TreeOpValue;
 
 namespace Olap.Tests
 {
@@ -148,7 +149,7 @@ namespace Olap.Tests
             Assert.Equal("Category", all.Members[0].ParentLevel.Name);
 
             TaskCompletionSource<PrefilteredMemberInfo> ancestors = new TaskCompletionSource<PrefilteredMemberInfo>(TaskCreationOptions.RunContinuationsAsynchronously);
-            provider.LoadMembers(dataSource.Cube, null, "[Product].[Product].&[Mountain]", 32, (filterViewModel, chain) => ancestors.TrySetResult(chain));
+            provider.LoadMembers(dataSource.Cube, null, "[Product].[Product].&[Mountain]", (int)TreeOpValue.TreeOpAncestors, (filterViewModel, chain) => ancestors.TrySetResult(chain));
             PrefilteredMemberInfo chainTop = await Wait.Within(ancestors.Task);
             Assert.Equal("[Product].[Product].[All]", chainTop.UniqueName);
             Assert.Equal("[Product].[Product].&[Bikes]", chainTop.Child.UniqueName);
@@ -158,7 +159,7 @@ namespace Olap.Tests
             // A search the server fails gives the searched member alone, as one that finds no ancestors.
             Cube nowhere = new Cube("Sales", "Sales", null, CubeType.Cube, "Nowhere", DateTime.MinValue, DateTime.MinValue);
             TaskCompletionSource<PrefilteredMemberInfo> failed = new TaskCompletionSource<PrefilteredMemberInfo>(TaskCreationOptions.RunContinuationsAsynchronously);
-            provider.LoadMembers(nowhere, null, "[Product].[Product].&[Mountain]", 32, (filterViewModel, chain) => failed.TrySetResult(chain));
+            provider.LoadMembers(nowhere, null, "[Product].[Product].&[Mountain]", (int)TreeOpValue.TreeOpAncestors, (filterViewModel, chain) => failed.TrySetResult(chain));
             PrefilteredMemberInfo searched = await Wait.Within(failed.Task);
             Assert.Equal("[Product].[Product].&[Mountain]", searched.UniqueName);
             Assert.Null(searched.Child);

@@ -546,7 +546,7 @@ namespace Infragistics.Olap.Xmla
                             {
                                 // Members are loaded one chain at a time, each reporting back
                                 // through ResolveMembersChain.
-                                DataProvider.LoadMembers(this.Cube, filterViewModel, memberGroup.Value, 32, ResolveMembersChain);
+                                DataProvider.LoadMembers(this.Cube, filterViewModel, memberGroup.Value, (int)SqlAnalysisServices2008.TreeOpValue.TreeOpAncestors, ResolveMembersChain);
                             }
                         }
                         else
