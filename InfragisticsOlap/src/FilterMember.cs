@@ -148,7 +148,7 @@ namespace Infragistics.Olap
                 // Children take the member's own selection.
                 bool isSelected = _isSelected ?? true;
                 _filterMembers = new ObservableCollection<IFilterMember>(
-                    Member.Members.Select(m => (IFilterMember)new FilterMember(_filterViewModel, this, m, isSelected)));
+                    Member.Members.Select(m => new FilterMember(_filterViewModel, this, m, isSelected)));
                 OnPropertyChanged("FilterMembers");
             }
         }

@@ -172,7 +172,7 @@ namespace Infragistics.Olap
                 {
                     // Top-level members start selected: a new filter shows the whole hierarchy.
                     _filterMembers = new ObservableCollection<IFilterMember>(
-                        level.Members.Select(m => (IFilterMember)new FilterMember(this, null, m, true)));
+                        level.Members.Select(m => new FilterMember(this, null, m, true)));
                     OnPropertyChanged("FilterMembers");
                 }
 

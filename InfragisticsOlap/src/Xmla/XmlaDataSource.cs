@@ -525,7 +525,7 @@ namespace Infragistics.Olap.Xmla
                     // other matches are skipped.
                     var hierarchy =
                         Cube.Dimensions.SelectMany(d => d.Hierarchies, (d, h) => new { d, h })
-                        .Where(c => ((IOlapElement)c.h).UniqueName == memberMatch.Value)
+                        .Where(c => c.h.UniqueName == memberMatch.Value)
                         .Select(c => c.h)
                         .FirstOrDefault();
                     if (hierarchy != null)
