@@ -95,12 +95,12 @@ namespace Infragistics.Olap.Xmla
         {
             get
             {
-                XmlaConnectionSettings s = ConnectionSettings as XmlaConnectionSettings;
-                if (s == null)
+                XmlaConnectionSettings settings = ConnectionSettings as XmlaConnectionSettings;
+                if (settings == null)
                 {
                     return null;
                 }
-                return s.ServerUri;
+                return settings.ServerUri;
             }
             set
             {
