@@ -13,7 +13,7 @@ using SqlAnalysisServices2008 = Infragistics.Olap.Data.Xmla.SqlAnalysisServices2
 namespace Olap.Tests
 {
     /// <summary>
-    /// J5-J9 and sorting: the pivot view model over the stand-in's "Sales" cube, built through
+    /// The pivot view model, with its sorting, over the stand-in's "Sales" cube, built through
     /// XmlaDataSource as a host builds it, on its thread (ServerUri, the initial area strings, LoadSchemaAsync).
     /// </summary>
     [Collection(StandInFixture.Name)]

@@ -20,7 +20,7 @@ using TreeOpValue = Infragistics.Olap.Data.Xmla.SqlAnalysisServices2008.TreeOpVa
 namespace Olap.Tests
 {
     /// <summary>
-    /// J1-J4: an <see cref="XmlaDataSource"/> pointed at the stand-in loads its databases, cubes, cube
+    /// An <see cref="XmlaDataSource"/> pointed at the stand-in loads its databases, cubes, cube
     /// metadata and members, on the host thread; and the loads end with the error when the server fails.
     /// </summary>
     [Collection(StandInFixture.Name)]

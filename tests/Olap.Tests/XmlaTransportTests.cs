@@ -9,7 +9,7 @@ using Xunit;
 namespace Olap.Tests
 {
     /// <summary>
-    /// J10: XMLA Discover requests and SOAP faults through <see cref="XmlaSoapWebClient{T}"/>.
+    /// XMLA Discover requests and SOAP faults through <see cref="XmlaSoapWebClient{T}"/>.
     /// </summary>
     [Collection(StandInFixture.Name)]
     public class XmlaTransportTests
