@@ -228,11 +228,11 @@ namespace Infragistics.Olap.Xmla
                         }
 
                         // construct fully-qualified element name
-                        XElement temp = new XElement(xmlnsName + xmlElementName);
+                        XElement element = new XElement(xmlnsName + xmlElementName);
 
                         if (xmlElementName == "Fault")
                         {
-                            fault = temp;
+                            fault = element;
                             // Each element named Fault flips this flag. Elements after the first
                             // Fault, up to the next element named Fault, are rebuilt with an empty
                             // namespace, so their contents deserialize without a namespace.
@@ -242,11 +242,11 @@ namespace Infragistics.Olap.Xmla
                         // if the element has a prefix, make sure we add a namespace declaration
                         if (!string.IsNullOrEmpty(xmlnsPrefix))
                         {
-                            temp.Add(new XAttribute(XNamespace.Xmlns + xmlnsPrefix, xmlnsName));
+                            element.Add(new XAttribute(XNamespace.Xmlns + xmlnsPrefix, xmlnsName));
                         }
 
                         // add the element to the parent
-                        parent.Add(temp);
+                        parent.Add(element);
 
                         // if the element is not empty, push it to the stack and make it parent
                         if (!xmlReader.IsEmptyElement)
@@ -255,7 +255,7 @@ namespace Infragistics.Olap.Xmla
                             // raise no EndElement, so pushing them would leave the stack
                             // unbalanced at EndElement.
                             elementStack.Push(parent);
-                            parent = temp;
+                            parent = element;
                         }
 
                         // add attributes
@@ -270,7 +270,7 @@ namespace Infragistics.Olap.Xmla
                                 // under the element's prefix.
                                 if ((XNamespace)xmlReader.Value != xmlnsName)
                                 {
-                                    temp.Add(new XAttribute(xmlReader.LocalName, xmlReader.Value));
+                                    element.Add(new XAttribute(xmlReader.LocalName, xmlReader.Value));
                                 }
                             }
                         }
