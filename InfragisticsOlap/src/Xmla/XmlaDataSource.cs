@@ -95,12 +95,12 @@ namespace Infragistics.Olap.Xmla
         {
             get
             {
-                XmlaConnectionSettings s = ConnectionSettings as XmlaConnectionSettings;
-                if (s == null)
+                XmlaConnectionSettings settings = ConnectionSettings as XmlaConnectionSettings;
+                if (settings == null)
                 {
                     return null;
                 }
-                return s.ServerUri;
+                return settings.ServerUri;
             }
             set
             {
@@ -525,7 +525,7 @@ namespace Infragistics.Olap.Xmla
                     // other matches are skipped.
                     var hierarchy =
                         Cube.Dimensions.SelectMany(d => d.Hierarchies, (d, h) => new { d, h })
-                        .Where(c => ((IOlapElement)c.h).UniqueName == memberMatch.Value)
+                        .Where(c => c.h.UniqueName == memberMatch.Value)
                         .Select(c => c.h)
                         .FirstOrDefault();
                     if (hierarchy != null)
@@ -546,7 +546,7 @@ namespace Infragistics.Olap.Xmla
                             {
                                 // Members are loaded one chain at a time, each reporting back
                                 // through ResolveMembersChain.
-                                DataProvider.LoadMembers(this.Cube, filterViewModel, memberGroup.Value, 32, ResolveMembersChain);
+                                DataProvider.LoadMembers(this.Cube, filterViewModel, memberGroup.Value, (int)SqlAnalysisServices2008.TreeOpValue.TreeOpAncestors, ResolveMembersChain);
                             }
                         }
                         else

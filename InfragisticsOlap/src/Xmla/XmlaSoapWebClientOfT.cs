@@ -80,8 +80,8 @@ namespace Infragistics.Olap.Xmla
             {
                 return;
             }
-            XmlaSoapMessageBuilder _builder = new XmlaSoapMessageBuilder() { XmlaMethod = xmlaSoapMethod };
-            string soapMessage = _builder.Build();
+            XmlaSoapMessageBuilder builder = new XmlaSoapMessageBuilder() { XmlaMethod = xmlaSoapMethod };
+            string soapMessage = builder.Build();
             // When the prefix cannot be registered, nothing is sent and no completion event
             // follows.
             if (RegisterPrefix(ServerUri.AbsoluteUri) == true)
@@ -197,7 +197,7 @@ namespace Infragistics.Olap.Xmla
             XElement parent = root;
 
             XElement fault = null;            
-            bool fault_part2 = false;
+            bool insideFault = false;
             
             Stack<XElement> elementStack = new Stack<XElement>();
 
@@ -216,46 +216,46 @@ namespace Infragistics.Olap.Xmla
                         string xmlnsPrefix = xmlReader.Prefix;
                         string xmlElementName = xmlReader.LocalName;
 
-                        if (fault_part2)
+                        if (insideFault)
                         {
                             // Explicitly set the XML namespace to be empty for this section of the XML
                             // because its alias (i.e. prefix) is not used when its elements are prefixed.
                             // http://schemas.microsoft.com/analysisservices/2003/xmla
                             xmlnsPrefix = string.Empty;
-                            // Clearing the prefix here also means line 211 adds no xmlns
-                            // declaration for these elements.
+                            // Clearing the prefix here also means the prefix check below adds no
+                            // xmlns declaration for these elements.
                             xmlnsName = XNamespace.Get(string.Empty);
                         }
 
                         // construct fully-qualified element name
-                        XElement temp = new XElement(xmlnsName + xmlElementName);
+                        XElement element = new XElement(xmlnsName + xmlElementName);
 
                         if (xmlElementName == "Fault")
                         {
-                            fault = temp;
+                            fault = element;
                             // Each element named Fault flips this flag. Elements after the first
                             // Fault, up to the next element named Fault, are rebuilt with an empty
                             // namespace, so their contents deserialize without a namespace.
-                            fault_part2 = !fault_part2;
+                            insideFault = !insideFault;
                         }
 
                         // if the element has a prefix, make sure we add a namespace declaration
                         if (!string.IsNullOrEmpty(xmlnsPrefix))
                         {
-                            temp.Add(new XAttribute(XNamespace.Xmlns + xmlnsPrefix, xmlnsName));
+                            element.Add(new XAttribute(XNamespace.Xmlns + xmlnsPrefix, xmlnsName));
                         }
 
                         // add the element to the parent
-                        parent.Add(temp);
+                        parent.Add(element);
 
                         // if the element is not empty, push it to the stack and make it parent
                         if (!xmlReader.IsEmptyElement)
                         {
                             // Only non-empty elements become the parent. Self-closing elements
                             // raise no EndElement, so pushing them would leave the stack
-                            // unbalanced at line 244.
+                            // unbalanced at EndElement.
                             elementStack.Push(parent);
-                            parent = temp;
+                            parent = element;
                         }
 
                         // add attributes
@@ -266,11 +266,11 @@ namespace Infragistics.Olap.Xmla
                                 xmlReader.MoveToAttribute(i);
                                 // Skips any attribute whose value equals the element's own
                                 // namespace URI. This drops the reader's namespace declaration for
-                                // the element, which line 211 has already re-added under the
-                                // element's prefix.
+                                // the element, which the prefix check above has already re-added
+                                // under the element's prefix.
                                 if ((XNamespace)xmlReader.Value != xmlnsName)
                                 {
-                                    temp.Add(new XAttribute(xmlReader.LocalName, xmlReader.Value));
+                                    element.Add(new XAttribute(xmlReader.LocalName, xmlReader.Value));
                                 }
                             }
                         }
