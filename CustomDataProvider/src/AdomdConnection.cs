@@ -12,12 +12,12 @@ namespace CustomDataProvider
     {
         static AdomdConnection()
         {
-            OlapComposition oc = new OlapComposition();
+            OlapComposition composition = new OlapComposition();
             // AdomdCommand is built from the owning connection, passed as its XmlaConnection
             // parameter.
-            oc.AddOlapPart<AdomdCommand>(typeof(XmlaConnection));
-            oc.AddOlapPart<AdomdConnection>();
-            OlapContainer<XmlaCommand>.Instance.Register(typeof(AdomdConnection), oc);
+            composition.AddOlapPart<AdomdCommand>(typeof(XmlaConnection));
+            composition.AddOlapPart<AdomdConnection>();
+            OlapContainer<XmlaCommand>.Instance.Register(typeof(AdomdConnection), composition);
         }
 
         /// <summary>

@@ -20,43 +20,43 @@ namespace CustomDataProvider
         /// </summary>
         static AdomdConnectionSettings()
         {
-            OlapComposition oc = new OlapComposition();
+            OlapComposition viewModelComposition = new OlapComposition();
             // Each part is paired with the constructor parameter types it takes, so the container
             // can chain settings into connection, connection into provider, and provider into data
             // source.
-            oc.AddOlapPart<XmlaDataSource>(typeof(IDataProvider));
-            oc.AddOlapPart<AdomdDataProvider>(typeof(IOlapConnection));
-            oc.AddOlapPart<AdomdConnection>(typeof(IConnectionSettings));
-            oc.AddOlapPart<AdomdConnectionSettings>();
-            OlapContainer<IOlapViewModel>.Instance.Register(typeof(AdomdConnectionSettings), oc);
+            viewModelComposition.AddOlapPart<XmlaDataSource>(typeof(IDataProvider));
+            viewModelComposition.AddOlapPart<AdomdDataProvider>(typeof(IOlapConnection));
+            viewModelComposition.AddOlapPart<AdomdConnection>(typeof(IConnectionSettings));
+            viewModelComposition.AddOlapPart<AdomdConnectionSettings>();
+            OlapContainer<IOlapViewModel>.Instance.Register(typeof(AdomdConnectionSettings), viewModelComposition);
 
-            OlapComposition dpoc = new OlapComposition();
-            dpoc.AddOlapPart<AdomdDataProvider>(typeof(IOlapConnection));
-            dpoc.AddOlapPart<AdomdConnection>(typeof(IConnectionSettings));
-            dpoc.AddOlapPart<AdomdConnectionSettings>();
-            OlapContainer<IDataProvider>.Instance.Register(typeof(AdomdConnectionSettings), dpoc);
+            OlapComposition dataProviderComposition = new OlapComposition();
+            dataProviderComposition.AddOlapPart<AdomdDataProvider>(typeof(IOlapConnection));
+            dataProviderComposition.AddOlapPart<AdomdConnection>(typeof(IConnectionSettings));
+            dataProviderComposition.AddOlapPart<AdomdConnectionSettings>();
+            OlapContainer<IDataProvider>.Instance.Register(typeof(AdomdConnectionSettings), dataProviderComposition);
 
-            OlapComposition fivmoc = new OlapComposition();
+            OlapComposition filterViewModelComposition = new OlapComposition();
             // The filter view model takes a provider, cube, hierarchy and flag, so Cube and
             // Hierarchy must also be registered below.
-            fivmoc.AddOlapPart<FilterViewModelBase>(typeof(IDataProvider), typeof(ICube), typeof(IHierarchy), typeof(bool));
-            fivmoc.AddOlapPart<AdomdDataProvider>(typeof(IOlapConnection));
-            fivmoc.AddOlapPart<AdomdConnection>(typeof(IConnectionSettings));
-            fivmoc.AddOlapPart<AdomdConnectionSettings>();
-            fivmoc.AddOlapPart<Cube>();
-            fivmoc.AddOlapPart<Hierarchy>();
-            OlapContainer<IFilterViewModel>.Instance.Register(typeof(AdomdConnectionSettings), fivmoc);
+            filterViewModelComposition.AddOlapPart<FilterViewModelBase>(typeof(IDataProvider), typeof(ICube), typeof(IHierarchy), typeof(bool));
+            filterViewModelComposition.AddOlapPart<AdomdDataProvider>(typeof(IOlapConnection));
+            filterViewModelComposition.AddOlapPart<AdomdConnection>(typeof(IConnectionSettings));
+            filterViewModelComposition.AddOlapPart<AdomdConnectionSettings>();
+            filterViewModelComposition.AddOlapPart<Cube>();
+            filterViewModelComposition.AddOlapPart<Hierarchy>();
+            OlapContainer<IFilterViewModel>.Instance.Register(typeof(AdomdConnectionSettings), filterViewModelComposition);
 
-            OlapComposition dmvmoc = new OlapComposition();
+            OlapComposition measureViewModelComposition = new OlapComposition();
             // The measure view model needs Cube and Measure registered in this composition for its
             // constructor to resolve.
-            dmvmoc.AddOlapPart<BaseMeasureViewModel>(typeof(IOlapViewModel), typeof(IDataProvider), typeof(ICube), typeof(IMeasure));
-            dmvmoc.AddOlapPart<AdomdDataProvider>(typeof(IOlapConnection));
-            dmvmoc.AddOlapPart<AdomdConnection>(typeof(IConnectionSettings));
-            dmvmoc.AddOlapPart<AdomdConnectionSettings>();
-            dmvmoc.AddOlapPart<Cube>();
-            dmvmoc.AddOlapPart<Measure>();
-            OlapContainer<IMeasureViewModel>.Instance.Register(typeof(AdomdConnectionSettings), dmvmoc);
+            measureViewModelComposition.AddOlapPart<BaseMeasureViewModel>(typeof(IOlapViewModel), typeof(IDataProvider), typeof(ICube), typeof(IMeasure));
+            measureViewModelComposition.AddOlapPart<AdomdDataProvider>(typeof(IOlapConnection));
+            measureViewModelComposition.AddOlapPart<AdomdConnection>(typeof(IConnectionSettings));
+            measureViewModelComposition.AddOlapPart<AdomdConnectionSettings>();
+            measureViewModelComposition.AddOlapPart<Cube>();
+            measureViewModelComposition.AddOlapPart<Measure>();
+            OlapContainer<IMeasureViewModel>.Instance.Register(typeof(AdomdConnectionSettings), measureViewModelComposition);
         }
 
         /// <summary>
