@@ -639,7 +639,7 @@ namespace Infragistics.Controls.Grids
 			//slow way to find when we have more that one cell for member
 			//AND each cell wasn't created in the ITuple order at all
 
-			IMember member1;
+			IMember adjacentMember;
 			// A member spanning several tuples appears as distinct objects with one unique name,
 			// and its cell may be keyed by any of them, so the walk goes back and then forward
 			// from realAxisIndex, stopping at the first different unique name each way. Example:
@@ -647,12 +647,12 @@ namespace Infragistics.Controls.Grids
 			// finds it on the second step back.
 			for (int axisDepth = realAxisIndex - 1; axisDepth > -1; axisDepth--)
 			{
-				member1 = this.AxisTuples[axisDepth].Members[memberIndex];
-				if (member1.UniqueName != member.UniqueName) //other member
+				adjacentMember = this.AxisTuples[axisDepth].Members[memberIndex];
+				if (adjacentMember.UniqueName != member.UniqueName) //other member
 				{
 					break;
 				}
-				if (this.CreatedCell.TryGetValue(member1, out headerCell))
+				if (this.CreatedCell.TryGetValue(adjacentMember, out headerCell))
 				{
 					return true;
 				}
@@ -660,12 +660,12 @@ namespace Infragistics.Controls.Grids
 
 			for (int axisDepth = realAxisIndex + 1; axisDepth < this.AxisTuples.Count; axisDepth++)
 			{
-				member1 = this.AxisTuples[axisDepth].Members[memberIndex];
-				if (member1.UniqueName != member.UniqueName) //other member
+				adjacentMember = this.AxisTuples[axisDepth].Members[memberIndex];
+				if (adjacentMember.UniqueName != member.UniqueName) //other member
 				{
 					break;
 				}
-				if (this.CreatedCell.TryGetValue(member1, out headerCell))
+				if (this.CreatedCell.TryGetValue(adjacentMember, out headerCell))
 				{
 					return true;
 				}
