@@ -920,16 +920,16 @@ namespace Infragistics.Controls.Grids
 			for (int memberIndex = tuple.Members.Count - 1; memberIndex >= 0; memberIndex--)
 			{
 				ITuple previousTuple = tupleIndex - 1 < 0 ? null : AxisTuples[tupleIndex - 1];
-				ITuple currentTuple = tupleIndex + 1 >= AxisTuples.Count ? null : AxisTuples[tupleIndex + 1];
+				ITuple nextTuple = tupleIndex + 1 >= AxisTuples.Count ? null : AxisTuples[tupleIndex + 1];
 
-				if (tupleIndex == 0 && currentTuple != null &&
-					(tuple.Members[memberIndex].UniqueName == currentTuple.Members[memberIndex].UniqueName))
+				if (tupleIndex == 0 && nextTuple != null &&
+					(tuple.Members[memberIndex].UniqueName == nextTuple.Members[memberIndex].UniqueName))
 				{
 					continue;
 				}
 
 				if (previousTuple != null && tuple.Members[memberIndex].UniqueName == previousTuple.Members[memberIndex].UniqueName &&
-					currentTuple != null && tuple.Members[memberIndex].UniqueName == currentTuple.Members[memberIndex].UniqueName)
+					nextTuple != null && tuple.Members[memberIndex].UniqueName == nextTuple.Members[memberIndex].UniqueName)
 				{
 					continue;
 				}
