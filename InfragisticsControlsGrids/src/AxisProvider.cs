@@ -513,8 +513,7 @@ namespace Infragistics.Controls.Grids
 
 			// A tuple counts as a total when any of its members is one; with tuples present,
 			// tupleIndex must be in range.
-			var result = tuple.Members.Any(member => { return member.IsTotal; } );
-			return result;
+			return tuple.Members.Any(member => { return member.IsTotal; } );
 		}
 
 		internal abstract PivotHeaderCell GetCell(int tupleIndex);
