@@ -189,12 +189,12 @@ namespace Infragistics.Controls.Grids
             {
                 // If data is not set in custom Starting event handler,
                 // fall back to the originator data item.
-                var obj = this.AssociatedObject.AssociatedObject as FrameworkElement;
+                var originator = this.AssociatedObject.AssociatedObject as FrameworkElement;
                 // If the originator is not a FrameworkElement, data stays null, matches none of
                 // the types below, and the drag is cancelled.
-                if (obj != null)
+                if (originator != null)
                 {
-                    data = obj.DataContext;
+                    data = originator.DataContext;
                     // Writing the fallback back into the args makes the data context the payload
                     // that later drag events, such as Drop and DragEnd, see as their data.
                     dragStartEventArgs.Data = data;
