@@ -333,13 +333,13 @@ namespace Infragistics.Controls.Grids
             // Adds itemsControl to the separator's list unless it is already there; the first
             // registration creates the entry, and the Add helper turns the list into weak
             // references.
-            IList<WeakReference> _itemsControls;
+            IList<WeakReference> registeredControls;
 
-            if (_separatorControls.TryGetValue(separator, out _itemsControls))
+            if (_separatorControls.TryGetValue(separator, out registeredControls))
             {
-                if (!_itemsControls.Contains(itemsControl))
+                if (!registeredControls.Contains(itemsControl))
                 {
-                   _itemsControls.Add(itemsControl);
+                   registeredControls.Add(itemsControl);
                 }
             }
             else
@@ -352,13 +352,13 @@ namespace Infragistics.Controls.Grids
         private static void UnregisterSeparatorForItemsControl(IItemSeparator separator, ItemsControl itemsControl)
         {
             // The separator's entry stays in the table even when its list becomes empty.
-            IList<WeakReference> _itemsControls;
+            IList<WeakReference> registeredControls;
 
-            if (_separatorControls.TryGetValue(separator, out _itemsControls))
+            if (_separatorControls.TryGetValue(separator, out registeredControls))
             {
-                if (_itemsControls.Contains(itemsControl))
+                if (registeredControls.Contains(itemsControl))
                 {
-                    _itemsControls.Remove(itemsControl);
+                    registeredControls.Remove(itemsControl);
                 }
             }
 
