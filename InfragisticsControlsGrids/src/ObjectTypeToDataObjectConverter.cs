@@ -36,8 +36,7 @@ namespace Infragistics.Controls.Grids
                         Dimension dimension = (Dimension)hierarchicalItem.DataObject;
                         // Assumes the dimension has at least one hierarchy; an empty collection
                         // throws here.
-                        IHierarchy hierarchy = dimension.Hierarchies[0];
-                        return hierarchy;
+                        return dimension.Hierarchies[0];
                     case ItemTypes.Measure:
                         // Follows the first child down until a leaf is reached, so a measure node
                         // with nested children yields the DataObject of its first leaf.
