@@ -332,13 +332,13 @@ namespace Infragistics.Controls.Grids
 					Popup pivotIndicatorContainer = this.ColumnResizingSettings.IndicatorContainer;
 
 					// Calculate new column width
-					(this._currentWidth) = this._originalWidthValue + (mousePosition.X - this._dragStartPoint.X);
+					this._currentWidth = this._originalWidthValue + (mousePosition.X - this._dragStartPoint.X);
 
 					if (this.ColumnResizingSettings.AllowColumnResizing == PivotColumnResizingType.Immediate)
 					{
 						// Immediate mode resizes only the grabbed column while dragging; other
 						// selected columns follow on mouse up.
-						this.ResizeColumn((this._currentWidth), this._resizedColumn);
+						this.ResizeColumn(this._currentWidth, this._resizedColumn);
 						this.Cell.Grid.InvalidateScrollPanel();
 					}
 					if (this.ColumnResizingSettings.AllowColumnResizing == PivotColumnResizingType.Indicator)
