@@ -154,14 +154,14 @@ namespace Infragistics.Controls.Grids
                 // scroll. Example: a width of 100 at scroll value 4.3 counts 70.
                 if (totalWidth == 0 && scrollBar != null)
                 {
-                    double matt = scrollBar.Value - (int)scrollBar.Value;
-                    if (matt == 0)
+                    double scrollFraction = scrollBar.Value - (int)scrollBar.Value;
+                    if (scrollFraction == 0)
                     {
                         totalWidth += cell.Column.MaxColumnWidthFromDataCell;
                     }
                     else
                     {
-                        double leftW = cell.Column.ColumnWidth * (1 - matt);
+                        double leftW = cell.Column.ColumnWidth * (1 - scrollFraction);
                         totalWidth += leftW;
                     }
                 }
@@ -274,12 +274,12 @@ namespace Infragistics.Controls.Grids
             {
                 return;
             }
-            var usedCells = from cell in previousVisibleCells
+            var unusedCells = from cell in previousVisibleCells
                             where !_visibleCells.Contains(cell) && 
                                   cell.Control != null
                             select cell;
 
-            foreach (PivotCellBase cell in usedCells)
+            foreach (PivotCellBase cell in unusedCells)
                 {
                     ReleaseCell(cell);
                 }
