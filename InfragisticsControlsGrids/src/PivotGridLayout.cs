@@ -17,7 +17,7 @@ namespace Infragistics.Controls.Grids
     /// </summary>
     public class PivotGridLayout
     {
-        private PivotCell _cellControl;
+        private PivotCell _emptyPivotCell;
 
         private AxisProvider _dataRowProvider;
         private AxisProvider _dataColumnProvider;
@@ -127,7 +127,7 @@ namespace Infragistics.Controls.Grids
                 // Created once and then cached until InitializeLayout clears it. The span covers
                 // the whole visible window, with a minimum of 1 in each direction, so the
                 // empty-measures text fills the data area.
-                return _cellControl ?? (_cellControl = new PivotCell
+                return _emptyPivotCell ?? (_emptyPivotCell = new PivotCell
                                                        {
                                                            Row = Rows[VisibleRowStartIndex],
                                                            Column = Columns[VisibleColumnStartIndex],
@@ -378,7 +378,7 @@ namespace Infragistics.Controls.Grids
             OverrideHorizontalMax = -1;
 
             // Forces EmptyPivotCell to be rebuilt with the reset window and spans.
-            _cellControl = null;
+            _emptyPivotCell = null;
 
             if (Grid.GridPanel.SharedSizeColumn != null)
             {
