@@ -253,7 +253,7 @@ namespace Infragistics.Controls.Grids
         /// </summary>
         protected override Size ArrangeOverride(Size finalSize)
         {
-            double totalOffsetX, totalOffsetY, actualHeight;
+            double totalOffsetX, totalOffsetY, sharedColumnWidth;
             
             Point location = new Point();
             Size size = new Size();
@@ -301,14 +301,14 @@ namespace Infragistics.Controls.Grids
                 }
                 else
                 {
-                    actualHeight = this.GetSharedColumnDefinitionActualWidth();
+                    sharedColumnWidth = this.GetSharedColumnDefinitionActualWidth();
 
-                    if (actualHeight < totalOffsetX)
+                    if (sharedColumnWidth < totalOffsetX)
                     {
                         this.SharedSizeColumn.Width = new GridLength(totalOffsetX);
                     }
 
-                    totalOffsetX = Math.Max(actualHeight, totalOffsetX);
+                    totalOffsetX = Math.Max(sharedColumnWidth, totalOffsetX);
                 }
             }
 
@@ -551,11 +551,11 @@ namespace Infragistics.Controls.Grids
                 }
                 else if (GridLayout.OverrideHorizontalMax > 0)
                 {
-                    double localMax = hScrollBar.Maximum;
+                    double oldMax = hScrollBar.Maximum;
 
                     hScrollBar.Maximum = GridLayout.OverrideHorizontalMax;
 
-                    if (localMax != GridLayout.OverrideHorizontalMax)
+                    if (oldMax != GridLayout.OverrideHorizontalMax)
                     {
                         hScrollBar.ViewportSize = GridLayout.VisibleColumnsCount;
                     }
