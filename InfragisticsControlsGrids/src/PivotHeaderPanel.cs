@@ -702,19 +702,19 @@ namespace Infragistics.Controls.Grids
                     return new Size();
                 }
 
-                bool removeFirstRowOffset;
-                var width = GetCellWidth(this.VisibleColumns, cell, this.GridLayout, out removeFirstRowOffset, leftOffset, left);
+                bool removeLeftOffset;
+                var width = GetCellWidth(this.VisibleColumns, cell, this.GridLayout, out removeLeftOffset, leftOffset, left);
 
-                bool removeFirstColumnOffset;
-                var height = GetCellHeight(this.VisibleRows, cell, this.GridLayout, out removeFirstColumnOffset, topOffset, top);
+                bool removeTopOffset;
+                var height = GetCellHeight(this.VisibleRows, cell, this.GridLayout, out removeTopOffset, topOffset, top);
 
                 var location = new Point(left - leftOffset, top - topOffset);
 
                 // need check is needed offset to be removed form column and row position
                 // because of NS: panel that prevent all cell to be rendered after Infinity is not touched.
-                if (removeFirstColumnOffset)
+                if (removeTopOffset)
                     location.Y = 0;
-                if (removeFirstRowOffset)
+                if (removeLeftOffset)
                     location.X = 0;
 
                 // NOTE: only postive values alows to be stored
