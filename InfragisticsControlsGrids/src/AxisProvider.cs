@@ -513,8 +513,7 @@ namespace Infragistics.Controls.Grids
 
 			// A tuple counts as a total when any of its members is one; with tuples present,
 			// tupleIndex must be in range.
-			var result = tuple.Members.Any(member => { return member.IsTotal; } );
-			return result;
+			return tuple.Members.Any(member => { return member.IsTotal; } );
 		}
 
 		internal abstract PivotHeaderCell GetCell(int tupleIndex);
@@ -639,7 +638,7 @@ namespace Infragistics.Controls.Grids
 			//slow way to find when we have more that one cell for member
 			//AND each cell wasn't created in the ITuple order at all
 
-			IMember member1;
+			IMember adjacentMember;
 			// A member spanning several tuples appears as distinct objects with one unique name,
 			// and its cell may be keyed by any of them, so the walk goes back and then forward
 			// from realAxisIndex, stopping at the first different unique name each way. Example:
@@ -647,12 +646,12 @@ namespace Infragistics.Controls.Grids
 			// finds it on the second step back.
 			for (int axisDepth = realAxisIndex - 1; axisDepth > -1; axisDepth--)
 			{
-				member1 = this.AxisTuples[axisDepth].Members[memberIndex];
-				if (member1.UniqueName != member.UniqueName) //other member
+				adjacentMember = this.AxisTuples[axisDepth].Members[memberIndex];
+				if (adjacentMember.UniqueName != member.UniqueName) //other member
 				{
 					break;
 				}
-				if (this.CreatedCell.TryGetValue(member1, out headerCell))
+				if (this.CreatedCell.TryGetValue(adjacentMember, out headerCell))
 				{
 					return true;
 				}
@@ -660,12 +659,12 @@ namespace Infragistics.Controls.Grids
 
 			for (int axisDepth = realAxisIndex + 1; axisDepth < this.AxisTuples.Count; axisDepth++)
 			{
-				member1 = this.AxisTuples[axisDepth].Members[memberIndex];
-				if (member1.UniqueName != member.UniqueName) //other member
+				adjacentMember = this.AxisTuples[axisDepth].Members[memberIndex];
+				if (adjacentMember.UniqueName != member.UniqueName) //other member
 				{
 					break;
 				}
-				if (this.CreatedCell.TryGetValue(member1, out headerCell))
+				if (this.CreatedCell.TryGetValue(adjacentMember, out headerCell))
 				{
 					return true;
 				}
@@ -920,16 +919,16 @@ namespace Infragistics.Controls.Grids
 			for (int memberIndex = tuple.Members.Count - 1; memberIndex >= 0; memberIndex--)
 			{
 				ITuple previousTuple = tupleIndex - 1 < 0 ? null : AxisTuples[tupleIndex - 1];
-				ITuple currentTuple = tupleIndex + 1 >= AxisTuples.Count ? null : AxisTuples[tupleIndex + 1];
+				ITuple nextTuple = tupleIndex + 1 >= AxisTuples.Count ? null : AxisTuples[tupleIndex + 1];
 
-				if (tupleIndex == 0 && currentTuple != null &&
-					(tuple.Members[memberIndex].UniqueName == currentTuple.Members[memberIndex].UniqueName))
+				if (tupleIndex == 0 && nextTuple != null &&
+					(tuple.Members[memberIndex].UniqueName == nextTuple.Members[memberIndex].UniqueName))
 				{
 					continue;
 				}
 
 				if (previousTuple != null && tuple.Members[memberIndex].UniqueName == previousTuple.Members[memberIndex].UniqueName &&
-					currentTuple != null && tuple.Members[memberIndex].UniqueName == currentTuple.Members[memberIndex].UniqueName)
+					nextTuple != null && tuple.Members[memberIndex].UniqueName == nextTuple.Members[memberIndex].UniqueName)
 				{
 					continue;
 				}
